@@ -1,0 +1,10 @@
+namespace IXTEREN.Dados
+{
+    public interface IConfiguracaoRegrasAcesso
+    {
+        /// <summary>
+        /// Loads the access-rule settings as one ConfigurationRegrasAcesso object.
+        /// </summary>
+        ConfiguracaoRegrasAcesso CarregarConfiguracaoRegrasAcesso();
+    }
+}

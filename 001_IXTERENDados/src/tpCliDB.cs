@@ -1,0 +1,11 @@
+namespace IXTEREN.Dados
+{
+	/// <summary>
+	/// Database client kind: Ole selects OleDb and SQL selects SqlClient.
+	/// </summary>
+	public enum tpCliDB
+	{
+		Ole = 0,
+		SQL = 1,
+	}
+}

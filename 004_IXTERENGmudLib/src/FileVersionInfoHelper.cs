@@ -1,0 +1,7 @@
+using NLog;
+
+static class FileVersionInfoHelper
+{
+    private static Logger _logger = LogManager.GetCurrentClassLogger();
+
+}

@@ -1,0 +1,11 @@
+using JD.Clientes;
+
+namespace IXTEREN.Gmud.Lib.Interfaces;
+
+/// <summary>
+/// Options shared by every command.
+/// </summary>
+public interface IGlobalOptions
+{
+    public string LogLevels { get; }
+}

@@ -1,0 +1,5 @@
+using Microsoft.Web.Administration;
+
+namespace IXTEREN.Gmud.Lib.Services
+{
+}
