@@ -49,7 +49,7 @@ namespace IXTEREN.Util
         /// </summary>
         private static readonly Dictionary<string, string> _estados = Enum.GetValues(typeof(TipoUF))
             .Cast<TipoUF>()
-            .Where(x => x != TipoUF.NaoConstaNoSistema)
+            .Where(x => x != TipoUF.NaoDefinido)
             .ToDictionary(x => x.ToDefaultValue(), x => x.ToDescription());
         
 

@@ -19,7 +19,7 @@ namespace IXTEREN.Util
 
             if (Fi_TpValor == TpRetFin.Taxa)
             {
-                if (Fi_TpSC == TpJrSC.S)
+                if (Fi_TpSC == TpJrSC.C_Simples)
                 {
                     Fi_Result = Fi_Valor * Fi_FtPer;
                     if (Fi_TpRet != TpRetFin.Taxa)
@@ -34,7 +34,7 @@ namespace IXTEREN.Util
             }
             else // TpValor == Percentual Financiado
             {
-                if (Fi_TpSC == TpJrSC.S)
+                if (Fi_TpSC == TpJrSC.C_Simples)
                 {
                     // For factor input, simple mode scales the excess over 1 by the periods:
                     // factor 1.02 over 3 periods gives 1.06.
@@ -59,7 +59,7 @@ namespace IXTEREN.Util
                                        Financia Tv_Embut)
         {
             // Tv_Embut not N grosses the fee into the amount: 100 at 10% gives 11.11, not 10.
-            return IXTEREN.Util.Matemati.L_Round((Tv_Embut == Financia.N) ? Tv_Valor * Tv_Taxa / 100 : Tv_Valor * (Tv_Taxa / (100 - Tv_Taxa)), 2);
+            return IXTEREN.Util.Matemati.L_Round((Tv_Embut == Financia.Nao) ? Tv_Valor * Tv_Taxa / 100 : Tv_Valor * (Tv_Taxa / (100 - Tv_Taxa)), 2);
         }
 
         public static int[] GetArrayValor(long pValue)
