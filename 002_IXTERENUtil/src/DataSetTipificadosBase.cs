@@ -87,7 +87,7 @@ namespace IXTEREN.Util
         {
             var xRetorno = pDefault;
 
-            double.TryParse(ds.Tables[0].DefaultView[indice][pNomeCampo].ToString(), out xRetorno);
+            if (!double.TryParse(ds.Tables[0].DefaultView[indice][pNomeCampo].ToString(), out xRetorno)) xRetorno = pDefault;
 
             return xRetorno;
         }
@@ -101,7 +101,7 @@ namespace IXTEREN.Util
         {
             var xRetorno = pDefault;
 
-            int.TryParse(ds.Tables[0].DefaultView[indice][pNomeCampo].ToString(), out xRetorno);
+            if (!int.TryParse(ds.Tables[0].DefaultView[indice][pNomeCampo].ToString(), out xRetorno)) xRetorno = pDefault;
 
             return xRetorno;
         }
@@ -115,7 +115,7 @@ namespace IXTEREN.Util
         {
             var xRetorno = pDefault;
 
-            DateTime.TryParse(ds.Tables[0].DefaultView[indice][pNomeCampo].ToString(), out xRetorno);
+            if (!DateTime.TryParse(ds.Tables[0].DefaultView[indice][pNomeCampo].ToString(), out xRetorno)) xRetorno = pDefault;
 
             return xRetorno;
         }

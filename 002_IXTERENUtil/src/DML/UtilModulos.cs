@@ -223,7 +223,7 @@ namespace IXTEREN.Util.DML
 
                 //GO TO MT MS AC RO
                 case TipoDDD.DDD61:
-                    return TipoUF.GO;
+                    return TipoUF.DF;
 
                 case TipoDDD.DDD62:
                     return TipoUF.GO;

@@ -125,9 +125,9 @@ namespace IXTEREN.Util.Helpers
                     {
                         var b = buffer[i];
                         rev.Add(b);
-                        // Stops right after the Nth newline counted from the end, a final newline
-                        // included. That newline is kept and removed by the trim below.
-                        if (b == (byte)'\n')
+                        // Stops right after the Nth newline counted from the end, the file's final
+                        // newline not counted. That newline is kept and removed by the trim below.
+                        if (b == (byte)'\n' && position + i < fs.Length - 1)
                         {
                             found++;
                             if (found >= lines) break;
