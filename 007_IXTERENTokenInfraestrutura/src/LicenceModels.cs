@@ -44,5 +44,13 @@ public sealed class LicenceValidationResult
 public enum LicenceValidationStatus
 {
     Valid, Missing, Malformed, UnsupportedVersion, InvalidSignature, InvalidAudience,
-    NotYetValid, Expired, ClientMismatch, ProductNotLicensed, UnknownProduct
+    NotYetValid, Expired, ClientMismatch, ProductNotLicensed, UnknownProduct,
+    EnvironmentVariableMissing, InvalidClient
+}
+
+/// <summary>Informações não validadas lidas da licença.</summary>
+public sealed class LicenceInfo
+{
+    public enum Environment { DEV, STAGING, PROD }
+    public Environment DeploymentEnvironment { get; set; }
 }
