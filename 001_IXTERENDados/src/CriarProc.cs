@@ -444,6 +444,14 @@ namespace IXTEREN.Dados
         /// <param name="pDiretorioBase">Pode ser vazio.</param>
         public static void CarregarConfiguracao(string pSigla, string pAlias, string pDiretorioBase = "")
         {
+            CarregarConfiguracao(null, pDiretorioBase, pSigla, pAlias);
+        }
+
+        /// <summary>
+        /// Como a anterior, mas com as regras de acesso dadas; se nulas, lê as das dlls ConfigSQL.
+        /// </summary>
+        public static void CarregarConfiguracao(ConfiguracaoRegrasAcesso pConfiguracaoRegrasAcesso, string pDiretorioBase, string pSigla, string pAlias)
+        {
             // Setting the logger here means the calls below can log even when configuration is
             // loaded first.
             FactoryDados.SetLogger(NLog.LogManager.GetCurrentClassLogger());
@@ -458,7 +466,7 @@ namespace IXTEREN.Dados
             ProcSection section;
 
             Configuration configSql = CarregarArquivoConfiguracao(pDiretorioBase);
-            ConfiguracaoRegrasAcesso configAcesso = CarregarConfiguracaoRegrasAcesso(pDiretorioBase);
+            ConfiguracaoRegrasAcesso configAcesso = pConfiguracaoRegrasAcesso ?? CarregarConfiguracaoRegrasAcesso(pDiretorioBase);
 
             try
             {
@@ -1363,9 +1371,7 @@ namespace IXTEREN.Dados
                 }
             }
 
-            // stringsList points to the same list, so this clears ListaDllIgnora itself, leaving
-            // the ignore list empty after rules are generated.
-            List<string> stringsList = ListaDllIgnora;
+            List<string> stringsList = new List<string>(ListaDllIgnora);
             ListaDllIgnora.Clear();
             ListaDllIgnora = stringsList;
 

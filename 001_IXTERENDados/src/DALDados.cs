@@ -866,11 +866,8 @@ namespace IXTEREN.Dados
 
                     cmd = this.CreateCommandSP(pProcName);
 
-                    // Here the XML parameters are added before @RETCODINT, so index 0 is the first
-                    // XML parameter, and PreecherRetParameter below copies output values into
-                    // pValor one slot lower than their position.
-                    this.PreecherParameterXML(ref cmd, pValor);
                     this.addParamRetCod(ref cmd);
+                    this.PreecherParameterXML(ref cmd, pValor);
                     baseDados = cmd.Connection.Database;
 
                     pResultado = cmd.ExecuteScalar();

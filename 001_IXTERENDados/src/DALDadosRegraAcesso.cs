@@ -78,8 +78,10 @@ namespace IXTEREN.Dados
                 return DbType.Int64;
             else if (pValue == "datetime")
                 return DbType.DateTime;
-            else if (pValue == "bool")
+            else if (pValue == "bool" || pValue == "boolean")
                 return DbType.Boolean;
+            else if (pValue == "Guid")
+                return DbType.Guid;
             else if (pValue == "double")
                 return DbType.Double;
             else if (pValue == "binary")

@@ -55,7 +55,7 @@ namespace IXTEREN.Dados
         private string UdlToStringConection(string pFileUdl, string usu, string senha, bool pRetiraProvider, bool trustServerCertificate = false)
         {
             string[] vArrayTags;
-            if (Ambiente.tpcliac == tpCliAC.Estadual)
+            if (Ambiente.tpcliac == tpCliDB.Estadual)
             {
                 var tagsEstadual = new string[] { "User ID", "Password", "Persist Security Info" };
                 vArrayTags = tagsEstadual;

@@ -1,6 +1,5 @@
 using IXTEREN.Dados.App_GlobalResources;
 using IXTEREN.Util.Tipos;
-using IXTEREN.Util.Tipos.Validation;
 using System;
 using System.Collections.Generic;
 using System.Text;

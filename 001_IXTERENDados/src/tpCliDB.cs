@@ -1,11 +1,12 @@
 namespace IXTEREN.Dados
 {
 	/// <summary>
-	/// Database client kind: Ole selects OleDb and SQL selects SqlClient.
+	/// Database client kind: Ole selects OleDb and SQL selects SqlClient; Estadual keeps the UDL's Provider.
 	/// </summary>
 	public enum tpCliDB
 	{
 		Ole = 0,
 		SQL = 1,
+		Estadual = 2,
 	}
 }

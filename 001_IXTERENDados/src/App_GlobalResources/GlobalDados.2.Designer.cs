@@ -6,47 +6,7 @@ namespace IXTEREN.Dados.App_GlobalResources {
     // através de uma ferramenta como ResGen ou Visual Studio.
     // Para adicionar ou remover um associado, edite o arquivo .ResX e execute ResGen novamente
     // com a opção /str, ou recrie o projeto do VS.
-    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "4.0.0.0")]
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
-    public class GlobalDados {
-        
-        private static global::System.Resources.ResourceManager resourceMan;
-        
-        private static global::System.Globalization.CultureInfo resourceCulture;
-        
-        [global::System.Diagnostics.CodeAnalysis.SuppressMessageAttribute("Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode")]
-        internal GlobalDados() {
-        }
-        
-        /// <summary>
-        ///   Retorna a instância do ResourceManager armazenada em cache usada por essa classe.
-        /// </summary>
-        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
-        public static global::System.Resources.ResourceManager ResourceManager {
-            get {
-                if (object.ReferenceEquals(resourceMan, null)) {
-                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("IXTEREN.Dados.App_GlobalResources.GlobalDados", typeof(GlobalDados).Assembly);
-                    resourceMan = temp;
-                }
-                return resourceMan;
-            }
-        }
-        
-        /// <summary>
-        ///   Substitui a propriedade CurrentUICulture do thread atual para todas as
-        ///   pesquisas de recursos que usam essa classe de recurso de tipo de alta segurança.
-        /// </summary>
-        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
-        public static global::System.Globalization.CultureInfo Culture {
-            get {
-                return resourceCulture;
-            }
-            set {
-                resourceCulture = value;
-            }
-        }
-        
+    public partial class GlobalDados {
         /// <summary>
         ///   Pesquisa uma cadeia de caracteres localizada semelhante a A chave que você está procurando não foi encontrada. &lt;br&gt;Einstein não está conseguindo localizar a chave do ambiente. &lt;br&gt;Se o problema persistir, contate a área de Desenvolvimento..
         /// </summary>
@@ -116,15 +76,6 @@ namespace IXTEREN.Dados.App_GlobalResources {
         public static string ERRO_CRIAPROC_PASTA_SQL_INCORRETO {
             get {
                 return ResourceManager.GetString("ERRO_CRIAPROC_PASTA_SQL_INCORRETO", resourceCulture);
-            }
-        }
-        
-        /// <summary>
-        ///   Pesquisa uma cadeia de caracteres localizada semelhante a Não existe fábrica de classes correspondente ao tipo de conexão {0}.
-        /// </summary>
-        public static string ERRO_FACTORYDADOS_TIPO_CONEXAO {
-            get {
-                return ResourceManager.GetString("ERRO_FACTORYDADOS_TIPO_CONEXAO", resourceCulture);
             }
         }
         
@@ -242,42 +193,6 @@ namespace IXTEREN.Dados.App_GlobalResources {
         public static string ERRO_REGRAACESSO_SCRIPT_ALIAS_INSTALACAO {
             get {
                 return ResourceManager.GetString("ERRO_REGRAACESSO_SCRIPT_ALIAS_INSTALACAO", resourceCulture);
-            }
-        }
-        
-        /// <summary>
-        ///   Pesquisa uma cadeia de caracteres localizada semelhante a SELECT não usa apenas uma tabela. &lt;br&gt;Contate a área de Desenvolvimento..
-        /// </summary>
-        public static string ERRO_VALIDAPROC_APENAS_UMA_TABELA {
-            get {
-                return ResourceManager.GetString("ERRO_VALIDAPROC_APENAS_UMA_TABELA", resourceCulture);
-            }
-        }
-        
-        /// <summary>
-        ///   Pesquisa uma cadeia de caracteres localizada semelhante a SELECT não usa apenas uma coluna. &lt;br&gt;Contate a área de Desenvolvimento..
-        /// </summary>
-        public static string ERRO_VALIDAPROC_COLUNA_VARIAS_TABELAS {
-            get {
-                return ResourceManager.GetString("ERRO_VALIDAPROC_COLUNA_VARIAS_TABELAS", resourceCulture);
-            }
-        }
-        
-        /// <summary>
-        ///   Pesquisa uma cadeia de caracteres localizada semelhante a O nome da coluna usada em SELECT não é seguro. &lt;br&gt;Contate a área de Desenvolvimento..
-        /// </summary>
-        public static string ERRO_VALIDAPROC_NOME_COLUNA_INVALIDO {
-            get {
-                return ResourceManager.GetString("ERRO_VALIDAPROC_NOME_COLUNA_INVALIDO", resourceCulture);
-            }
-        }
-        
-        /// <summary>
-        ///   Pesquisa uma cadeia de caracteres localizada semelhante a O nome da tabela usada em SELECT não é seguro. &lt;br&gt;Contate a área de Desenvolvimento..
-        /// </summary>
-        public static string ERRO_VALIDAPROC_TABELA_NAO_ENCONTRADA {
-            get {
-                return ResourceManager.GetString("ERRO_VALIDAPROC_TABELA_NAO_ENCONTRADA", resourceCulture);
             }
         }
         

@@ -16,7 +16,7 @@ namespace IXTEREN.Dados.App_GlobalResources {
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
     [global::System.Diagnostics.CodeAnalysis.SuppressMessageAttribute("Design", "CA1060:Move pinvokes to native methods class", Justification="Substituição com assinatura diferente da classe base")]
     [global::System.Diagnostics.CodeAnalysis.SuppressMessageAttribute("Naming", "CA1724:Type names should not match namespaces", Justification="Classe é gerada automaticamente pelo Visual Studio")]
-    public class GlobalDados {
+    public partial class GlobalDados {
         
         private static global::System.Resources.ResourceManager resourceMan;
         
