@@ -952,6 +952,19 @@ namespace IXTEREN.Clientes
             )]
             J2_CARTAO,
 
+            Calsalin,
+            CLIENTE1,
+            CLIENTE2,
+            CLIENTE3,
+            CLIENTE3_1,
+            CLIENTE4,
+            CLIENTE5,
+            CLIENTE6,
+            CLIENTE7,
+            CLIENTE8,
+            CLIENTE9,
+            CLIENTE10,
+            CLIENTE11,
         }
 
         /// <summary>
