@@ -89,7 +89,7 @@ namespace IXTEREN.Gmud.Lib.Managers
 			Sigla.Clientes? clientePacote = null;
 			// The client in the URL must match the configured client, except for REST and SOAP API
 			// products, which may come from another client's package.
-			if (!SiglaExtensions.TryParseCliente(clientName, ref clientePacote) || (clientePacote != Sigla.Cliente && !isApiProduct))
+			if (!SiglaExtensions.TryParseCliente(clientName, out clientePacote) || (clientePacote != Sigla.Cliente && !isApiProduct))
 			{
 				_logger.LogError("URL utilizada não permitida para esse cliente");
 				_logger.LogDebug("SiglaCliente {Sigla} != ClientePacote {ClientName}",
