@@ -35,6 +35,8 @@ namespace IXTEREN.Util
         //Grava uma chave
         public void GravarChave(string Section, string Key, string Value)
         {
+            // kernel32 exists only on Windows; elsewhere the stand-in in stubs/Kernel32 writes the file.
+            if (!OperatingSystem.IsWindows()) { PrivateProfileStub.WritePrivateProfileString(Section, Key, Value, file); return; }
             WritePrivateProfileString(Section, Key, Value, file);
             // Flush after every write so a following LerChave, which reads the file directly, sees
             // the new value.

@@ -53,14 +53,14 @@ namespace IXTEREN.Util
 		}
 
 		/// <summary>
-		/// A trailing backslash is required so the Uri treats FullPath as a directory; without it
+		/// A trailing directory separator is required so the Uri treats FullPath as a directory; without it
 		/// the last segment would be replaced by RelativePath.
 		/// </summary>
 		public static string GetFullPath(string FullPath, string RelativePath)
 		{
-			if (!FullPath.EndsWith("\\"))
+			if (!FullPath.EndsWith(Path.DirectorySeparatorChar.ToString()))
 			{
-				FullPath += "\\";
+				FullPath += Path.DirectorySeparatorChar;
 			}
 			System.Uri.TryCreate(FullPath, System.UriKind.Absolute, out System.Uri baseUri);
 			// RelativePath is resolved against the base directory, so "..\cfg\app.config" climbs
