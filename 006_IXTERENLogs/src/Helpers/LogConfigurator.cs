@@ -80,7 +80,7 @@ namespace IXTEREN.Logs.Helpers
                             var loggingRule = new LoggingRule("*", levelRegra, dbTarget);
                             // With default Ignore, only events whose CALLER equals the Endpoint
                             // reach the table, even though the rule matches every logger name.
-                            loggingRule.FilterDefaultAction = FilterResult.Ignore; // Segurança: só escreve se o filtro Log bater
+                            loggingRule.DefaultFilterResult = FilterResult.Ignore; // Segurança: só escreve se o filtro Log bater
 
                             // Filtro: Só persistir se o nome de propriedade CALLER for igual a Endpoint
                             loggingRule.Filters.Add(new ConditionBasedFilter

@@ -302,10 +302,10 @@ namespace IXTEREN.Logs.Helpers
                     {
                         byte b = buffer[i];
                         collected.Add(b);
-                        // Counts newline bytes, including one that ends the file. The newline that
+                        // Counts newline bytes, except one that ends the file. The newline that
                         // reaches the count is kept and trimmed at the end. Stopping at a '\n'
                         // never splits a UTF-8 sequence, since that byte never occurs inside one.
-                        if (b == (byte)'\n')
+                        if (b == (byte)'\n' && pos + i < fs.Length - 1)
                         {
                             foundLines++;
                             if (foundLines >= lines)
@@ -456,7 +456,8 @@ namespace IXTEREN.Logs.Helpers
                     continue;
                 }
 
-                string rawLayoutString = layout.ToString();
+                // NLog 4.7 quotes SimpleLayout.ToString() ('...'), so the layout text is read as written.
+                string rawLayoutString = layout is SimpleLayout simpleLayout ? simpleLayout.OriginalText : layout.ToString();
 
                 string rendered;
                 try
@@ -586,7 +587,8 @@ namespace IXTEREN.Logs.Helpers
                 escaped = escaped.Replace(Regex.Escape(macro), @"[^\\/]+"); // Substitui por curingas seguros
             }
 
-            escaped = Regex.Replace(escaped, @"\$\{[^}]+\}", @"[^\\/]+");
+            // Regex.Escape turns "${" into "\$\{" (and leaves "}"), so the fallback matches that form.
+            escaped = Regex.Replace(escaped, @"\\\$\\\{[^}]+\}", @"[^\\/]+");
             var regexPattern = "^" + escaped + "$"; // fecha com $ para nao casar no meio
             return new Regex(regexPattern, RegexOptions.Compiled | RegexOptions.CultureInvariant | RegexOptions.IgnoreCase);
         }
