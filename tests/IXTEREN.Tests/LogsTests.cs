@@ -1,3 +1,6 @@
+using IXTEREN.Clientes;
+using IXTEREN.Logs.Attributes;
+using IXTEREN.Logs.Discovery;
 using IXTEREN.Logs.Helpers;
 using IXTEREN.Logs.Interfaces;
 using IXTEREN.Logs.Models;
@@ -16,6 +19,12 @@ namespace IXTEREN.Tests
     {
     }
 
+    public sealed class Regra : IRegraLogApi
+    {
+        public string Endpoint { get; set; }
+        public int Nivel { get; set; }
+    }
+
     public abstract class LogsTempDir : IDisposable
     {
         protected readonly string Dir = Directory.CreateTempSubdirectory("logs-").FullName;
@@ -32,12 +41,6 @@ namespace IXTEREN.Tests
     [Collection("LogsNLog")]
     public class LogsConfiguratorTests : LogsTempDir
     {
-        private sealed class Regra : IRegraLogApi
-        {
-            public string Endpoint { get; set; }
-            public int Nivel { get; set; }
-        }
-
         private sealed class LogApiServiceSqlite : ILogApiService
         {
             public string Banco;
@@ -181,6 +184,49 @@ namespace IXTEREN.Tests
             {
                 Environment.SetEnvironmentVariable("LANLALOR_LOGSTESTE__CRM_LOG_CONFIG_PATH", null);
             }
+        }
+    }
+
+    // Rules that 003's health check and rule listing rest on.
+    public class LogsRuleDiscoveryTests
+    {
+        private class ServicoQiTech
+        {
+            [LogApiRule(Integrations = new[] { IntegracaoAPI.QiTech })]
+            public void Enviar() { }
+
+            [LogApiRule]
+            public void Enviar(int proposta) { }
+
+            [LogApiRule("Regra.Propria", Applications = new[] { "app1" })]
+            private void Consultar() { }
+
+            public void SemRegra() { }
+        }
+
+        [Fact]
+        public void DescobreRegrasEFiltraPeloContexto()
+        {
+            var regras = LogApiRuleDiscovery.Discover(new[] { typeof(ServicoQiTech) });
+            Assert.Equal(new[] { "Regra.Propria", "ServicoQiTech.Enviar" }, regras.Select(r => r.Key).OrderBy(k => k));
+
+            var filtro = new LogApiRuleApplicabilityFilter(new LogApiRuleApplicabilityEvaluator());
+            var app2 = filtro.Filter(regras, new LogApiApplicationContext("app2", "Sistema", availableIntegrations: new[] { IntegracaoAPI.QiTech }));
+            var app1 = filtro.Filter(regras, new LogApiApplicationContext("app1", "Sistema"));
+            Assert.Equal("ServicoQiTech.Enviar", Assert.Single(app2.ApplicableRules).Key);
+            Assert.Equal("Regra.Propria", Assert.Single(app1.ApplicableRules).Key);
+        }
+
+        [Fact]
+        public void ComparaDeclaradasComConfiguradas()
+        {
+            var resultado = LogApiRuleConsistencyEvaluator.Evaluate(
+                new[] { new Regra { Endpoint = "A" }, new Regra { Endpoint = "B" }, null },
+                new[] { new Regra { Endpoint = "a" }, new Regra { Endpoint = "A" }, new Regra { Endpoint = "C" }, new Regra { Endpoint = " " } });
+
+            Assert.Equal((2, 2, 1), (resultado.DeclaredRules, resultado.ConfiguredRules, resultado.DuplicateRules));
+            Assert.Equal(new[] { "B" }, resultado.UnconfiguredRules);
+            Assert.Equal(new[] { "C" }, resultado.ObsoleteRules);
         }
     }
 }
