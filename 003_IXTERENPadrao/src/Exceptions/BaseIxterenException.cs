@@ -7,6 +7,8 @@ using System.Net;
 
 namespace IXTEREN.Padrao.Exceptions
 {
+	using OutputErrorApi = IXTEREN.Padrao.Modelos.OutputErrorApi;
+
 	[Serializable]
 	public class BaseIxterenException : Exception, IIxterenException
 	{
@@ -35,6 +37,13 @@ namespace IXTEREN.Padrao.Exceptions
 		/// args won't throw FormatException.
 		/// </summary>
 		public BaseIxterenException(string mensagem, params object[] args) : base(args != null && args.Length > 0 ? string.Format(mensagem, args) : mensagem)
+		{
+		}
+
+		/// <summary>
+		/// Keeps the inner exception as the cause; the message is not formatted.
+		/// </summary>
+		protected BaseIxterenException(string mensagem, Exception innerException) : base(mensagem, innerException)
 		{
 		}
 

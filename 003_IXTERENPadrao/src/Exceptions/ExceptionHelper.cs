@@ -9,6 +9,8 @@ using Newtonsoft.Json;
 
 namespace IXTEREN.Padrao.Exceptions
 {
+    using OutputErrorApi = IXTEREN.Padrao.Modelos.OutputErrorApi;
+
     /// <summary>
     /// Translates exceptions into HTTP status codes and back, and builds the user message for any
     /// error, logging it by severity.

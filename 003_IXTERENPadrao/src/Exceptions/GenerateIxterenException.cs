@@ -5,6 +5,8 @@ using Newtonsoft.Json;
 
 namespace IXTEREN.Padrao.Exceptions;
 
+using OutputErrorApi = IXTEREN.Padrao.Modelos.OutputErrorApi;
+
 public class GenerateIxterenException
 {
     public Exception GenerateException(Exception ex, string responseBody, HttpStatusCode statusCode, string parceiro)

@@ -1,4 +1,4 @@
-using IXTEREN.Padrao.DML.Tipos;
+using static IXTEREN.Padrao.DML.Tipos;
 using System;
 
 namespace IXTEREN.Padrao.Interfaces

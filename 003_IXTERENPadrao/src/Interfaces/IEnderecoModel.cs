@@ -1,6 +1,6 @@
 namespace IXTEREN.Padrao.Interfaces
 {
-    using IXTEREN.Padrao.DML.Tipos;
+    using static IXTEREN.Padrao.DML.Tipos;
 
     /// <summary>
     /// Postal address. Latitude and longitude are kept as strings.

@@ -1,5 +1,4 @@
 using IXTEREN.Padrao.Tipos;
-using IXTEREN.Util.HttpClients.Responses;
 using System;
 using System.Threading.Tasks;
 

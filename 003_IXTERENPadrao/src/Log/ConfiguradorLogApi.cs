@@ -117,7 +117,7 @@ namespace IXTEREN.Padrao.Log
 
             foreach (LoggingRule rule in pConfig.LoggingRules)
             {
-                rule.FilterDefaultAction = FilterResult.Ignore;
+                rule.DefaultFilterResult = FilterResult.Ignore;
                 rule.Filters.Add(new ConditionBasedFilter
                 {
                     Condition = (ConditionExpression)"equals('${event-properties:item=ENDPOINT}', '')",
@@ -175,7 +175,7 @@ namespace IXTEREN.Padrao.Log
             // endpoint, decides which events reach this target.
             var loggingRule = new LoggingRule("*", LogLevel.FromOrdinal(pRegra.Nivel), databaseTarget)
             {
-                FilterDefaultAction = FilterResult.Ignore
+                DefaultFilterResult = FilterResult.Ignore
             };
             loggingRule.Filters.Add(new ConditionBasedFilter
             {

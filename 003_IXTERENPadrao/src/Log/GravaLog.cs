@@ -2,6 +2,7 @@ using System.Reflection;
 using System.Diagnostics;
 using IXTEREN.Padrao.Interfaces;
 using IXTEREN.Logs.Interfaces;
+using ILogApiService = IXTEREN.Padrao.Interfaces.ILogApiService;
 using IXTEREN.Padrao.Tipos;
 using NLog;
 using NLog.Config;
@@ -119,12 +120,12 @@ namespace IXTEREN.Padrao.Log
             });
 
             config.AddTarget(databaseTarget);
-            // The trailing "*" also matches child loggers of this name. FilterDefaultAction Ignore
+            // The trailing "*" also matches child loggers of this name. DefaultFilterResult Ignore
             // plus the condition below sends only events flagged IsApiLog = "true" to the
             // database. File events carry "false" and are dropped here.
             var rule = new LoggingRule("Logger-" + _target + "*", LogLevel.Trace, databaseTarget)
             {
-                FilterDefaultAction = FilterResult.Ignore
+                DefaultFilterResult = FilterResult.Ignore
             };
             rule.Filters.Add(new ConditionBasedFilter
             {

@@ -1,5 +1,5 @@
 using System;
-using IXTEREN.Padrao.DML.Tipos;
+using static IXTEREN.Padrao.DML.Tipos;
 using IXTEREN.Padrao.Interfaces;
 using IXTEREN.Padrao.Tipos;
 

@@ -32,7 +32,7 @@ namespace IXTEREN.Padrao.Modelos
         /// <summary>
         /// Short form: Mensagem, Detalhes and StackTrace stay null until their setters are called.
         /// </summary>
-        public MensagemUsuario(string titulo, Severity gravidade)
+        public MensagemUsuario(string titulo, Severity gravidade = Severity.Error)
         {
             Titulo = titulo;
             Gravidade = gravidade;

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using IXTEREN.Padrao.Exceptions;
 using IXTEREN.Padrao.Modelos;
-using IXTEREN.Padrao.Rastreabilidade;
 using IXTEREN.Padrao.Interfaces;
 using IXTEREN.Padrao.Tipos;
 using IXTEREN.Util.Tipos;

@@ -787,5 +787,17 @@ namespace IXTEREN.Padrao.Tipos
 		[DefaultValue("PREFBETIMMG")]
 		[ProcessadoraMargemVinculada(ProcessadoraMargem.Zetra)]
 		Prefeitura_Betim_MG = 213,
+		[Description("Cymerex Contrato - QiTech")]
+		[DefaultValue("CYMEREX_QI")]
+		[ProcessadoraMargemVinculada(ProcessadoraMargem.Externa)]
+		CymerexContratoQiTech = 214,
+		[Description("CLT - QiTech")]
+		[DefaultValue("CLT_QI")]
+		[ProcessadoraMargemVinculada(ProcessadoraMargem.Externa)]
+		QiTech_CLT = 215,
+		[Description("Welravo - UY3")]
+		[DefaultValue("WELRAVO_UY3")]
+		[ProcessadoraMargemVinculada(ProcessadoraMargem.Externa)]
+		Welravo_UY3 = 216,
 	}
 }

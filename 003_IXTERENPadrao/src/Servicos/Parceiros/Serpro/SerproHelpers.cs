@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using IXTEREN.Padrao.Exceptions;
-using IXTEREN.Padrao.Modelos.Parceiros.SerproModels;
+using static IXTEREN.Padrao.Modelos.Parceiros.SerproModels;
 
 namespace IXTEREN.Padrao.Servicos.Parceiros.Serpro
 {
@@ -102,7 +102,7 @@ namespace IXTEREN.Padrao.Servicos.Parceiros.Serpro
 
             if (vinculoFuncionalResponse == null)
             {
-                throw new MsgWarningException("Impossível de encontrar vincúlo funcional para essa matricula {Matricula}", pMatricula);
+                throw new MsgWarningException("Impossível de encontrar vincúlo funcional para essa matricula {0}", pMatricula);
             }
 
             // The product must match CodigoRubricaEmpregador, which is not filled by

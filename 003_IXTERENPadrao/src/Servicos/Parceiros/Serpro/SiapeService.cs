@@ -40,7 +40,7 @@ namespace IXTEREN.Padrao.Servicos.Parceiros.Serpro
                 // Deserialisation failures are reported with status 200 and the raw XML, since the
                 // transport worked and only the content was unusable.
                 throw CreateExcecaoApiParceiro<JsonDifferentThanExpectedException>(fase, "Impossível de tratar a resposta")
-                                .AddRespostaParceiro(statusCode: 200, responsePayload: xmlResponse);
+                                .AddRespostaParceiro(httpStatusCode: 200, respostaParceiro: xmlResponse);
             }
 
             ValidarRespostaSerpro(resposta);
