@@ -7,7 +7,7 @@ namespace IXTEREN.Util
         public enum TpRetFin
         { Fator, Taxa };
         /// <summary>
-        /// Converts between rates (in percent) and factors over Fi_FtPer periods; S means simple
+        /// Converts between rates (in percent) and factors over Fi_FtPer periods; C_Simples means simple
         /// interest, anything else compound. Compound: 1% over 12 periods gives factor 1.01^12 ≈
         /// 1.1268, rate ≈ 12.68.
         /// </summary>
@@ -58,7 +58,7 @@ namespace IXTEREN.Util
         public static double L_TaxaSobreValor(double Tv_Valor, double Tv_Taxa,
                                        Financia Tv_Embut)
         {
-            // Tv_Embut not N grosses the fee into the amount: 100 at 10% gives 11.11, not 10.
+            // Tv_Embut not Nao grosses the fee into the amount: 100 at 10% gives 11.11, not 10.
             return IXTEREN.Util.Matemati.L_Round((Tv_Embut == Financia.Nao) ? Tv_Valor * Tv_Taxa / 100 : Tv_Valor * (Tv_Taxa / (100 - Tv_Taxa)), 2);
         }
 

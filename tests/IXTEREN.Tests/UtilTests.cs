@@ -121,12 +121,21 @@ namespace IXTEREN.Tests
         }
     }
 
-    // U7
+    // U7: APP_CONFIG_FILE is process-wide, so this runs alone and puts the old value back.
+    [CollectionDefinition("UtilAppConfig", DisableParallelization = true)]
+    public class UtilAppConfigColecao { }
+
+    [Collection("UtilAppConfig")]
     public class UtilConfiguracaoTests : IDisposable
     {
         private readonly string dir = Directory.CreateTempSubdirectory("utilcfg").FullName;
+        private readonly object configAnterior = AppDomain.CurrentDomain.GetData("APP_CONFIG_FILE");
 
-        public void Dispose() => Directory.Delete(dir, true);
+        public void Dispose()
+        {
+            AppDomain.CurrentDomain.SetData("APP_CONFIG_FILE", configAnterior);
+            Directory.Delete(dir, true);
+        }
 
         [Fact]
         public void LeAppSettingsDoWebConfigEIni()
