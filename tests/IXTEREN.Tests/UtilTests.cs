@@ -58,7 +58,7 @@ namespace IXTEREN.Tests
             Assert.Equal("00042", string.Format(f, "{0:5:strz}", "42"));
 
             Assert.Equal("1.234,50", 1234.5.ToString("N2", CulturaBR.FormatoNumerico));
-            Assert.Equal("3.5 / 7", string.Format(new DecimalsNumberFormatter(2), "{0} / {1}", 3.5, 7));
+            Assert.Equal("3.50 / 7", string.Format(new DecimalsNumberFormatter(2), "{0} / {1}", 3.5, 7));
 
             Assert.Equal(1234, Converter.ToInt32Null("1.234"));
             Assert.Null(Converter.ToInt32Null("   "));

@@ -21,7 +21,7 @@ namespace IXTEREN.Util.Formatter
         public string Format(string format, object arg, IFormatProvider formatProvider)
         {
             if (arg is double)
-                return ((double)arg).ToString(_format);
+                return ((double)arg).ToString("F", _format);
             return arg.ToString();
         }
 
