@@ -194,7 +194,7 @@ namespace IXTEREN.Padrao.Servicos
                 throw new InternalServerErrorException("Propriedade DiretorioGED não preenchida.");
 
             // Gera caminho padrão baseado na proposta e nome do arquivo
-            var caminhoPadrao = _appSettings.CaminhoDocumentoGed(pNumeroProposta, pNomeArquivo);
+            var caminhoPadrao = Modelos.BaseAppSettingsExtensionMethods.CaminhoDocumentoGed(_appSettings, pNumeroProposta, pNomeArquivo);
 
             // Evita sobrescrever arquivo existente
             if (File.Exists(caminhoPadrao))
@@ -235,7 +235,7 @@ namespace IXTEREN.Padrao.Servicos
             if (propostaDocumento == null)
                 return false;
 
-            var caminhoGed = _appSettings.CaminhoDocumentoGed(propostaDocumento);
+            var caminhoGed = Modelos.BaseAppSettingsExtensionMethods.CaminhoDocumentoGed(_appSettings, propostaDocumento.NumeroProposta, propostaDocumento.NomeArquivo);
             if (!File.Exists(caminhoGed))
             {
                 _logger.LogWarning("Arquivo não encontrado localmente: {Caminho}.", caminhoGed);
