@@ -124,6 +124,8 @@ public class PadraoTests
             Assert.Equal(ex.Message, saida.Mensagem);
             Assert.Equal(ixteren.StatusCodeParceiro ?? 0, saida.StatusCodeParceiro);
             Assert.Equal(ixteren.ApiParceiro, saida.ToIxterenException().ApiParceiro);
+            var mapeada = new AutoMapper.MapperConfiguration(c => c.AddProfile<MappingProfile>()).CreateMapper().Map<OutputErrorApi>(ixteren);
+            Assert.Equal((saida.ApiParceiro, saida.Fase, saida.StatusCodeParceiro), (mapeada.ApiParceiro, mapeada.Fase, mapeada.StatusCodeParceiro ?? 0));
         }
     }
 
