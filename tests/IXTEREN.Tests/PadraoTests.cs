@@ -351,8 +351,9 @@ public class PadraoLogApiTests
             criar.ExecuteNonQuery();
         }
         var servico = new LogApiSqlite(conexao);
+        NLog.LogManager.Configuration = new NLog.Config.LoggingConfiguration();
+        ConfiguradorLogApi.Configurar(servico);
         var log = new GravaLog(servico, "maria");
-        log.ConfigureNLog("Teste.Consultar");
         log.GravarLogRequisicao("Teste.Consultar", "https://parceiro/consulta", "{\"cpf\":1}", 42, MetodosAPI.Post);
         log.GravarLogResposta("{\"ok\":true}", 200);
         log.GravarLogRequisicao("Outra.Regra", "https://parceiro/outra", "{}", 43);
