@@ -17,6 +17,7 @@ using IXTEREN.Padrao.Tipos;
 using IXTEREN.Padrao.Validators;
 using IXTEREN.Token.Infraestrutura;
 using Microsoft.Data.Sqlite;
+using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Hosting;
 using Microsoft.Extensions.Logging.Abstractions;
 using NLog.Targets;
@@ -377,5 +378,64 @@ public class PadraoLogApiTests
         Assert.Equal((2, 1, 1, "Unhealthy"), (saude.RegrasDeclaradas, saude.RegrasPersistidas, saude.TargetsConfigurados, saude.Status));
         Assert.Equal("ApiParceiroDeTeste.Cadastrar", Assert.Single(saude.RegrasNaoPersistidas));
         File.Delete(arquivo);
+    }
+}
+
+public class PadraoGedTests : IAsyncLifetime
+{
+    private readonly string _pasta = Directory.CreateTempSubdirectory().FullName;
+    private Microsoft.AspNetCore.Builder.WebApplication _stub;
+
+    public async Task InitializeAsync()
+    {
+        _stub = GedStub.GedStubApp.Criar(new[] { "--Porta=0", "--Pasta=" + _pasta, "--ApiKey=chave", "--Logging:LogLevel:Default=Warning" });
+        await _stub.StartAsync();
+    }
+
+    public async Task DisposeAsync()
+    {
+        await _stub.DisposeAsync();
+        Directory.Delete(_pasta, true);
+    }
+
+    // Como o programa o monta: configurações do ambiente (UrlApiGed, ApiKeyGed), IHttpClientFactory e GedService.
+    private static IGedService Ged(string url)
+    {
+        var settings = new BaseAppSettings { UrlApiGed = url, ApiKeyGed = "chave" };
+        return new ServiceCollection().AddLogging().AddHttpClient()
+            .AddSingleton<IAppSettings>(settings).AddSingleton<IConfigAmbiente>(settings)
+            .AddScoped<IGedService, GedService>()
+            .BuildServiceProvider().CreateScope().ServiceProvider.GetRequiredService<IGedService>();
+    }
+
+    [Fact] // P8
+    public async Task Ged_SalvaBaixaListaDeletaEChecaSaude()
+    {
+        var ged = Ged(_stub.Urls.First());
+        var req = new Padrao.GEDRequest { NumeroProposta = 42, NomeArquivoCompleto = "rg.pdf", ArquivoBase64 = Convert.ToBase64String(new byte[] { 1, 2, 3 }) };
+
+        Assert.True((await ged.SalvarDocumentoAsync(3, req)).Sucesso);
+        Assert.Equal(req.ArquivoBase64, (await ged.DownloadDocumentoAsync(3, req)).ArquivoBase64);
+        Assert.Equal("rg.pdf", Path.GetFileName(Assert.Single((await ged.DownloadTodosDocumentosAsync(3, req)).PathArquivos)));
+        Assert.True((await ged.DeletarDocumentoAsync(3, req)).Sucesso);
+        Assert.Empty((await ged.DownloadTodosDocumentosAsync(3, req)).PathArquivos);
+        Assert.Equal("Healthy", (await ged.HealthCheckAsync()).Status);
+    }
+
+    [Fact]
+    public async Task Ged_ErroDaApiViraExcecaoDoParceiro()
+    {
+        var req = new Padrao.GEDRequest { NumeroProposta = 1, NomeArquivoCompleto = "inexistente.pdf" };
+
+        var ex = await Assert.ThrowsAsync<ApiParceiroException>(() => Ged(_stub.Urls.First()).DownloadDocumentoAsync(3, req));
+        Assert.Equal(404, ex.StatusCodeParceiro);
+        Assert.Equal("GED", ex.ApiParceiro);
+        Assert.Contains("Documento não encontrado.", ex.Message);
+    }
+
+    [Fact]
+    public void Ged_SemUrlFalhaAoResolver()
+    {
+        Assert.Throws<InvalidOperationException>(() => Ged(" "));
     }
 }
