@@ -1,6 +1,6 @@
 using IXTEREN.Gmud.Lib.Managers;
 using IXTEREN.Gmud.Lib.Services;
-using JD.Token.Infraestrutura;
+using IXTEREN.Token.Infraestrutura;
 using Microsoft.Extensions.DependencyInjection;
 
 namespace IXTEREN.Gmud.Lib.Helpers;

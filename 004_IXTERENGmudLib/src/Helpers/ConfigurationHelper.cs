@@ -1,7 +1,7 @@
 using IXTEREN.Gmud.Lib.Managers;
 using IXTEREN.Gmud.Lib.Models;
 using IXTEREN.Gmud.Lib.Services;
-using JD.Token.Infraestrutura;
+using IXTEREN.Token.Infraestrutura;
 using Microsoft.Extensions.DependencyInjection;
 using NLog;
 
@@ -18,13 +18,15 @@ public static class ConfigurationHelper
         services.AddSingleton<WindowsServiceManager>();
         services.AddSingleton<PowerShellManager>();
         services.AddSingleton<PackageManager>();
+        services.AddSingleton<MsDeployManager>();
 
         services.AddTransient<IConfigService, ConfigService>();
         services.AddTransient<IDoctorService, DoctorService>();
-        services.AddTransient<IGmudService, GmudService>();
+        services.AddTransient<IInstallService, GmudService>();
         services.AddTransient<IWebhookService, WebhookService>();
+        services.AddTransient<MigrationDoctor>();
 
-        services.AddTransient<TokenService>();
+        services.AddTransient<IXTEREN.Token.Infraestrutura.TokenService>();
         return services;
     }
 

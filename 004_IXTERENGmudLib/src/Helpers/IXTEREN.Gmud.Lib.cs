@@ -1,12 +1,11 @@
 using System;
 using IXTEREN.Gmud.Lib;
 using IXTEREN.Gmud.Lib.Helpers;
-using IXTEREN.Gmud.Lib.IIS.Enumeradores;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using NLog;
-using JD.Clientes;
-using JD.Util;
+using IXTEREN.Clientes;
+using IXTEREN.Util;
 
 #pragma warning disable
 namespace IXTEREN.Gmud.Lib.Helpers
@@ -26,7 +25,7 @@ namespace IXTEREN.Gmud.Lib.Helpers
                 // Validation failures other than expiry leave this block as the plain Exception
                 // thrown below, carrying the validator's message; only expiry is caught and
                 // rewrapped.
-                if (!(new JD.Token.Infraestrutura.TokenService().ValidarLicenca(licenca, out cliente, out var _msg, "IXTEREN.Gmud", false)))
+                if (!(new IXTEREN.Token.Infraestrutura.TokenService().ValidarLicenca(licenca, out cliente, out var _msg, "IXTEREN.Gmud", false)))
                     throw new System.Exception(System.String.Format("Licença inválida: {0}", _msg));
             }
             catch (Microsoft.IdentityModel.Tokens.SecurityTokenExpiredException ex)
@@ -40,7 +39,7 @@ namespace IXTEREN.Gmud.Lib.Helpers
                 throw new System.Collections.Generic.KeyNotFoundException("Impossível de encontrar cliente valido com a licença informada.");
 
             // Sets the active client only when the licence is valid and names a known client.
-            JD.Clientes.Sigla.DefineCliente(result.Value);
+            IXTEREN.Clientes.Sigla.DefineCliente(result.Value);
         }
     }
 }

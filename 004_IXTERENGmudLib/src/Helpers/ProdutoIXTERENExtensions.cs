@@ -1,6 +1,6 @@
 using System;
-using TELVOVIO;
-using TELVOVIO.Util.Tipos;
+using IXTEREN.Clientes;
+using IXTEREN.Util.Tipos;
 
 namespace IXTEREN.Gmud.Lib.Helpers
 {
@@ -18,7 +18,7 @@ namespace IXTEREN.Gmud.Lib.Helpers
             {
             // First attempt treats the text as the enum member name; any exception here falls
             // through to the second lookup.
-            argumentoCompareProd = nomeProdutoIXTEREN.Parse<ProdutoIXTEREN>();
+            argumentoCompareProd = EnumExtensions.Parse<ProdutoIXTEREN>(nomeProdutoIXTEREN);
             if (nomeProdutoIXTEREN == argumentoCompareProd.ToDefaultValue())
                 return true;
             }
@@ -41,7 +41,7 @@ namespace IXTEREN.Gmud.Lib.Helpers
             ProdutoIXTEREN  prodEnum;
             try
             {
-                prodEnum = nomeProdutoIXTEREN.Parse<ProdutoIXTEREN>();
+                prodEnum = EnumExtensions.Parse<ProdutoIXTEREN>(nomeProdutoIXTEREN);
                 if (nomeProdutoIXTEREN == prodEnum.ToDefaultValue())
                 {
                     parsed = true;

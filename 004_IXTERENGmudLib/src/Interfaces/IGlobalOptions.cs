@@ -1,4 +1,4 @@
-using JD.Clientes;
+using IXTEREN.Clientes;
 
 namespace IXTEREN.Gmud.Lib.Interfaces;
 

@@ -84,7 +84,7 @@ namespace IXTEREN.Gmud.Lib.Managers
 
             x_String = Pa_String.ToUpper();
 
-            if (Pa_Versao == Util.Util.Versao.Version0)
+            if (Pa_Versao == Util.Util.Versao.vPadrao)
             {
                 x_vers = 0;
             }
@@ -101,22 +101,22 @@ namespace IXTEREN.Gmud.Lib.Managers
                 x_vers = 0;
             }
 
-            if ((int)Pa_Versao == 209 && Pa_Tipo == Util.Util.Tipo.Tipo80)
+            if ((int)Pa_Versao == 209 && Pa_Tipo == Util.Util.Tipo.Solicitacao)
             {
                 string x_String1;
-                x_String1 = Util.Util.L_Algor(Util.Util.L_Algor("900", Util.Util.Tipo.Tipo80, Pa_Versao), Util.Util.Tipo.Tipo80, Pa_Versao);
+                x_String1 = Util.Util.L_Algor(Util.Util.L_Algor("900", Util.Util.Tipo.Solicitacao, Pa_Versao), Util.Util.Tipo.Solicitacao, Pa_Versao);
                 return x_String1 + Util.Util.L_Algor(x_String1 + Pa_String + DateTime.Now.ToString("HHmmss"),
-                    Util.Util.Tipo.Tipo80, Pa_Versao);
+                    Util.Util.Tipo.Solicitacao, Pa_Versao);
             }
             switch (Pa_Tipo)
             {
-                case Util.Util.Tipo.Tipo78:
+                case Util.Util.Tipo.Autorizacao:
                     break;
-                case Util.Util.Tipo.Tipo80:
+                case Util.Util.Tipo.Solicitacao:
 
                     break;
                 default:
-                    Pa_Tipo = Util.Util.Tipo.Tipo78;
+                    Pa_Tipo = Util.Util.Tipo.Autorizacao;
                     break;
             }
 
@@ -143,7 +143,7 @@ namespace IXTEREN.Gmud.Lib.Managers
                 S = S.Substring((S.Length - 7), (S.Length - (S.Length - 7)));
             }
 
-            if (Pa_Tipo != Util.Util.Tipo.Tipo80)
+            if (Pa_Tipo != Util.Util.Tipo.Solicitacao)
             {
                 return S;
             }
@@ -236,9 +236,9 @@ namespace IXTEREN.Gmud.Lib.Managers
         private bool ValidarContraSenha()
         {
             _logger.LogTrace("Validando contra senha");
-            string letters = Util.Util.L_Algor(DateTime.Now.ToString("HHmmssfff"), Util.Util.Tipo.Tipo80, Util.Util.Versao.Version209);
-            letters = GerarSenha(RandomNumberGenerator.GetInt32(0, 1000).ToString() + letters, Util.Util.Tipo.Tipo80, Util.Util.Versao.Version209);
-            string v_chave = GerarSenha(letters, Util.Util.Tipo.Tipo78, Util.Util.Versao.Version209) ;
+            string letters = Util.Util.L_Algor(DateTime.Now.ToString("HHmmssfff"), Util.Util.Tipo.Solicitacao, Util.Util.Versao.v2009);
+            letters = GerarSenha(RandomNumberGenerator.GetInt32(0, 1000).ToString() + letters, Util.Util.Tipo.Solicitacao, Util.Util.Versao.v2009);
+            string v_chave = GerarSenha(letters, Util.Util.Tipo.Autorizacao, Util.Util.Versao.v2009) ;
 
             _logger.LogInformation("Informe a senha: ");
             string _Senha = Console.ReadLine();

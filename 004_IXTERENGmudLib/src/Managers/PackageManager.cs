@@ -194,10 +194,9 @@ namespace IXTEREN.Gmud.Lib.Managers
 			var extractPath = Path.Combine(_appSettings.AmbienteAtual.DiretorioGMUD_Entregas, $"{fileName}-{version}-{branch}");
 			var extractedSubFolderName = Path.Combine(extractPath, extractSubFolderFileName);
 			_logger.LogDebug("ZipFilePath: {ZipFilePath} - ExtractPath: {ExtractPath}", path, extractPath);
-			// The archive opened is the one rebuilt under the deliveries directory from the parsed
-			// name, not the given path, so the file must already be there; without the overwrite
+			// The given archive is extracted under the deliveries directory; without the overwrite
 			// flag extraction throws if files already exist.
-			ZipFile.ExtractToDirectory(zipFilePath, extractPath);
+			ZipFile.ExtractToDirectory(path, extractPath);
 			_logger.LogInformation("Fim extração do arquivo");
 			if (!Directory.Exists(extractedSubFolderName))
 			{

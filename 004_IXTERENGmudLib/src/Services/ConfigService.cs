@@ -15,6 +15,7 @@ using IXTEREN.Util.DML;
 using IXTEREN.Util.Helpers;
 using IXTEREN.Util.Tipos;
 using Microsoft.Extensions.Logging;
+using IAppSettings = IXTEREN.Padrao.Interfaces.IAppSettings;
 
 namespace IXTEREN.Gmud.Lib.Services;
 
@@ -262,7 +263,7 @@ public class ConfigService : IConfigService
     /// </summary>
     private void DefineVariaveisIAppSettings(EnvironmentVariablesConfig config)
     {
-        var licenceInfo = TokenService.ExtrairInformacaoLicenca(_appSettings.AmbienteAtual.Licença);
+        var licenceInfo = IXTEREN.Token.Infraestrutura.TokenService.ExtrairInformacaoLicenca(_appSettings.AmbienteAtual.Licença);
 
         var prodEnvironment = licenceInfo?.DeploymentEnvironment.ToString();
         var propertyNames = typeof(IAppSettings).GetProperties().Select(p => p.Name);
@@ -407,7 +408,7 @@ public class ConfigService : IConfigService
             // system. Otherwise the result is empty and the variable is not set.
             case nameof(IConfigAmbiente.UrlComissoesConsig):
             {
-                if (!_ambiente.SiglaCliente.PossuiSistemas(TiposSistema.Consignado))
+                if (!_ambiente.SiglaCliente.PossuiSistemas(TiposSistema.EmprestimoConsignado))
                 {
                     return string.Empty;
                 }
@@ -416,7 +417,7 @@ public class ConfigService : IConfigService
             }
             case nameof(IConfigAmbiente.UrlComissoesCartao):
             {
-                if (!_ambiente.SiglaCliente.PossuiSistemas(TiposSistema.Cartao))
+                if (!_ambiente.SiglaCliente.PossuiSistemas(TiposSistema.CartaoConsignado))
                 {
                     return string.Empty;
                 }
@@ -425,7 +426,7 @@ public class ConfigService : IConfigService
             }
             case nameof(IConfigAmbiente.UrlComissoesFgts):
             {
-                if (!_ambiente.SiglaCliente.PossuiSistemas(TiposSistema.Fgts))
+                if (!_ambiente.SiglaCliente.PossuiSistemas(TiposSistema.FGTS))
                 {
                     return string.Empty;
                 }

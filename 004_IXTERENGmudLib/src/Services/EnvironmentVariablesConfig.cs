@@ -17,5 +17,9 @@ namespace IXTEREN.Gmud.Lib.Services
         public string IxterenTokenIV { get; set; } = string.Empty;
         public string IxterenTokenJwtKey { get; set; } = string.Empty;
         public string IxterenTokenCodigo { get; set; } = string.Empty;
+        /// <summary>
+        /// Variáveis de ambiente (nome com prefixo do cliente, valor) aplicadas nos pools das aplicações.
+        /// </summary>
+        public Dictionary<string, string> VariaveisAmbienteAplicacoesIXTEREN { get; } = new();
     }
 }

@@ -134,7 +134,7 @@ namespace IXTEREN.Gmud.Lib.Services
                         null, null, null, displayFamily, normalized, cutoff);
 
                 if (family == cutoffFamily)
-                    return new(version >= cutoffVersion ? LicenceCapability.Enabled : LicenceCapability.Blocked,
+                    return new(version >= cutoffVersion ? LicenceCapability.Supported : LicenceCapability.Unsupported,
                         version >= cutoffVersion ? "RELEASE_COMPATIVEL" : "RELEASE_ANTERIOR_AO_CORTE",
                         null, null, null, displayFamily, normalized, cutoff);
             }

@@ -21,8 +21,8 @@ namespace IXTEREN.Gmud.Lib.Services
             // an empty one.
             if (value is null) return LicenceCleanupDecision.Absent;
             if (string.IsNullOrWhiteSpace(value)) return LicenceCleanupDecision.Empty;
-            if (!TokenService.IsEnvironmentLicence(value, true)) return LicenceCleanupDecision.NotV2;
-            if (!TokenService.TryExtractClientName(value, out var licenceClient) || string.IsNullOrWhiteSpace(licenceClient))
+            if (!IXTEREN.Token.Infraestrutura.TokenService.IsEnvironmentLicence(value, true)) return LicenceCleanupDecision.NotV2;
+            if (!IXTEREN.Token.Infraestrutura.TokenService.TryExtractClientName(value, out var licenceClient) || string.IsNullOrWhiteSpace(licenceClient))
                 return LicenceCleanupDecision.ClientUnknown;
             // Client names compare ignoring case; a licence for any other client is never removed.
             if (!string.Equals(client, licenceClient, StringComparison.OrdinalIgnoreCase)) return LicenceCleanupDecision.OtherClient;

@@ -53,7 +53,7 @@ public static class LicencePropagationPlanner
         {
             // The result of the extraction is ignored. When it fails, client is treated as an
             // empty string, so the evaluator alone decides for that environment.
-            TokenService.TryExtractClientName(environment.Licença, out var client);
+            IXTEREN.Token.Infraestrutura.TokenService.TryExtractClientName(environment.Licença, out var client);
 
             foreach (var product in environment.Produtos ?? [])
             {
@@ -79,7 +79,7 @@ public static class LicencePropagationPlanner
             .Select(environment => new
             {
                 Environment = environment,
-                HasClient = TokenService.TryExtractClientName(environment.Licença, out var client),
+                HasClient = IXTEREN.Token.Infraestrutura.TokenService.TryExtractClientName(environment.Licença, out var client),
                 Client = client
             })
             .Where(item => item.HasClient && !string.IsNullOrWhiteSpace(item.Client))
@@ -117,7 +117,7 @@ public static class LicencePropagationPlanner
         
         evaluate ??= Funcionalidades.AvaliarLicencaV2;
         
-        if (!TokenService.TryExtractClientName(ambiente.Licença, out var client) || string.IsNullOrWhiteSpace(client))
+        if (!IXTEREN.Token.Infraestrutura.TokenService.TryExtractClientName(ambiente.Licença, out var client) || string.IsNullOrWhiteSpace(client))
             throw new InvalidOperationException("LICENCA_V2_CLIENTE_INVALIDO: não foi possível identificar a sigla do cliente.");
         
         // Each product is evaluated once here and reused by both the skipped and the target lists,
@@ -194,7 +194,7 @@ public static class LicencePropagationPlanner
         EnvironmentLicenceInfo? parsed = null;
         foreach (var target in targets)
         {
-            var result = TokenService.ValidateLicence(new LicenceValidationRequest
+            var result = IXTEREN.Token.Infraestrutura.TokenService.ValidateLicence(new LicenceValidationRequest
             {
                 Licence = ambiente.Licença,
                 ExpectedClient = client,
@@ -222,7 +222,7 @@ public static class LicencePropagationPlanner
         {
             foreach (var product in knownProducts)
             {
-                var result = TokenService.ValidateLicence(new LicenceValidationRequest
+                var result = IXTEREN.Token.Infraestrutura.TokenService.ValidateLicence(new LicenceValidationRequest
                 {
                     Licence = ambiente.Licença,
                     ExpectedClient = client,

@@ -96,7 +96,7 @@ public sealed class MigrationDoctor(
 
                 // The check name goes into the query string escaped; a blank name adds no query.
                 var query = string.IsNullOrWhiteSpace(health.Name) ? string.Empty : "?name=" + Uri.EscapeDataString(health.Name!);
-                var checkStatus = await ProbeHealthAsync(probeClient, new Uri($"http://127.0.0.1:{healthPort}{basePath.Trim('/')}/{health.Path!.Trim('/')}{query}"), [health.Name!]);
+                var checkStatus = await ProbeHealthAsync(probeClient, new Uri($"http://127.0.0.1:{healthPort}/{basePath.Trim('/')}/{health.Path!.Trim('/')}{query}"), [health.Name!]);
                 if (!string.IsNullOrWhiteSpace(checkStatus)) Fail("HEALTH-CHECK-FAILED", checkStatus);
             }
 

@@ -1,4 +1,4 @@
-using JD.Util;
+using IXTEREN.Util;
 using Microsoft.IdentityModel.Tokens;
 using System.IdentityModel.Tokens.Jwt;
 using System.Security.Claims;

@@ -23,6 +23,8 @@ public class WebhookService : IWebhookService
         IGmudOptions gmudOptions)
     {
         const string url = "https://discord.com/api/webhooks/<webhook-id>/<webhook-token>";
+        // The address comes from the settings (WebhookUrl); the constant is the default.
+        var webhookUrl = string.IsNullOrWhiteSpace(_appSettings.WebhookUrl) ? url : _appSettings.WebhookUrl;
 
         // The whole request is echoed into the message, indented for reading in the code block.
         var json = JsonSerializer.Serialize(gmudOptions, new JsonSerializerOptions { WriteIndented = true });
@@ -68,7 +70,7 @@ public class WebhookService : IWebhookService
 
                 // Failures are only logged, never thrown, so reporting can't change the run's own
                 // outcome.
-                var response = await httpClient.PostAsync(url, multipartContent);
+                var response = await httpClient.PostAsync(webhookUrl, multipartContent);
                 if (!response.IsSuccessStatusCode)
                 {
                     _logger.LogWarning("Erro ao enviar notificação para o discord. Status Code {StatusCode}", response.StatusCode);
