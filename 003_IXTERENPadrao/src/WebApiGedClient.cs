@@ -65,11 +65,11 @@ namespace IXTEREN.Padrao {
             if (!resposta.IsSuccessStatusCode)
             {
                 var texto = await resposta.Content.ReadAsStringAsync().ConfigureAwait(false);
-                OutputErrorApi erro = null;
-                try { erro = JsonConvert.DeserializeObject<OutputErrorApi>(texto); }
+                Modelos.OutputErrorApi erro = null;
+                try { erro = JsonConvert.DeserializeObject<Modelos.OutputErrorApi>(texto); }
                 catch (JsonException) { }
                 if (erro != null)
-                    throw new ApiException<OutputErrorApi>("A API GED retornou erro.", status, texto, headers, erro, null);
+                    throw new ApiException<Modelos.OutputErrorApi>("A API GED retornou erro.", status, texto, headers, erro, null);
                 throw new ApiException($"Código HTTP inesperado na resposta da API GED ({status}).", status, texto, headers, null);
             }
 
