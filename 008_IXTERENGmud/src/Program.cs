@@ -16,6 +16,8 @@ using NLog.Config;
 using NLog.Extensions.Logging;
 using NLog.Targets;
 
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("IXTEREN.Tests")]
+
 namespace IXTEREN.Gmud;
 
 /// <summary>
@@ -94,10 +96,10 @@ public static class Program
         });
     }
 
-    internal static ServiceProvider CriarServicos(AppSettings appSettings) =>
+    internal static ServiceProvider CriarServicos(AppSettings appSettings, IUserInputService entrada = null) =>
         new ServiceCollection()
             .AddSingleton(appSettings)
-            .AddSingleton<IUserInputService, ConsoleUserInputService>()
+            .AddSingleton(entrada ?? new ConsoleUserInputService())
             .AddLogging(b => b.ClearProviders().SetMinimumLevel(Microsoft.Extensions.Logging.LogLevel.Trace).AddNLog())
             .AddGmudServices()
             .BuildServiceProvider();

@@ -150,3 +150,278 @@ namespace IXTEREN.Tests
         }
     }
 }
+
+namespace IXTEREN.Tests
+{
+    using System.IO.Compression;
+    using System.Net;
+    using System.Net.Sockets;
+    using System.Reflection;
+    using System.Reflection.Emit;
+    using System.Text.Json;
+    using CommandLine;
+    using IXTEREN.Gmud;
+    using IXTEREN.Gmud.Lib.Interfaces;
+    using IXTEREN.Gmud.Lib.Managers;
+    using Microsoft.Extensions.DependencyInjection;
+
+    // Variáveis de ambiente (IIS, robocopy, chave da API) e o cliente ativo são do processo: sem paralelismo.
+    [CollectionDefinition(nameof(GmudCenario), DisableParallelization = true)]
+    public class GmudColecao { }
+
+    /// <summary>Ambiente HML feito à mão numa pasta temporária, carregado e ligado como o IXTEREN.GMUD faz.</summary>
+    internal sealed class GmudCenario
+    {
+        public readonly string Raiz = Directory.CreateTempSubdirectory("gmud").FullName;
+        public string P(string nome) => Path.Combine(Raiz, nome);
+        public string IisXml => File.ReadAllText(P("iis.xml"));
+
+        public GmudCenario(string pools = "", string sites = "")
+        {
+            Environment.SetEnvironmentVariable("IXTEREN_IIS_STUB_FILE", P("iis.xml"));
+            var pasta = AppContext.BaseDirectory;
+            while (!File.Exists(Path.Combine(pasta, "stubs", "robocopy"))) pasta = Path.GetDirectoryName(pasta);
+            Environment.SetEnvironmentVariable("IXTEREN_ROBOCOPY_PATH", Path.Combine(pasta, "stubs", "robocopy"));
+            File.WriteAllText(P("iis.xml"), $"<configuration><system.applicationHost><applicationPools>{pools}</applicationPools><sites>{sites}</sites></system.applicationHost></configuration>");
+        }
+
+        public string Settings(int porta = 0, string webhook = null)
+        {
+            File.WriteAllText(P("appsettings.json"), JsonSerializer.Serialize(new
+            {
+                WebhookUrl = webhook,
+                Ambientes = new[] { new {
+                    Nome = "HML", Licença = TokenLicencas.V2("BRARENIX"), Dominio = "hml.exemplo.local",
+                    DiretorioUDLs = P("udls"), DiretorioJDSQL = P("jdsql"), DiretorioGMUD_Entregas = P("entregas"), DiretorioGMUD_Backup = P("backup"),
+                    UsuarioDB = "userdb_hml", UsuarioAplicacoes = "userapp_hml",
+                    Produtos = new object[] {
+                        new { Produto = "Acesso", IisPool = "Acesso_HML", DiretorioApp = P("Acesso"), Porta = porta },
+                        new { Produto = "ApiAcesso", IisPool = "ApiAcesso_HML", DiretorioApp = P("ApiAcesso") },
+                        new { Produto = "WebApp", IisPool = "WebApp_HML", DiretorioApp = P("WebApp") } } } }
+            }));
+            return P("appsettings.json");
+        }
+
+        public ServiceProvider Servicos(int porta = 0, string webhook = null)
+            => IXTEREN.Gmud.Program.CriarServicos(IXTEREN.Gmud.Program.CarregarAppSettings(Settings(porta, webhook)), new Respostas());
+
+        public static T Opcoes<T>(params string[] args)
+            => (T)((Parsed<object>)Parser.Default.ParseArguments<GmudOptions, ConfigVerbOptions, DoctorOptions>(args)).Value;
+
+        /// <summary>Assembly com o nome e a versão de produto que o FileVersionInfo lê.</summary>
+        public static void Artefato(string arquivo, string produto, string versao)
+        {
+            var ab = new PersistedAssemblyBuilder(new AssemblyName(produto), typeof(object).Assembly);
+            foreach (var tipo in new[] { typeof(AssemblyProductAttribute), typeof(AssemblyFileVersionAttribute), typeof(AssemblyInformationalVersionAttribute) })
+                ab.SetCustomAttribute(new CustomAttributeBuilder(tipo.GetConstructor([typeof(string)])!, [tipo == typeof(AssemblyProductAttribute) ? produto : versao]));
+            ab.DefineDynamicModule(produto);
+            Directory.CreateDirectory(Path.GetDirectoryName(arquivo)!);
+            ab.Save(arquivo);
+        }
+
+        public static int PortaLivre()
+        {
+            var l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            var porta = ((IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            return porta;
+        }
+
+        /// <summary>Responde "S" a toda pergunta (senhas e confirmações).</summary>
+        private sealed class Respostas : IUserInputService
+        {
+            public string GetInput(string prompt) => "S";
+            public string GetValidPath(string prompt) => "S";
+            public string GetRequiredInput(string prompt) => "S";
+            public string GetMaskedInput(string prompt, bool required = true, char mask = '*') => "S";
+        }
+    }
+
+    // G1: gmud — a licença recusa primeiro e o relatório vai ao webhook; atrás dela, pasta e .zip instalados
+    [Collection(nameof(GmudCenario))]
+    public class GmudInstalacaoTests
+    {
+        [Fact]
+        public async Task LicencaRecusaEWebhookRecebeORelatorio()
+        {
+            var cenario = new GmudCenario();
+            var porta = GmudCenario.PortaLivre();
+            using var ouvinte = new HttpListener { Prefixes = { $"http://127.0.0.1:{porta}/" } };
+            ouvinte.Start();
+            var recebido = ouvinte.GetContextAsync().ContinueWith(t =>
+            {
+                var corpo = new StreamReader(t.Result.Request.InputStream).ReadToEnd();
+                t.Result.Response.Close();
+                return (t.Result.Request.ContentType, corpo);
+            });
+            using var sp = cenario.Servicos(webhook: $"http://127.0.0.1:{porta}/hook");
+
+            var codigo = await IXTEREN.Gmud.Program.Gmud(sp, GmudCenario.Opcoes<GmudOptions>("gmud", "-p", cenario.P("WebApp-BRARENIX-v1.2.3.4-HML")));
+
+            var (tipo, corpo) = await recebido;
+            Assert.Equal(1, codigo);
+            Assert.StartsWith("multipart/form-data", tipo);
+            Assert.Contains("name=payload_json", corpo);
+            Assert.Contains("GMUD Ambiente - HML", corpo);
+            Assert.Contains("filename=logs.txt", corpo);
+        }
+
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void PacoteValidadoCopiadoComBackupPoolEJdSql(bool zip)
+        {
+            var cenario = new GmudCenario(pools: "<add name=\"WebApp_HML\" />");
+            using var sp = cenario.Servicos();
+            var pacote = Path.Combine(cenario.P("pacote"), "WebApp-BRARENIX-v1.2.3.4-HML");
+            GmudCenario.Artefato(Path.Combine(pacote, "bin", "WebApp.dll"), "WebApp", "1.2.3.4");
+            File.WriteAllText(Path.Combine(pacote, "novo.txt"), "novo");
+            GmudCenario.Artefato(Path.Combine(cenario.P("WebApp"), "bin", "WebApp.dll"), "WebApp", "1.0.0.0");
+            File.WriteAllText(Path.Combine(cenario.P("WebApp"), "Web.config"), "<configuration />");
+            var jdsql = Directory.CreateDirectory(cenario.P("jdsql")).FullName;
+            File.WriteAllText(Path.Combine(jdsql, "JD.SQL.exe"), "#!/bin/sh\necho \"$@\" >> args.txt\n");
+            File.SetUnixFileMode(Path.Combine(jdsql, "JD.SQL.exe"), (UnixFileMode)Convert.ToInt32("755", 8));
+            var arquivoZip = cenario.P("WebApp-1.2.3.4-HML.zip");
+            if (zip) ZipFile.CreateFromDirectory(cenario.P("pacote"), arquivoZip);
+
+            // Como o GmudService faz depois da licença.
+            var pm = sp.GetRequiredService<PackageManager>();
+            pm.SetInstallOptions(GmudCenario.Opcoes<GmudOptions>("gmud", "-p", zip ? arquivoZip : pacote));
+            sp.GetRequiredService<AppSettings>().Ambientes.SetAmbienteAtual("HML");
+            var (dir, produto) = zip ? pm.ValidateZipFileAndExtractPackage(arquivoZip) : pm.ValidateDirectory(pacote);
+
+            Assert.True(pm.Install(dir, produto!.Value));
+            var bin = Path.Combine(cenario.P("WebApp"), "bin");
+            Assert.Equal("1.2.3.4", System.Diagnostics.FileVersionInfo.GetVersionInfo(Path.Combine(bin, "WebApp.dll")).FileVersion);
+            Assert.True(File.Exists(Path.Combine(cenario.P("WebApp"), "novo.txt")));
+            Assert.Single(Directory.GetFiles(cenario.P("backup"), "WebApp-1.0.0.0_*.zip"));
+            Assert.Contains("name=\"WebApp_HML\" state=\"Started\"", cenario.IisXml);
+            Assert.Equal(new[] { "-N", "-A", "-I", "-R" }.Select(o => $"{o} {bin}"), File.ReadAllLines(Path.Combine(jdsql, "args.txt")));
+        }
+    }
+
+    // G2–G4: config — setup, variáveis de ambiente dos pools e hardening do site no IIS stand-in
+    [Collection(nameof(GmudCenario))]
+    public class GmudConfigTests
+    {
+        [Fact]
+        public void SetupCriaPastasAcessoIniEPools()
+        {
+            var cenario = new GmudCenario();
+            using var sp = cenario.Servicos();
+
+            Assert.Equal(0, IXTEREN.Gmud.Program.Config(sp, GmudCenario.Opcoes<ConfigVerbOptions>("config", "--setup", "--criar-pool")));
+
+            Assert.True(Directory.Exists(cenario.P("Acesso")) && Directory.Exists(cenario.P("entregas")));
+            var ini = File.ReadAllLines(Path.Combine(cenario.P("udls"), "ACESSO.ini"));
+            Assert.Equal("userdb_hml", IXTEREN.Util.FactoryUtil.CreateCriptografia("3DES").Descriptografar(ini[1]["USERNAME=".Length..]));
+            Assert.Contains("name=\"Acesso_HML\"", cenario.IisXml);
+            Assert.Contains("name=\"ApiAcesso_HML\"", cenario.IisXml);
+        }
+
+        [Fact]
+        public void VariaveisDefinidasListadasRenovadasERemovidas()
+        {
+            var cenario = new GmudCenario(pools: "<add name=\"Acesso_HML\" /><add name=\"ApiAcesso_HML\" />");
+            using var sp = cenario.Servicos();
+            var iis = sp.GetRequiredService<IisManager>();
+            int Config(string opcao) => IXTEREN.Gmud.Program.Config(sp, GmudCenario.Opcoes<ConfigVerbOptions>("config", opcao));
+
+            Assert.Equal(0, Config("--set-env-vars"));
+            var chave = iis.GetApplicationPoolEnvironmentVariable("Acesso_HML", "IXTEREN_TOKEN_KEY");
+            Assert.Equal("https://hml.exemplo.local/Acesso/", iis.GetApplicationPoolEnvironmentVariable("Acesso_HML", "LANLALOR_BRARENIX__URL_AcessoConsig"));
+            Assert.Equal(0, Config("--list-env-vars"));
+            Assert.Equal(0, Config("--renew-keys"));
+            Assert.NotEqual(chave, iis.GetApplicationPoolEnvironmentVariable("ApiAcesso_HML", "IXTEREN_TOKEN_KEY"));
+            Assert.Equal(0, Config("--remove-env-vars"));
+            Assert.DoesNotContain("IXTEREN_TOKEN", cenario.IisXml);
+        }
+
+        [Fact]
+        public void HardeningSimuladoAplicadoELido()
+        {
+            var cenario = new GmudCenario(sites: "<site name=\"Site HML\" id=\"1\" />");
+            using var sp = cenario.Servicos();
+            int Config(params string[] args) => IXTEREN.Gmud.Program.Config(sp, GmudCenario.Opcoes<ConfigVerbOptions>(["config", "--secure-server", .. args]));
+            var antes = cenario.IisXml;
+
+            Assert.Throws<ArgumentException>(() => Config());
+            Assert.Equal(0, Config("--iis-site", "Site HML", "--dry-run"));
+            Assert.Equal(antes, cenario.IisXml);
+            Assert.Equal(0, Config("--iis-site", "Site HML", "--hsts-max-age", "600"));
+            Assert.Equal(0, Config("--iis-site", "Site HML", "--secure-status"));
+            var status = sp.GetRequiredService<IisManager>().ConfigureSecurity(new IisSecurityOptions { SiteName = "Site HML", StatusOnly = true });
+            Assert.True(status.HstsEnabled && status.TraceMethodDenied);
+            Assert.Equal(TimeSpan.FromSeconds(600), status.HstsMaxAge);
+            Assert.Equal("SAMEORIGIN", status.XFrameOptions);
+        }
+    }
+
+    // G5–G6: doctor — configurações, varredura, licença, conversão, produtos e diagnóstico de migração
+    [Collection(nameof(GmudCenario))]
+    public class GmudDoctorTests
+    {
+        [Fact]
+        public async Task DoctorValidaEscaneiaConverteERecusaALicenca()
+        {
+            var cenario = new GmudCenario();
+            using var sp = cenario.Servicos();
+            Task<int> Doctor(params string[] args) => IXTEREN.Gmud.Program.Doctor(sp, GmudCenario.Opcoes<DoctorOptions>(["doctor", .. args]));
+            File.WriteAllText(cenario.P("sem-jdsql.json"), File.ReadAllText(cenario.P("appsettings.json")).Replace("\"DiretorioJDSQL\"", "\"Outro\""));
+            GmudCenario.Artefato(Path.Combine(cenario.P("Acesso"), "Acesso.exe"), "Acesso", "2.0.0.0");
+            File.WriteAllText(cenario.P("antigo.json"), "{\"Nome\":\"PRD\",\"DiretorioUDLs\":\"/u\",\"DiretorioAcesso\":\"/a\",\"IisPoolAcesso\":\"Acesso_PRD\"}");
+
+            Assert.Equal(0, await Doctor("--validate-appSettings", "--path", cenario.P("appsettings.json")));
+            Assert.Equal(1, await Doctor("--validate-appSettings", "--path", cenario.P("sem-jdsql.json")));
+            Assert.Equal(1, await Doctor("--licenca"));
+            Assert.Equal(0, await Doctor("--scan", "--list-produtos"));
+            Assert.Equal(0, await Doctor("--convert-appSettings", "--path", cenario.P("antigo.json")));
+            var convertido = IXTEREN.Gmud.Program.CarregarAppSettings(cenario.P("antigo.json")).Ambientes.Single();
+            Assert.Equal(("PRD", "Acesso", "/a", "Acesso_PRD"), (convertido.Nome, convertido.Produtos.Single().Produto, convertido.Produtos[0].DiretorioApp, convertido.Produtos[0].IisPool));
+        }
+
+        [Fact]
+        public async Task MigracaoResponde0Online1VersaoVelha2Pendente()
+        {
+            var cenario = new GmudCenario();
+            var porta = GmudCenario.PortaLivre();
+            using var sp = cenario.Servicos(porta);
+            GmudCenario.Artefato(Path.Combine(cenario.P("Acesso"), "Acesso.exe"), "Acesso", "2.0.0.0");
+            string Matriz(string minima)
+            {
+                File.WriteAllText(cenario.P(minima), "{\"Feature\":\"reestruturacao-appacesso\",\"HealthPath\":\"health\",\"Artifacts\":[{\"Product\":\"Acesso\",\"Artifact\":\"Acesso.exe\",\"MinimumVersion\":\"" + minima
+                    + "\"}],\"HealthChecks\":[{\"Name\":\"db\",\"Product\":\"Acesso\",\"Path\":\"health\"}]}");
+                return cenario.P(minima);
+            }
+            using var ouvinte = new HttpListener { Prefixes = { $"http://127.0.0.1:{porta}/" } };
+            ouvinte.Start();
+            var respondendo = Task.Run(async () =>
+            {
+                while (ouvinte.IsListening)
+                {
+                    var c = await ouvinte.GetContextAsync();
+                    var json = c.Request.Url!.AbsolutePath.EndsWith("status-snapshot")
+                        ? $"{{\"scope\":\"HML\",\"version\":\"7\",\"rules\":[{{\"ruleKey\":\"acesso.login\",\"level\":2}}]}}"
+                        : "{\"status\":\"Healthy\",\"checks\":[{\"key\":\"db\",\"status\":\"Healthy\"}]}";
+                    c.Response.ContentType = "application/json";
+                    await c.Response.OutputStream.WriteAsync(System.Text.Encoding.UTF8.GetBytes(json));
+                    c.Response.Close();
+                }
+            });
+            Task<int> Doctor(params string[] args) => IXTEREN.Gmud.Program.Doctor(sp, GmudCenario.Opcoes<DoctorOptions>(["doctor", "--migration", "reestruturacao-appacesso", .. args]));
+            Environment.SetEnvironmentVariable("IXTEREN_ACESSO_GMUD_API_KEY", "chave-local");
+            try
+            {
+                Assert.Equal(0, await Doctor("--requirements", Matriz("1.0.0.0"), "--online", "--scope", "HML"));
+                Assert.Equal(1, await Doctor("--requirements", Matriz("3.0.0.0"), "--online", "--scope", "HML"));
+                Assert.Equal(2, await Doctor("--requirements", Matriz("1.0.0.0")));
+                Assert.Equal(2, await Doctor());
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("IXTEREN_ACESSO_GMUD_API_KEY", null);
+            }
+        }
+    }
+}
