@@ -16,8 +16,6 @@ using NLog.Config;
 using NLog.Extensions.Logging;
 using NLog.Targets;
 
-[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("IXTEREN.Tests")]
-
 namespace IXTEREN.Gmud;
 
 /// <summary>

@@ -8,9 +8,6 @@ using Microsoft.Extensions.Logging;
 using System.Diagnostics;
 using System.IO.Compression;
 
-// GenerateAssemblyInfo is off, so the csproj InternalsVisibleTo item emits nothing.
-[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("IXTEREN.Tests")]
-
 namespace IXTEREN.Gmud.Lib.Managers
 {
 	/// <summary>
