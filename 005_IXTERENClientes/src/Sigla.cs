@@ -955,7 +955,6 @@ namespace IXTEREN.Clientes
             Calsalin,
             CLIENTE1,
             CLIENTE2,
-            CLIENTE3,
             CLIENTE3_1,
             CLIENTE4,
             CLIENTE5,

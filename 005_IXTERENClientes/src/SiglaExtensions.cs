@@ -33,10 +33,6 @@ namespace IXTEREN.Clientes
             TiposSistema.EmprestimoConsignado => cliente.PossuiProduto(ProdutoIXTEREN.FrontConsignado) || cliente.PossuiProduto(ProdutoIXTEREN.BackConsignado),
             TiposSistema.CartaoConsignado => cliente.PossuiProduto(ProdutoIXTEREN.FrontCartao) || cliente.PossuiProduto(ProdutoIXTEREN.BackCartao),
             TiposSistema.FGTS => cliente.PossuiProduto(ProdutoIXTEREN.FrontFGTS) || cliente.PossuiProduto(ProdutoIXTEREN.BackFGTS),
-            TiposSistema.Comissoes => cliente.PossuiProduto(ProdutoIXTEREN.Comissoes),
-            TiposSistema.Contabil => cliente.PossuiProduto(ProdutoIXTEREN.Contabil),
-            TiposSistema.Acesso => cliente.PossuiProduto(ProdutoIXTEREN.Acesso),
-            TiposSistema.BackOffice => cliente.PossuiProduto(ProdutoIXTEREN.BackOffice),
             _ => false
         };
 

@@ -39,7 +39,6 @@ public class TokenService
 
     public static LicenceValidationResult ValidateLicence(LicenceValidationRequest request)
     {
-        if (request == null) throw new ArgumentNullException(nameof(request));
         if (string.IsNullOrWhiteSpace(request.Licence)) return LicenceValidationResult.Invalid(LicenceValidationStatus.Missing);
         JwtSecurityToken lido = Ler(request.Licence);
         if (lido == null) return LicenceValidationResult.Invalid(LicenceValidationStatus.Malformed);

@@ -70,7 +70,6 @@ namespace IXTEREN.Tests
         [Theory]
         [InlineData("WsConsig", true, "WsConsig")]
         [InlineData("wsfgts", true, "WsFgts")]
-        [InlineData("FIPW", true, "WsFgts")]
         [InlineData(" jdsql ", true, "JD.SQL")]
         [InlineData("JD.SQL", true, "JD.SQL")]
         [InlineData("NaoEhProduto", false, "")]

@@ -109,7 +109,7 @@ namespace IXTEREN.Tests
         public void AplicaSnapshotMantemNoNotModifiedERegistraFalha()
         {
             var provedor = new LogApiRuleStateProvider();
-            var v1 = new LogApiConfigurationSnapshot("v1", T0, new[] { new LogApiRuleConfiguration("Proposta.Consultar", true, 2) });
+            var v1 = new LogApiConfigurationSnapshot("v1", T0, new[] { new LogApiRuleConfiguration(null, "Proposta.Consultar", true, 2) });
 
             Assert.True(provedor.Apply(v1, T0.AddMinutes(1)));
             Assert.False(provedor.Apply(new LogApiConfigurationSnapshot("v1", T0, Array.Empty<LogApiRuleConfiguration>()), T0.AddMinutes(2)));

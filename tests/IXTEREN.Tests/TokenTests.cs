@@ -22,6 +22,7 @@ namespace IXTEREN.Tests
         [InlineData("branco", LicenceValidationStatus.Missing, false)]
         [InlineData("malformada", LicenceValidationStatus.Malformed, false)]
         [InlineData("legada", LicenceValidationStatus.UnsupportedVersion, true)]
+        [InlineData("legada-permitida", LicenceValidationStatus.InvalidSignature, true)]
         [InlineData("v2", LicenceValidationStatus.InvalidSignature, false)]
         [InlineData("v2-sem-kid", LicenceValidationStatus.InvalidSignature, false)]
         [InlineData("v3", LicenceValidationStatus.UnsupportedVersion, false)]
@@ -31,26 +32,18 @@ namespace IXTEREN.Tests
             {
                 "branco" => "  ",
                 "malformada" => "não-é-uma-licença",
-                "legada" => TokenLicencas.Legada,
+                "legada" or "legada-permitida" => TokenLicencas.Legada,
                 "v2" => TokenLicencas.V2(),
                 "v2-sem-kid" => TokenLicencas.Jwt("{\"alg\":\"HS256\",\"typ\":\"JWT\"}", "{\"ver\":2,\"client\":\"talvetec\"}"),
                 _ => TokenLicencas.Jwt(TokenLicencas.HeaderV2, "{\"ver\":3,\"client\":\"talvetec\"}")
             };
 
-            var result = TokenService.ValidateLicence(new LicenceValidationRequest { Licence = licenca, ExpectedClient = "TALVETEC", ExpectedProduct = "WsConsig" });
+            var result = TokenService.ValidateLicence(new LicenceValidationRequest { Licence = licenca, ExpectedClient = "TALVETEC", ExpectedProduct = "WsConsig", AllowLegacyV1 = caso == "legada-permitida" });
 
             Assert.Equal(esperado, result.Status);
             Assert.False(result.IsValid);
             Assert.Null(result.Licence);
             Assert.Equal(legado, result.LegacyContract);
-        }
-
-        [Fact]
-        public void LegadaPermitidaAindaSemChaveParaConferir()
-        {
-            var result = TokenService.ValidateLicence(new LicenceValidationRequest { Licence = TokenLicencas.Legada, AllowLegacyV1 = true });
-            Assert.Equal(LicenceValidationStatus.InvalidSignature, result.Status);
-            Assert.True(result.LegacyContract);
         }
 
         [Fact]

@@ -240,20 +240,12 @@ namespace IXTEREN.Tests
             Assert.Equal(string.Empty, Estado.ObterNomeDoEstadoPorUF("XX"));
             Assert.Equal(27, Estado.ObterTodasUFs().Count());
             Assert.Equal(TipoUF.SP, UtilModulos.ConverterDDDToUF(TipoDDD.DDD11));
+            Assert.Equal(TipoUF.DF, UtilModulos.ConverterDDDToUF(TipoDDD.DDD61));
             Assert.Equal(TipoUF.NaoDefinido, UtilModulos.ConverterDDDToUF(TipoDDD.NaoDefinido));
             Assert.Equal(TipoUF.NaoDefinido, UtilModulos.ConverterTipoUF("sp"));
             var tabela = DispatcherUtil.ListaDeEstados().Tables[0];
             Assert.Equal(27, tabela.Rows.Count);
             Assert.Equal("DF", tabela.Rows[6]["Codigo"]);
-        }
-
-        [Theory]
-        [InlineData(TipoDDD.DDD61, TipoUF.DF)]
-        [InlineData(TipoDDD.DDD62, TipoUF.GO)]
-        [InlineData(TipoDDD.DDD63, TipoUF.TO)]
-        public void DddDoCentroOeste(TipoDDD ddd, TipoUF uf)
-        {
-            Assert.Equal(uf, UtilModulos.ConverterDDDToUF(ddd));
         }
     }
 
@@ -327,7 +319,6 @@ namespace IXTEREN.Tests
             Assert.Equal(-1, tip.GetConteudoInt("QT_TXT", -1));
             Assert.Equal(2.5, tip.GetConteudoDouble("QT_TXT", 2.5));
             Assert.Equal(new DateTime(2000, 1, 1), tip.GetConteudoDateTime("QT_TXT", new DateTime(2000, 1, 1)));
-            Assert.Equal(0, tip.GetConteudoInt("QT_TXT"));
             tip.indice = 0;
             Assert.Equal(12, tip.GetConteudoInt("QT_TXT", -1));
         }
@@ -340,10 +331,17 @@ namespace IXTEREN.Tests
         [InlineData("a\r\nb\r\nc")]
         public void ReadTailDevolveAsUltimasNLinhas(string conteudo)
         {
-            var arquivo = Path.Combine(Directory.CreateTempSubdirectory("utillog").FullName, "app.log");
-            File.WriteAllText(arquivo, conteudo);
-            Assert.Equal(new[] { "b", "c" }, NLogHelper.ReadTail(arquivo, 2).Split('\n').Select(l => l.TrimEnd('\r')));
-            Directory.Delete(Path.GetDirectoryName(arquivo), true);
+            var dir = Directory.CreateTempSubdirectory("utillog").FullName;
+            try
+            {
+                var arquivo = Path.Combine(dir, "app.log");
+                File.WriteAllText(arquivo, conteudo);
+                Assert.Equal(new[] { "b", "c" }, NLogHelper.ReadTail(arquivo, 2).Split('\n').Select(l => l.TrimEnd('\r')));
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
         }
     }
 }

@@ -19,11 +19,6 @@ public static class LogApiRuleDiscovery
 
     public static IReadOnlyList<LogApiRuleMetadata> Discover(Assembly assembly)
     {
-        if (assembly == null)
-        {
-            throw new ArgumentNullException(nameof(assembly));
-        }
-
         Type[] tipos;
         try
         {
@@ -42,11 +37,6 @@ public static class LogApiRuleDiscovery
     /// </summary>
     public static IReadOnlyList<LogApiRuleMetadata> Discover(IEnumerable<Type> types)
     {
-        if (types == null)
-        {
-            throw new ArgumentNullException(nameof(types));
-        }
-
         var regras = new List<LogApiRuleMetadata>();
         var chaves = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
         foreach (var type in types.Where(type => type != null && type.IsClass))

@@ -10,11 +10,5 @@ public interface ILogApiApplicationContext
 {
     string ApplicationId { get; }
 
-    string SystemName { get; }
-
-    ProdutoIXTEREN? Product { get; }
-
-    Sigla.Clientes? Client { get; }
-
     IReadOnlyCollection<IntegracaoAPI> AvailableIntegrations { get; }
 }

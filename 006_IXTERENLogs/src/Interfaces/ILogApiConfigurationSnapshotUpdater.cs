@@ -1,6 +1,3 @@
-using System;
-using IXTEREN.Logs.Models;
-
 namespace IXTEREN.Logs.Interfaces;
 
 /// <summary>
@@ -8,13 +5,4 @@ namespace IXTEREN.Logs.Interfaces;
 /// </summary>
 public interface ILogApiConfigurationSnapshotUpdater
 {
-    bool Apply(LogApiConfigurationSnapshot snapshot, DateTimeOffset refreshedAtUtc);
-
-    void RegisterNotModified(DateTimeOffset refreshedAtUtc);
-
-    void RegisterNotModified(string scope, DateTimeOffset refreshedAtUtc);
-
-    void RegisterFailure(DateTimeOffset failedAtUtc, string error);
-
-    void RegisterFailure(string scope, DateTimeOffset failedAtUtc, string error);
 }

@@ -1,5 +1,3 @@
-using System;
-
 namespace IXTEREN.Logs.Models;
 
 /// <summary>
@@ -8,25 +6,12 @@ namespace IXTEREN.Logs.Models;
 public sealed class LogApiRuleConfiguration
 {
     /// <summary>
-    /// Inicializa uma regra global (sem aplicação).
-    /// </summary>
-    public LogApiRuleConfiguration(string ruleKey, bool isEnabled, int level)
-        : this(null, ruleKey, isEnabled, level)
-    {
-    }
-
-    /// <summary>
     /// Inicializa uma regra; aplicação em branco ou nula torna a regra global.
     /// </summary>
     public LogApiRuleConfiguration(string applicationId, string ruleKey, bool isEnabled, int level)
     {
-        if (string.IsNullOrWhiteSpace(ruleKey))
-        {
-            throw new ArgumentException("A chave da regra de Log API deve ser informada.", nameof(ruleKey));
-        }
-
         ApplicationId = string.IsNullOrWhiteSpace(applicationId) ? null : applicationId.Trim();
-        RuleKey = ruleKey.Trim();
+        RuleKey = ruleKey;
         IsEnabled = isEnabled;
         Level = level;
     }

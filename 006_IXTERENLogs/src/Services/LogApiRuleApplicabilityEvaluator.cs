@@ -15,16 +15,6 @@ public sealed class LogApiRuleApplicabilityEvaluator
     /// </summary>
     public bool IsApplicable(LogApiRuleMetadata rule, ILogApiApplicationContext context, out string reason)
     {
-        if (rule == null)
-        {
-            throw new ArgumentNullException(nameof(rule));
-        }
-
-        if (context == null)
-        {
-            throw new ArgumentNullException(nameof(context));
-        }
-
         if (rule.Applications.Count > 0
             && !rule.Applications.Any(app => string.Equals(app?.Trim(), context.ApplicationId, StringComparison.OrdinalIgnoreCase)))
         {

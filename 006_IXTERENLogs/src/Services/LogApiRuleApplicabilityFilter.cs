@@ -14,16 +14,11 @@ public sealed class LogApiRuleApplicabilityFilter
 
     public LogApiRuleApplicabilityFilter(LogApiRuleApplicabilityEvaluator evaluator)
     {
-        _evaluator = evaluator ?? throw new ArgumentNullException(nameof(evaluator));
+        _evaluator = evaluator;
     }
 
     public LogApiRuleFilterResult Filter(IEnumerable<LogApiRuleMetadata> rules, ILogApiApplicationContext context)
     {
-        if (rules == null)
-        {
-            throw new ArgumentNullException(nameof(rules));
-        }
-
         var aplicaveis = new List<LogApiRuleMetadata>();
         var exclusoes = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
         foreach (var rule in rules)

@@ -16,16 +16,6 @@ public static class LogApiRuleConsistencyEvaluator
         IEnumerable<IRegraLogApi> declaredRules,
         IEnumerable<IRegraLogApi> configuredRules)
     {
-        if (declaredRules == null)
-        {
-            throw new ArgumentNullException(nameof(declaredRules));
-        }
-
-        if (configuredRules == null)
-        {
-            throw new ArgumentNullException(nameof(configuredRules));
-        }
-
         var declaradas = Endpoints(declaredRules).Distinct(StringComparer.OrdinalIgnoreCase).ToList();
         var gruposConfigurados = Endpoints(configuredRules).GroupBy(endpoint => endpoint, StringComparer.OrdinalIgnoreCase).ToList();
         var configuradas = gruposConfigurados.Select(grupo => grupo.Key).ToList();
