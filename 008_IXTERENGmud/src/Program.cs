@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Text.Json;
-using System.Text.Json.Serialization;
 using System.Threading.Tasks;
 using CommandLine;
 using IXTEREN.Gmud.Lib.Helpers;
@@ -89,8 +88,7 @@ public static class Program
         {
             PropertyNameCaseInsensitive = true,
             ReadCommentHandling = JsonCommentHandling.Skip,
-            AllowTrailingCommas = true,
-            Converters = { new JsonStringEnumConverter() }
+            AllowTrailingCommas = true
         });
     }
 

@@ -14,11 +14,11 @@ using System.Xml.Linq;
 
 namespace Microsoft.Web.Administration
 {
-    public enum ObjectState { Starting, Started, Stopping, Stopped, Unknown }
+    public enum ObjectState { Starting, Started, Stopped }
 
-    public enum ManagedPipelineMode { Integrated, Classic }
+    public enum ManagedPipelineMode { Integrated }
 
-    public enum ProcessModelIdentityType { LocalSystem, LocalService, NetworkService, SpecificUser, ApplicationPoolIdentity }
+    public enum ProcessModelIdentityType { SpecificUser }
 
     public sealed class ServerManager : IDisposable
     {
@@ -31,7 +31,7 @@ namespace Microsoft.Web.Administration
             Sites = new SiteCollection(Section(_document.Root, "system.applicationHost/sites"));
         }
 
-        public static string FilePath =>
+        private static string FilePath =>
             Environment.GetEnvironmentVariable("IXTEREN_IIS_STUB_FILE") is { Length: > 0 } path
                 ? path
                 : Path.Combine(Path.GetTempPath(), "IXTEREN.Gmud", "iis-stub.xml");
@@ -107,7 +107,7 @@ namespace Microsoft.Web.Administration
 
         /// <summary>
         /// Sem o esquema do IIS, o tipo vem do texto gravado: "true"/"false" voltam bool, números
-        /// int ou long; name e value são sempre texto.
+        /// int; name e value são sempre texto.
         /// </summary>
         public object GetAttributeValue(string attributeName)
         {
@@ -115,7 +115,6 @@ namespace Microsoft.Web.Administration
             if (text is null || attributeName is "name" or "value") return text;
             if (text is "true" or "false") return text == "true";
             if (int.TryParse(text, NumberStyles.None, CultureInfo.InvariantCulture, out var number) && number.ToString(CultureInfo.InvariantCulture) == text) return number;
-            if (long.TryParse(text, NumberStyles.None, CultureInfo.InvariantCulture, out var big) && big.ToString(CultureInfo.InvariantCulture) == text) return big;
             return text;
         }
 
@@ -204,13 +203,11 @@ namespace Microsoft.Web.Administration
 
         public string ManagedRuntimeVersion
         {
-            get => (string)Element.Attribute("managedRuntimeVersion");
             set => Element.SetAttributeValue("managedRuntimeVersion", value);
         }
 
         public ManagedPipelineMode ManagedPipelineMode
         {
-            get => Enum.TryParse<ManagedPipelineMode>((string)Element.Attribute("managedPipelineMode"), out var mode) ? mode : ManagedPipelineMode.Integrated;
             set => Element.SetAttributeValue("managedPipelineMode", value.ToString());
         }
 
@@ -236,19 +233,16 @@ namespace Microsoft.Web.Administration
 
         public ProcessModelIdentityType IdentityType
         {
-            get => Enum.TryParse<ProcessModelIdentityType>((string)Element.Attribute("identityType"), out var type) ? type : ProcessModelIdentityType.ApplicationPoolIdentity;
             set => Element.SetAttributeValue("identityType", value.ToString());
         }
 
         public string UserName
         {
-            get => (string)Element.Attribute("userName");
             set => Element.SetAttributeValue("userName", value);
         }
 
         public string Password
         {
-            get => (string)Element.Attribute("password");
             set => Element.SetAttributeValue("password", value);
         }
     }

@@ -170,7 +170,7 @@ namespace IXTEREN.Tests
     public class GmudColecao { }
 
     /// <summary>Ambiente HML feito à mão numa pasta temporária, carregado e ligado como o IXTEREN.GMUD faz.</summary>
-    internal sealed class GmudCenario
+    internal sealed class GmudCenario : IDisposable
     {
         public readonly string Raiz = Directory.CreateTempSubdirectory("gmud").FullName;
         public string P(string nome) => Path.Combine(Raiz, nome);
@@ -183,6 +183,13 @@ namespace IXTEREN.Tests
             while (!File.Exists(Path.Combine(pasta, "stubs", "robocopy"))) pasta = Path.GetDirectoryName(pasta);
             Environment.SetEnvironmentVariable("IXTEREN_ROBOCOPY_PATH", Path.Combine(pasta, "stubs", "robocopy"));
             File.WriteAllText(P("iis.xml"), $"<configuration><system.applicationHost><applicationPools>{pools}</applicationPools><sites>{sites}</sites></system.applicationHost></configuration>");
+        }
+
+        public void Dispose()
+        {
+            Environment.SetEnvironmentVariable("IXTEREN_IIS_STUB_FILE", null);
+            Environment.SetEnvironmentVariable("IXTEREN_ROBOCOPY_PATH", null);
+            Directory.Delete(Raiz, true);
         }
 
         public string Settings(int porta = 0, string webhook = null)
@@ -245,7 +252,7 @@ namespace IXTEREN.Tests
         [Fact]
         public async Task LicencaRecusaEWebhookRecebeORelatorio()
         {
-            var cenario = new GmudCenario();
+            using var cenario = new GmudCenario();
             var porta = GmudCenario.PortaLivre();
             using var ouvinte = new HttpListener { Prefixes = { $"http://127.0.0.1:{porta}/" } };
             ouvinte.Start();
@@ -272,7 +279,7 @@ namespace IXTEREN.Tests
         [InlineData(true)]
         public void PacoteValidadoCopiadoComBackupPoolEJdSql(bool zip)
         {
-            var cenario = new GmudCenario(pools: "<add name=\"WebApp_HML\" />");
+            using var cenario = new GmudCenario(pools: "<add name=\"WebApp_HML\" />");
             using var sp = cenario.Servicos();
             var pacote = Path.Combine(cenario.P("pacote"), "WebApp-BRARENIX-v1.2.3.4-HML");
             GmudCenario.Artefato(Path.Combine(pacote, "bin", "WebApp.dll"), "WebApp", "1.2.3.4");
@@ -308,7 +315,7 @@ namespace IXTEREN.Tests
         [Fact]
         public void SetupCriaPastasAcessoIniEPools()
         {
-            var cenario = new GmudCenario();
+            using var cenario = new GmudCenario();
             using var sp = cenario.Servicos();
 
             Assert.Equal(0, IXTEREN.Gmud.Program.Config(sp, GmudCenario.Opcoes<ConfigVerbOptions>("config", "--setup", "--criar-pool")));
@@ -323,7 +330,7 @@ namespace IXTEREN.Tests
         [Fact]
         public void VariaveisDefinidasListadasRenovadasERemovidas()
         {
-            var cenario = new GmudCenario(pools: "<add name=\"Acesso_HML\" /><add name=\"ApiAcesso_HML\" />");
+            using var cenario = new GmudCenario(pools: "<add name=\"Acesso_HML\" /><add name=\"ApiAcesso_HML\" />");
             using var sp = cenario.Servicos();
             var iis = sp.GetRequiredService<IisManager>();
             int Config(string opcao) => IXTEREN.Gmud.Program.Config(sp, GmudCenario.Opcoes<ConfigVerbOptions>("config", opcao));
@@ -341,7 +348,7 @@ namespace IXTEREN.Tests
         [Fact]
         public void HardeningSimuladoAplicadoELido()
         {
-            var cenario = new GmudCenario(sites: "<site name=\"Site HML\" id=\"1\" />");
+            using var cenario = new GmudCenario(sites: "<site name=\"Site HML\" id=\"1\" />");
             using var sp = cenario.Servicos();
             int Config(params string[] args) => IXTEREN.Gmud.Program.Config(sp, GmudCenario.Opcoes<ConfigVerbOptions>(["config", "--secure-server", .. args]));
             var antes = cenario.IisXml;
@@ -365,15 +372,20 @@ namespace IXTEREN.Tests
         [Fact]
         public async Task DoctorValidaEscaneiaConverteERecusaALicenca()
         {
-            var cenario = new GmudCenario();
+            using var cenario = new GmudCenario();
             using var sp = cenario.Servicos();
             Task<int> Doctor(params string[] args) => IXTEREN.Gmud.Program.Doctor(sp, GmudCenario.Opcoes<DoctorOptions>(["doctor", .. args]));
             File.WriteAllText(cenario.P("sem-jdsql.json"), File.ReadAllText(cenario.P("appsettings.json")).Replace("\"DiretorioJDSQL\"", "\"Outro\""));
             GmudCenario.Artefato(Path.Combine(cenario.P("Acesso"), "Acesso.exe"), "Acesso", "2.0.0.0");
             File.WriteAllText(cenario.P("antigo.json"), "{\"Nome\":\"PRD\",\"DiretorioUDLs\":\"/u\",\"DiretorioAcesso\":\"/a\",\"IisPoolAcesso\":\"Acesso_PRD\"}");
+            var r = cenario.Raiz;
+            File.WriteAllText(cenario.P("bpo.json"), JsonSerializer.Serialize(new { AppSettings = new { DiretorioUdls = r, DiretorioProcessamentoArquivos = r, DiretorioLog = r, DiretorioLogProcessamento = r, Produto = 1, GravaLog = "S", GravaLogProcessamento = "N" } }));
+            File.WriteAllText(cenario.P("bpo-sem-log.json"), File.ReadAllText(cenario.P("bpo.json")).Replace("\"GravaLog\"", "\"Outro\""));
 
             Assert.Equal(0, await Doctor("--validate-appSettings", "--path", cenario.P("appsettings.json")));
             Assert.Equal(1, await Doctor("--validate-appSettings", "--path", cenario.P("sem-jdsql.json")));
+            Assert.Equal(0, await Doctor("--validate-bpo-servicos", cenario.P("bpo.json")));
+            Assert.Equal(1, await Doctor("--validate-bpo-servicos", cenario.P("bpo-sem-log.json")));
             Assert.Equal(1, await Doctor("--licenca"));
             Assert.Equal(0, await Doctor("--scan", "--list-produtos"));
             Assert.Equal(0, await Doctor("--convert-appSettings", "--path", cenario.P("antigo.json")));
@@ -384,7 +396,7 @@ namespace IXTEREN.Tests
         [Fact]
         public async Task MigracaoResponde0Online1VersaoVelha2Pendente()
         {
-            var cenario = new GmudCenario();
+            using var cenario = new GmudCenario();
             var porta = GmudCenario.PortaLivre();
             using var sp = cenario.Servicos(porta);
             GmudCenario.Artefato(Path.Combine(cenario.P("Acesso"), "Acesso.exe"), "Acesso", "2.0.0.0");
@@ -401,9 +413,15 @@ namespace IXTEREN.Tests
                 while (ouvinte.IsListening)
                 {
                     var c = await ouvinte.GetContextAsync();
-                    var json = c.Request.Url!.AbsolutePath.EndsWith("status-snapshot")
-                        ? $"{{\"scope\":\"HML\",\"version\":\"7\",\"rules\":[{{\"ruleKey\":\"acesso.login\",\"level\":2}}]}}"
-                        : "{\"status\":\"Healthy\",\"checks\":[{\"key\":\"db\",\"status\":\"Healthy\"}]}";
+                    // Só as rotas exatas respondem: saúde geral (rota do JD.SQL), check do produto e snapshot.
+                    var json = c.Request.Url!.PathAndQuery switch
+                    {
+                        "/Acesso/configuracoes-ambiente/status-snapshot?scope=HML" => "{\"scope\":\"HML\",\"version\":\"7\",\"rules\":[{\"ruleKey\":\"acesso.login\",\"level\":2}]}",
+                        "/JD.SQL/health" or "/Acesso/health?name=db" => "{\"status\":\"Healthy\",\"checks\":[{\"key\":\"db\",\"status\":\"Healthy\"}]}",
+                        _ => null
+                    };
+                    c.Response.StatusCode = json is null ? 404 : 200;
+                    json ??= "";
                     c.Response.ContentType = "application/json";
                     await c.Response.OutputStream.WriteAsync(System.Text.Encoding.UTF8.GetBytes(json));
                     c.Response.Close();

@@ -24,7 +24,6 @@ public static class ConfigurationHelper
         services.AddTransient<IDoctorService, DoctorService>();
         services.AddTransient<IInstallService, GmudService>();
         services.AddTransient<IWebhookService, WebhookService>();
-        services.AddTransient<MigrationDoctor>();
 
         services.AddTransient<IXTEREN.Token.Infraestrutura.TokenService>();
         return services;

@@ -5,7 +5,6 @@ namespace IXTEREN.Gmud.Lib.Models;
 /// </summary>
 public class AppSettingsConfigInfo : IAppSettings
 {
-    public string Caminho { get; set; }
     public string DiretorioUdls { get; set; }
     public string DiretorioProcessamentoArquivos { get; set; }
     public string DiretorioLog { get; set; }

@@ -87,7 +87,7 @@ public sealed class MigrationDoctor(
                 var healthPort = healthProduct?.Porta ?? product?.Porta;
                 // A health check without its own path is rejected below even when the product
                 // route exists, because the URL needs both parts.
-                var basePath = !string.IsNullOrWhiteSpace(health.Path) ? health.Path! : healthProduct?.ProdutoIXTEREN.GetPath();
+                var basePath = healthProduct?.ProdutoIXTEREN.GetPath();
                 if (healthPort is null || string.IsNullOrWhiteSpace(basePath) || string.IsNullOrWhiteSpace(health.Path))
                 {
                     Fail("HEALTH-CHECK-REQ", $"Health check '{health.Name}' precisa de caminho e porta do produto '{health.Product}'.");
