@@ -235,8 +235,7 @@ namespace IXTEREN.Dados
         private void PreecherRetParameter(ref IDbCommand cmd, ref object[] pValor)
         {
             // Starts at 1 because index 0 is always the @RETCODINT return parameter added before
-            // the caller's parameters; output value i goes back to pValor[i - 1]. Callers that add
-            // @RETCODINT after their own parameters get each value shifted by one slot.
+            // the caller's parameters; output value i goes back to pValor[i - 1].
             for (int i = 1; i < cmd.Parameters.Count; i++)
             {
                 if (((IDataParameter)cmd.Parameters[i]).Direction != ParameterDirection.Input)

@@ -1,7 +1,7 @@
 namespace IXTEREN.Dados
 {
 	/// <summary>
-	/// Database client kind: Ole selects OleDb and SQL selects SqlClient; Estadual keeps the UDL's Provider.
+	/// Database client kind: Ole selects OleDb and SQL selects SqlClient.
 	/// </summary>
 	public enum tpCliDB
 	{

@@ -42,6 +42,7 @@ public class PadraoTests
         var ambiente = "Development-" + Guid.NewGuid().ToString("N");
         var arquivo = Path.Combine(AppContext.BaseDirectory, $"appsettings.{ambiente}.json");
         File.WriteAllText(arquivo, "{\"Chave\":\"arquivo\",\"Licence\":\"" + LicencaSemChave + "\"}");
+        var cliente = "P" + Guid.NewGuid().ToString("N")[..8].ToUpperInvariant();
         try
         {
             var builder = Host.CreateApplicationBuilder(new HostApplicationBuilderSettings { EnvironmentName = ambiente, DisableDefaults = true });
@@ -49,7 +50,6 @@ public class PadraoTests
             Assert.Equal(arquivo, caminho);
             Assert.Equal("arquivo", root["Chave"]);
 
-            var cliente = "P" + Guid.NewGuid().ToString("N")[..8].ToUpperInvariant();
             Environment.SetEnvironmentVariable($"LANLALOR_{cliente}__Chave", "ambiente");
             Assert.Equal("ambiente", builder.Configuration.LoadConfigurationFromEnvironment(cliente)["Chave"]);
 
@@ -65,6 +65,7 @@ public class PadraoTests
         finally
         {
             File.Delete(arquivo);
+            Environment.SetEnvironmentVariable($"LANLALOR_{cliente}__Chave", null);
         }
     }
 
@@ -73,12 +74,13 @@ public class PadraoTests
     {
         var cliente = "R" + Guid.NewGuid().ToString("N")[..8].ToUpperInvariant();
         var validador = new LicenceRuntimeValidator();
-        Environment.SetEnvironmentVariable(LicenceEnvironmentVariables.ClientVariable, null);
-        Assert.Equal(LicenceValidationStatus.EnvironmentVariableMissing, validador.Validate(cliente, "API").Status);
-
-        Environment.SetEnvironmentVariable(LicenceEnvironmentVariables.ClientVariable, cliente);
+        var clienteAnterior = Environment.GetEnvironmentVariable(LicenceEnvironmentVariables.ClientVariable);
         try
         {
+            Environment.SetEnvironmentVariable(LicenceEnvironmentVariables.ClientVariable, null);
+            Assert.Equal(LicenceValidationStatus.EnvironmentVariableMissing, validador.Validate(cliente, "API").Status);
+
+            Environment.SetEnvironmentVariable(LicenceEnvironmentVariables.ClientVariable, cliente);
             Assert.Equal(LicenceValidationStatus.InvalidClient, validador.Validate("OUTRO", "API").Status);
             Assert.Equal(LicenceValidationStatus.Missing, validador.Validate(cliente, "API").Status);
 
@@ -89,7 +91,7 @@ public class PadraoTests
         }
         finally
         {
-            Environment.SetEnvironmentVariable(LicenceEnvironmentVariables.ClientVariable, null);
+            Environment.SetEnvironmentVariable(LicenceEnvironmentVariables.ClientVariable, clienteAnterior);
             Environment.SetEnvironmentVariable(LicenceEnvironmentVariables.GetLicenceVariable(cliente), null);
         }
     }

@@ -8,7 +8,7 @@ namespace IXTEREN.Padrao.Interfaces
     /// <summary>
     /// API and webhook logging service, registered as transient.
     /// </summary>
-    public interface ILogApiService:ITransient, IXTEREN.Logs.Interfaces.ILogApiService
+    public interface ILogApiService:ITransient
     {
         void IncluirLogAPI(int numeroProposta, MetodosAPI metodoAPI, string loginUsuario, string origem, string xml);
 
@@ -73,8 +73,6 @@ namespace IXTEREN.Padrao.Interfaces
         void AtualizarRegras(IEnumerable<IRegraLogApi> pRegrasLogApi);
 
         IEnumerable<IRegraLogApi> ConsultarRegras();
-
-        IEnumerable<IXTEREN.Logs.Interfaces.IRegraLogApi> IXTEREN.Logs.Interfaces.ILogApiService.ConsultarRegras() => ConsultarRegras();
 
         IRegraLogApi ConsultarRegra(string nomeRegra);
     }

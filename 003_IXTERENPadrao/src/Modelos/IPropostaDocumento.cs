@@ -6,7 +6,7 @@ namespace IXTEREN.Padrao.Modelos
     /// Contract for a document attached to a loan proposal; the properties in the "Dados da Tela"
     /// region are the values shown on screen.
     /// </summary>
-    public interface IPropostaDocumento : Interfaces.IPropostaDocumento
+    public interface IPropostaDocumento
     {
         #region "Dados da Tela"
         int IDArquivo { get; set; }

@@ -194,7 +194,7 @@ namespace IXTEREN.Padrao.Servicos
                 throw new InternalServerErrorException("Propriedade DiretorioGED não preenchida.");
 
             // Gera caminho padrão baseado na proposta e nome do arquivo
-            var caminhoPadrao = Modelos.BaseAppSettingsExtensionMethods.CaminhoDocumentoGed(_appSettings, pNumeroProposta, pNomeArquivo);
+            var caminhoPadrao = _appSettings.CaminhoDocumentoGed(pNumeroProposta, pNomeArquivo);
 
             // Evita sobrescrever arquivo existente
             if (File.Exists(caminhoPadrao))
@@ -235,7 +235,7 @@ namespace IXTEREN.Padrao.Servicos
             if (propostaDocumento == null)
                 return false;
 
-            var caminhoGed = Modelos.BaseAppSettingsExtensionMethods.CaminhoDocumentoGed(_appSettings, propostaDocumento.NumeroProposta, propostaDocumento.NomeArquivo);
+            var caminhoGed = _appSettings.CaminhoDocumentoGed(propostaDocumento);
             if (!File.Exists(caminhoGed))
             {
                 _logger.LogWarning("Arquivo não encontrado localmente: {Caminho}.", caminhoGed);
