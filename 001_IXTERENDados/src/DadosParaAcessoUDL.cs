@@ -220,9 +220,7 @@ namespace IXTEREN.Dados
                 return string.Empty;
             }
 
-            // The TrustServerCertificate argument is never passed here, so it stays false on this
-            // path.
-            return UdlToStringConection(vNomeCompleto, UsuSenhaBase.Usuario(), UsuSenhaBase.Senha(), pRetiraProvider);
+            return UdlToStringConection(vNomeCompleto, UsuSenhaBase.Usuario(), UsuSenhaBase.Senha(), pRetiraProvider, (UsuSenhaBase as DadosAcessoIni)?.TrustServerCertificate == true);
         }
 
         // diretorio da udl armazenado pois a aplicacao podera acessar

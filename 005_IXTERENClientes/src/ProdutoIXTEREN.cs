@@ -4,7 +4,7 @@ namespace IXTEREN.Clientes
 {
     /// <summary>
     /// Produtos IXTEREN. O DefaultValue é o nome do produto (assembly/pacote), lido por ToDefaultValue e
-    /// pelos códigos de licença. Os nomes usados pela GMUD (JdSQL, BpoServicos, ApiGED, WsConsig, FIPW,
+    /// pelos códigos de licença. Os nomes usados pela GMUD (BackAcesso, JdSQL, BpoServicos, ApiGED, WsConsig, FIPW,
     /// ApiConsignado, Desconhecido) são o mesmo valor do membro anterior.
     /// </summary>
     public enum ProdutoIXTEREN
@@ -31,10 +31,11 @@ namespace IXTEREN.Clientes
         Contabil,
         [DefaultValue("AppContabil")]
         AppContabil,
+        // Declared before Acesso: with this order the value's name (ToString) is Acesso.
         [DefaultValue("Acesso")]
-        Acesso,
-        [DefaultValue("BackAcesso")]
-        BackAcesso,
+        BackAcesso = Acesso,
+        [DefaultValue("Acesso")]
+        Acesso = AppContabil + 1,
         [DefaultValue("AcessoCartao")]
         AcessoCartao,
         [DefaultValue("Consig")]

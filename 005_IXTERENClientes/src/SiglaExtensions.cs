@@ -15,7 +15,8 @@ namespace IXTEREN.Clientes
         /// <summary>Aceita o nome do membro (sem diferenciar maiúsculas); null quando não há cliente com esse nome.</summary>
         public static bool TryParseCliente(this string sigla, out Sigla.Clientes? cliente)
         {
-            cliente = Enum.TryParse(sigla?.Trim(), true, out Sigla.Clientes valor) && Enum.IsDefined(valor) ? valor : null;
+            var nome = Enum.GetNames<Sigla.Clientes>().FirstOrDefault(n => n.Equals(sigla?.Trim(), StringComparison.OrdinalIgnoreCase));
+            cliente = nome == null ? null : Enum.Parse<Sigla.Clientes>(nome);
             return cliente.HasValue;
         }
 

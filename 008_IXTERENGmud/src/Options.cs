@@ -126,7 +126,7 @@ public class DoctorOptions : GlobalOptions
     [Option("requirements", HelpText = "Matriz homologada da feature (json).")]
     public string Requirements { get; set; }
 
-    [Option("online", HelpText = "Consulta os health checks e o endpoint de status do ambiente.")]
+    [Option("online", HelpText = "Consulta também o endpoint de status do ambiente (os health checks rodam sem ela).")]
     public bool Online { get; set; }
 
     [Option("scope", Default = "", HelpText = "Escopo do snapshot de configuração.")]

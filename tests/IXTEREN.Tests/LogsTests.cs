@@ -68,17 +68,28 @@ namespace IXTEREN.Tests
                 comando.ExecuteNonQuery();
             }
 
-            LogConfigurator.ConfigureNLog(new LogApiServiceSqlite
+            // The base NLog.config logs everything to a file; the API logs must stay out of it.
+            var nlogConfig = Path.Combine(AppContext.BaseDirectory, "NLog.config");
+            File.WriteAllText(nlogConfig, $"<nlog><targets><target name='arquivo' type='File' fileName='{Path.Combine(Dir, "arquivo.log")}' layout='${{message}}' /></targets>"
+                + "<rules><logger name='*' minlevel='Trace' writeTo='arquivo' /></rules></nlog>");
+            try
             {
-                Banco = banco,
-                Regras = new IRegraLogApi[]
+                LogConfigurator.ConfigureNLog(new LogApiServiceSqlite
                 {
-                    new Regra { Endpoint = "Proposta.Consultar", Nivel = 2 },
-                    new Regra { Endpoint = "Proposta.Consultar", Nivel = 0 },
-                    new Regra { Endpoint = "Margem.Consultar", Nivel = 0 },
-                    new Regra { Endpoint = "", Nivel = 0 }
-                }
-            });
+                    Banco = banco,
+                    Regras = new IRegraLogApi[]
+                    {
+                        new Regra { Endpoint = "Proposta.Consultar", Nivel = 2 },
+                        new Regra { Endpoint = "Proposta.Consultar", Nivel = 0 },
+                        new Regra { Endpoint = "Margem.Consultar", Nivel = 0 },
+                        new Regra { Endpoint = "", Nivel = 0 }
+                    }
+                });
+            }
+            finally
+            {
+                File.Delete(nlogConfig);
+            }
 
             Assert.Equal(new[] { "Margem.Consultar", "Proposta.Consultar" },
                 LogManager.Configuration.AllTargets.OfType<DatabaseTarget>().Select(t => t.Name).OrderBy(n => n));
@@ -87,6 +98,7 @@ namespace IXTEREN.Tests
             Log.Gravar("abaixo do nivel", LogLevel.Debug, 7, null, "/api/proposta", 200, null, null, "usuario", "Proposta.Consultar");
             Log.Gravar("sem endpoint", LogLevel.Error, 0, null, null, null, null, null, null, "Proposta.Consultar");
             LogManager.Flush();
+            Assert.Equal(new[] { "sem endpoint" }, File.ReadAllLines(Path.Combine(Dir, "arquivo.log")));
 
             using var leitura = new SqliteConnection("Data Source=" + banco);
             leitura.Open();

@@ -194,9 +194,8 @@ namespace IXTEREN.Gmud.Lib.Managers
 			var extractPath = Path.Combine(_appSettings.AmbienteAtual.DiretorioGMUD_Entregas, $"{fileName}-{version}-{branch}");
 			var extractedSubFolderName = Path.Combine(extractPath, extractSubFolderFileName);
 			_logger.LogDebug("ZipFilePath: {ZipFilePath} - ExtractPath: {ExtractPath}", path, extractPath);
-			// The given archive is extracted under the deliveries directory; without the overwrite
-			// flag extraction throws if files already exist.
-			ZipFile.ExtractToDirectory(path, extractPath);
+			// The given archive is extracted under the deliveries directory, overwriting earlier files.
+			ZipFile.ExtractToDirectory(path, extractPath, true);
 			_logger.LogInformation("Fim extração do arquivo");
 			if (!Directory.Exists(extractedSubFolderName))
 			{

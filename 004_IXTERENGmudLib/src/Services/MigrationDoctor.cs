@@ -129,7 +129,7 @@ public sealed class MigrationDoctor(
             else
             {
                 endpointAccepted = false;
-                Pending("CFG-LIVE-INPUT", "Use --online com ambiente autorizado e IXTEREN_CONFIG_API_KEY como variável de ambiente.");
+                Pending("CFG-LIVE-INPUT", $"Use --online com ambiente autorizado e {keyEnv} como variável de ambiente.");
             }
 
             // An unaccepted endpoint is always reported as pending, in addition to any

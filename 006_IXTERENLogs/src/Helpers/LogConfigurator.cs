@@ -40,6 +40,7 @@ namespace IXTEREN.Logs.Helpers
                         Condition = "equals('${event-properties:item=ENDPOINT}', '')",
                         Action = FilterResult.Log
                     });
+                    rule.DefaultFilterResult = FilterResult.Ignore;
                 }
             }
 
