@@ -1,6 +1,5 @@
 using Newtonsoft.Json;
 using System.Collections.Generic;
-using System.IO;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Text;
@@ -30,7 +29,7 @@ namespace IXTEREN.Padrao {
         }
 
         /// <summary>
-        /// Lê o corpo como texto antes de desserializar, para que o texto siga na exceção.
+        /// O corpo é sempre lido como texto antes de desserializar, e o texto segue na exceção.
         /// </summary>
         public bool ReadResponseAsString { get; set; }
 
@@ -73,22 +72,9 @@ namespace IXTEREN.Padrao {
                 throw new ApiException($"Código HTTP inesperado na resposta da API GED ({status}).", status, texto, headers, null);
             }
 
-            if (ReadResponseAsString)
-            {
-                var texto = await resposta.Content.ReadAsStringAsync().ConfigureAwait(false);
-                try { return JsonConvert.DeserializeObject<T>(texto); }
-                catch (JsonException ex) { throw new ApiException($"Não foi possível desserializar a resposta como {typeof(T).Name}.", status, texto, headers, ex); }
-            }
-
-            try
-            {
-                using var leitor = new JsonTextReader(new StreamReader(await resposta.Content.ReadAsStreamAsync().ConfigureAwait(false)));
-                return JsonSerializer.CreateDefault().Deserialize<T>(leitor);
-            }
-            catch (JsonException ex)
-            {
-                throw new ApiException($"Não foi possível desserializar a resposta como {typeof(T).Name}.", status, null, headers, ex);
-            }
+            var corpo = await resposta.Content.ReadAsStringAsync().ConfigureAwait(false);
+            try { return JsonConvert.DeserializeObject<T>(corpo); }
+            catch (JsonException ex) { throw new ApiException($"Não foi possível desserializar a resposta como {typeof(T).Name}.", status, corpo, headers, ex); }
         }
     }
 }

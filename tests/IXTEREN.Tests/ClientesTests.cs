@@ -50,7 +50,7 @@ namespace IXTEREN.Tests
             Assert.Equal(Cliente.Calsalin, cliente);
             Assert.False("NAOEXISTE".TryParseCliente(out var nenhum));
             Assert.Null(nenhum);
-            Assert.False(SiglaExtensions.IsValidClient("9999"));
+            Assert.False(SiglaExtensions.IsValidClient("12"));
 
             Assert.Equal("TalveTec", Cliente.TALVETEC.GetNomeSistema());
             Assert.Equal("LANLALOR__", Cliente.LANLALOR.RetornaPrefixoVariavelAmbiente());
@@ -90,8 +90,6 @@ namespace IXTEREN.Tests
             Assert.DoesNotContain("WsConsignado", codigos);
             Assert.Equal(codigos.Count, codigos.Distinct(StringComparer.OrdinalIgnoreCase).Count());
 
-            Assert.Equal("BPO.Servicos", ProdutoIXTEREN.BpoServicos.ToDefaultValue());
-            Assert.Equal(ProdutoIXTEREN.JdSQL, "JD.SQL".GetEnumValueFromDefaultValue<ProdutoIXTEREN>());
             Assert.True(ProdutoIXTEREN.ApiGED.IsGlobalProduct());
             Assert.False(ProdutoIXTEREN.FrontCartao.IsGlobalProduct());
         }

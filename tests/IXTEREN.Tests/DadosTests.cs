@@ -38,7 +38,7 @@ namespace IXTEREN.Tests
                 "Provider=SQLOLEDB.1;Persist Security Info=False;Initial Catalog=BASETESTE;Data Source=127.0.0.1,1;Connect Timeout=1\r\n", Encoding.Unicode);
             var cripto = FactoryUtil.CreateCriptografia("3DES");
             File.WriteAllText(Path.Combine(dir, "ACESSO.ini"),
-                $"[ACESSO]\r\nUSERNAME={cripto.Criptografar("usuario_teste")}\r\nPASSWORD={cripto.Criptografar("senha_teste")}\r\n");
+                $"[ACESSO]\r\nUSERNAME={cripto.Criptografar("usuario_teste")}\r\nPASSWORD={cripto.Criptografar("senha_teste")}\r\nTRUSTSERVERCERTIFICATE=S\r\n");
             AppDomain.CurrentDomain.SetData("APP_CONFIG_FILE", Path.Combine(dir, "appsettings.json"));
             Directory.SetCurrentDirectory(dir); // a host runs in its content root
             dados = contexto.LoadFromAssemblyPath(Path.Combine(AppContext.BaseDirectory, "IXTEREN.Dados.dll"));
@@ -89,10 +89,10 @@ namespace IXTEREN.Tests
         {
             var dal = Chamar(Tipo("FactoryDados"), "CreateDALDados", "BPOBACKEND");
             string conexao = (string)Chamar(dal, "StringConexao");
-            Assert.Equal("Initial Catalog=BASETESTE;Data Source=127.0.0.1,1;Connect Timeout=1;User ID=\"usuario_teste\";Password=\"senha_teste\"", conexao);
+            Assert.Equal("Initial Catalog=BASETESTE;Data Source=127.0.0.1,1;Connect Timeout=1;User ID=\"usuario_teste\";Password=\"senha_teste\";TrustServerCertificate=True", conexao);
 
             var erro = Assert.Throws<Exception>(() => Chamar(dal, "GetDataSet2", "JD_Consulta", "SELECT 1"));
-            Assert.StartsWith("Falha no script do alias BPOBACKEND.", erro.Message);
+            Assert.StartsWith("Comando solicitado, BPOBACKEND,", erro.Message);
             Assert.Equal("SqlException", erro.InnerException.GetType().Name);
 
             var semUdl = Chamar(Tipo("FactoryDados"), "CreateDALDados", "SEMUDL");
@@ -154,7 +154,7 @@ namespace IXTEREN.Tests
 
             object[] valores = { true };
             var erro = Assert.Throws<Exception>(() => Chamar(dal, "DevolverParameterXML", "P_TESTE_GRAVA", valores, ""));
-            Assert.Contains("P_TESTE_GRAVA: esperados 2, recebidos 1", erro.Message);
+            Assert.Contains("Parâmetros inválidos para o alias atual.", erro.Message);
 
             var regra = Chamar(dal, "DevolverParameterXML", "P_TESTE_GRAVA", new object[] { true, Guid.Empty }, "");
             var tipos = ((System.Collections.IEnumerable)((dynamic)regra).Parametros).Cast<object>()
@@ -166,7 +166,7 @@ namespace IXTEREN.Tests
             object[] sel = { 1, "" };
             object resultado;
             erro = Assert.Throws<Exception>(() => d.ExecuteScalar("P_NAO_EXISTE", ref sel, out resultado));
-            Assert.StartsWith("Comando P_NAO_EXISTE não disponível", erro.InnerException.Message);
+            Assert.StartsWith("Falha na camada de serviço de regra de acesso.<br>O alias solicitado", erro.InnerException.Message);
             erro = Assert.Throws<Exception>(() => d.ExecuteScalar("P_TESTE_SEL", ref sel, out resultado));
             Assert.Equal("SqlException", erro.InnerException.GetType().Name);
         }

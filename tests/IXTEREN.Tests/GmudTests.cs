@@ -173,6 +173,9 @@ namespace IXTEREN.Tests
     internal sealed class GmudCenario : IDisposable
     {
         public readonly string Raiz = Directory.CreateTempSubdirectory("gmud").FullName;
+        private readonly string pathAnterior = Environment.GetEnvironmentVariable("PATH");
+        /// <summary>O que os serviços registram no log (NLog).</summary>
+        public readonly NLog.Targets.MemoryTarget Log = new() { Layout = "${message}" };
         public string P(string nome) => Path.Combine(Raiz, nome);
         public string IisXml => File.ReadAllText(P("iis.xml"));
 
@@ -181,14 +184,16 @@ namespace IXTEREN.Tests
             Environment.SetEnvironmentVariable("IXTEREN_IIS_STUB_FILE", P("iis.xml"));
             var pasta = AppContext.BaseDirectory;
             while (!File.Exists(Path.Combine(pasta, "stubs", "robocopy"))) pasta = Path.GetDirectoryName(pasta);
-            Environment.SetEnvironmentVariable("IXTEREN_ROBOCOPY_PATH", Path.Combine(pasta, "stubs", "robocopy"));
+            Environment.SetEnvironmentVariable("PATH", Path.Combine(pasta, "stubs") + Path.PathSeparator + pathAnterior);
+            NLog.Config.SimpleConfigurator.ConfigureForTargetLogging(Log, NLog.LogLevel.Info);
             File.WriteAllText(P("iis.xml"), $"<configuration><system.applicationHost><applicationPools>{pools}</applicationPools><sites>{sites}</sites></system.applicationHost></configuration>");
         }
 
         public void Dispose()
         {
             Environment.SetEnvironmentVariable("IXTEREN_IIS_STUB_FILE", null);
-            Environment.SetEnvironmentVariable("IXTEREN_ROBOCOPY_PATH", null);
+            Environment.SetEnvironmentVariable("PATH", pathAnterior);
+            NLog.LogManager.Configuration = null;
             Directory.Delete(Raiz, true);
         }
 
@@ -202,7 +207,7 @@ namespace IXTEREN.Tests
                     DiretorioUDLs = P("udls"), DiretorioJDSQL = P("jdsql"), DiretorioGMUD_Entregas = P("entregas"), DiretorioGMUD_Backup = P("backup"),
                     UsuarioDB = "userdb_hml", UsuarioAplicacoes = "userapp_hml",
                     Produtos = new object[] {
-                        new { Produto = "Acesso", IisPool = "Acesso_HML", DiretorioApp = P("Acesso"), Porta = porta },
+                        new { Produto = "Acesso", IisPool = "Acesso_HML", DiretorioApp = P("Acesso"), Porta = porta, ApiKey = "chave-acesso" },
                         new { Produto = "ApiAcesso", IisPool = "ApiAcesso_HML", DiretorioApp = P("ApiAcesso") },
                         new { Produto = "WebApp", IisPool = "WebApp_HML", DiretorioApp = P("WebApp") } } } }
             }));
@@ -291,6 +296,7 @@ namespace IXTEREN.Tests
             File.SetUnixFileMode(Path.Combine(jdsql, "JD.SQL.exe"), (UnixFileMode)Convert.ToInt32("755", 8));
             var arquivoZip = cenario.P("WebApp-1.2.3.4-HML.zip");
             if (zip) ZipFile.CreateFromDirectory(cenario.P("pacote"), arquivoZip);
+            if (zip) sp.GetRequiredService<PackageManager>().ValidateZipFileAndExtractPackage(arquivoZip); // extraído antes (--dry-run)
 
             // Como o GmudService faz depois da licença.
             var pm = sp.GetRequiredService<PackageManager>();
@@ -338,7 +344,9 @@ namespace IXTEREN.Tests
             Assert.Equal(0, Config("--set-env-vars"));
             var chave = iis.GetApplicationPoolEnvironmentVariable("Acesso_HML", "IXTEREN_TOKEN_KEY");
             Assert.Equal("https://hml.exemplo.local/Acesso/", iis.GetApplicationPoolEnvironmentVariable("Acesso_HML", "LANLALOR_BRARENIX__URL_AcessoConsig"));
+            Assert.Equal("chave-acesso", iis.GetApplicationPoolEnvironmentVariable("Acesso_HML", "LANLALOR_BRARENIX__ApiKeyAcesso"));
             Assert.Equal(0, Config("--list-env-vars"));
+            Assert.Contains("--- Variaveis do pool: ApiAcesso_HML", cenario.Log.Logs);
             Assert.Equal(0, Config("--renew-keys"));
             Assert.NotEqual(chave, iis.GetApplicationPoolEnvironmentVariable("ApiAcesso_HML", "IXTEREN_TOKEN_KEY"));
             Assert.Equal(0, Config("--remove-env-vars"));
@@ -388,6 +396,7 @@ namespace IXTEREN.Tests
             Assert.Equal(1, await Doctor("--validate-bpo-servicos", cenario.P("bpo-sem-log.json")));
             Assert.Equal(1, await Doctor("--licenca"));
             Assert.Equal(0, await Doctor("--scan", "--list-produtos"));
+            Assert.Contains(cenario.Log.Logs, l => l.StartsWith("Acesso (") && l.EndsWith("Acesso.exe - FileVersion 2.0.0.0 - ProductVersion 2.0.0.0"));
             Assert.Equal(0, await Doctor("--convert-appSettings", "--path", cenario.P("antigo.json")));
             var convertido = IXTEREN.Gmud.Program.CarregarAppSettings(cenario.P("antigo.json")).Ambientes.Single();
             Assert.Equal(("PRD", "Acesso", "/a", "Acesso_PRD"), (convertido.Nome, convertido.Produtos.Single().Produto, convertido.Produtos[0].DiretorioApp, convertido.Produtos[0].IisPool));
@@ -434,6 +443,7 @@ namespace IXTEREN.Tests
                 Assert.Equal(0, await Doctor("--requirements", Matriz("1.0.0.0"), "--online", "--scope", "HML"));
                 Assert.Equal(1, await Doctor("--requirements", Matriz("3.0.0.0"), "--online", "--scope", "HML"));
                 Assert.Equal(2, await Doctor("--requirements", Matriz("1.0.0.0")));
+                Assert.Contains("CFG-LIVE-INPUT: Use --online com ambiente autorizado e IXTEREN_ACESSO_GMUD_API_KEY como variável de ambiente.", cenario.Log.Logs);
                 Assert.Equal(2, await Doctor());
             }
             finally

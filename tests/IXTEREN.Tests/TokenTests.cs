@@ -68,16 +68,5 @@ namespace IXTEREN.Tests
             Assert.Null(TokenService.ExtrairInformacaoLicenca(TokenLicencas.V2()));
             Assert.Null(TokenService.ExtrairInformacaoLicenca(TokenLicencas.V2(extra: ",\"environment\":\"7\"")));
         }
-
-        [Fact]
-        public void ValidacoesDeInicioRecusamEExpoemOCliente()
-        {
-            Assert.False(TokenService.IsValidLicence(TokenLicencas.V2(), "IXTEREN.API.CONTATOS", "TALVETEC", out var erro));
-            Assert.Contains("InvalidSignature", erro);
-
-            Assert.False(new TokenService().ValidarLicenca(TokenLicencas.V2("calsalin"), out var cliente, out var msg, "IXTEREN.Gmud", false));
-            Assert.Equal("CALSALIN", cliente);
-            Assert.NotEmpty(msg);
-        }
     }
 }

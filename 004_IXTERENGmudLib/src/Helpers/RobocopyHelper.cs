@@ -5,7 +5,7 @@ using Microsoft.Extensions.Logging;
 namespace IXTEREN.Gmud.Lib.Helpers;
 
 /// <summary>
-/// Cópia dos arquivos do pacote com o robocopy (achado no PATH ou em IXTEREN_ROBOCOPY_PATH).
+/// Cópia dos arquivos do pacote com o robocopy (achado no PATH).
 /// </summary>
 public static class RobocopyHelper
 {
@@ -45,7 +45,7 @@ public static class RobocopyHelper
     {
         var psi = new ProcessStartInfo
         {
-            FileName = Environment.GetEnvironmentVariable("IXTEREN_ROBOCOPY_PATH") is { Length: > 0 } robocopy ? robocopy : "robocopy",
+            FileName = "robocopy",
             Arguments = $"\"{source}\" \"{destination}\" {options}",
             RedirectStandardOutput = true,
             RedirectStandardError = true,
