@@ -296,12 +296,12 @@ namespace IXTEREN.Tests
             File.SetUnixFileMode(Path.Combine(jdsql, "JD.SQL.exe"), (UnixFileMode)Convert.ToInt32("755", 8));
             var arquivoZip = cenario.P("WebApp-1.2.3.4-HML.zip");
             if (zip) ZipFile.CreateFromDirectory(cenario.P("pacote"), arquivoZip);
-            if (zip) sp.GetRequiredService<PackageManager>().ValidateZipFileAndExtractPackage(arquivoZip); // extraído antes (--dry-run)
 
             // Como o GmudService faz depois da licença.
             var pm = sp.GetRequiredService<PackageManager>();
             pm.SetInstallOptions(GmudCenario.Opcoes<GmudOptions>("gmud", "-p", zip ? arquivoZip : pacote));
             sp.GetRequiredService<AppSettings>().Ambientes.SetAmbienteAtual("HML");
+            if (zip) pm.ValidateZipFileAndExtractPackage(arquivoZip); // extraído antes (--dry-run)
             var (dir, produto) = zip ? pm.ValidateZipFileAndExtractPackage(arquivoZip) : pm.ValidateDirectory(pacote);
 
             Assert.True(pm.Install(dir, produto!.Value));
