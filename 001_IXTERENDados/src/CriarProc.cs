@@ -919,7 +919,7 @@ namespace IXTEREN.Dados
                             }
                             catch (Exception Ex)
                             {
-                                string msg1 = string.Format(IXTEREN.Dados.App_GlobalResources.GlobalDados.ERRO_CRIAPROC_CRIACAO_PROC1, curProcImpl.Nome, curProcImpl.DLL);
+                                string msg1 = string.Format(IXTEREN.Dados.App_GlobalResources.GlobalDados.ERRO_CRIAPROC_CRIACAO_PROC1, curProcImpl.Nome, curProcImpl.DLL, udls[i], insts[k]);
                                 string msg = null;
                                 if (Ex.Data.Contains("HelpLink.EvtID"))
                                 {
@@ -1116,7 +1116,7 @@ namespace IXTEREN.Dados
                             }
                             catch (Exception Ex)
                             {
-                                string msg1 = string.Format(IXTEREN.Dados.App_GlobalResources.GlobalDados.ERRO_CRIAPROC_CRIACAO_PROC1, curProcImpl.Nome, curProcImpl.DLL);
+                                string msg1 = string.Format(IXTEREN.Dados.App_GlobalResources.GlobalDados.ERRO_CRIAPROC_CRIACAO_PROC1, curProcImpl.Nome, curProcImpl.DLL, udls[i], insts[k]);
                                 string msg = null;
                                 if (Ex.Data.Contains("HelpLink.EvtID"))
                                 {

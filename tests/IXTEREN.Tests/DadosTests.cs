@@ -64,15 +64,15 @@ namespace IXTEREN.Tests
             catch (TargetInvocationException e) { throw e.InnerException; }
         }
 
-        /// <summary>The scripts embedded in this test assembly, configured as 004 does (sigla BP, alias BPOBACKEND).</summary>
-        protected string CarregarScriptsDoTeste(params string[] dllsIgnoradas)
+        /// <summary>The scripts embedded in this test assembly, configured as 004 does (sigla BP or TB, alias BPOBACKEND).</summary>
+        protected string CarregarScriptsDoTeste(string sigla = "BP", params string[] dllsIgnoradas)
         {
             string dlls = Directory.CreateDirectory(Path.Combine(dir, "dlls")).FullName;
             File.Copy(typeof(DadosBase).Assembly.Location, Path.Combine(dlls, "IXTEREN.Tests.dll"));
             var config = Activator.CreateInstance(Tipo("ConfiguracaoRegrasAcesso"));
             var alias = Array.CreateInstance(Tipo("IXTEREN.Util.DML.EnumAlias"), 1);
             alias.SetValue(Enum.Parse(Tipo("IXTEREN.Util.DML.EnumAlias"), "BPOBACKEND"), 0);
-            var proc = Activator.CreateInstance(Tipo("ProcDLL"), Enum.Parse(Tipo("IXTEREN.Util.DML.EnumSigla"), "BP"), alias);
+            var proc = Activator.CreateInstance(Tipo("ProcDLL"), Enum.Parse(Tipo("IXTEREN.Util.DML.EnumSigla"), sigla), alias);
             var procs = ((dynamic)config).Procs;
             procs.GetType().GetMethod("Add").Invoke(procs, new[] { proc });
             ((dynamic)config).NoProcs.AddRange(dllsIgnoradas);
@@ -123,10 +123,25 @@ namespace IXTEREN.Tests
         [Fact]
         public void DllIgnoradaContinuaIgnoradaDepoisDasRegras()
         {
-            string dlls = CarregarScriptsDoTeste("ixteren.tests.dll");
+            string dlls = CarregarScriptsDoTeste("BP", "ixteren.tests.dll");
             Chamar(Tipo("CriarProc"), "GerarRegraAcessoXML", dlls);
             Chamar(Tipo("CriarProc"), "SalvarProcs", dir, false, dlls);
             Assert.False(File.Exists(Path.Combine(dir, "BPOBACKEND.sql")));
+        }
+
+        [Fact]
+        public void CriarProcsSemServidorRegistraCadaFalhaComOAliasERetorna1()
+        {
+            var log = new NLog.Targets.MemoryTarget { Layout = "${message}" };
+            NLog.Config.SimpleConfigurator.ConfigureForTargetLogging(log, NLog.LogLevel.Error);
+            try
+            {
+                Assert.Equal(1, Chamar(Tipo("CriarProc"), "CriarProcs", false, CarregarScriptsDoTeste(), ""));
+            }
+            finally { NLog.LogManager.Configuration = null; }
+            // Each procedure's failure names the file, the alias and the installation, then the detail of the error.
+            Assert.Contains(log.Logs, l => l.StartsWith("Ocorreram erros na execução do arquivo P_TESTE_SEL.") &&
+                l.Contains("Alias: BPOBACKEND, Código de instalação: .") && l.Contains("Wizards. <br>Comando solicitado, BPOBACKEND,"));
         }
     }
 
@@ -144,6 +159,13 @@ namespace IXTEREN.Tests
                     string.Concat(r.SelectNodes("param").Cast<XmlElement>().Select(p => $" {p.GetAttribute("Nome")} {p.GetAttribute("Tipo")} {p.GetAttribute("TipoParam")}")));
             Assert.Equal(new[] { "P_TESTE_GRAVA int BPOBACKEND;: @ATIVO bool input @CHAVE Guid input",
                                  "P_TESTE_SEL dataset BPOBACKEND;: @ID int input @NOME string output" }, regras);
+        }
+
+        [Fact]
+        public void TipoDeParametroDesconhecidoParaAsRegras()
+        {
+            var erro = Assert.Throws<KeyNotFoundException>(() => Chamar(Tipo("CriarProc"), "GerarRegraAcessoXML", CarregarScriptsDoTeste("TB")));
+            Assert.StartsWith("A chave que você está procurando não foi encontrada.", erro.Message);
         }
 
         [Fact]
