@@ -71,12 +71,12 @@ namespace IXTEREN.Dados
                 objetosBancoInst = new Dictionary<string, List<string>>();
             }
 
-            if (!objetosBancoInst.ContainsKey(inst))
+            if (!objetosBancoInst.ContainsKey(inst.Trim()))
             {
                 ObterObjetosDB(inst);
             }
 
-            return objetosBancoInst[inst];
+            return objetosBancoInst[inst.Trim()];
         }
 
         /// <summary>
@@ -94,7 +94,7 @@ namespace IXTEREN.Dados
                 objetosBancoInst = new Dictionary<string, List<string>>();
             }
 
-            if (!objetosDB.Exists(x => x.Instalacao == inst))
+            if (!objetosDB.Exists(x => x.Instalacao == inst.Trim()))
             {
 
                 DALDados dados = new DALDados(Udl, inst);
@@ -150,7 +150,7 @@ namespace IXTEREN.Dados
 
                 // Add throws if inst is already present. This only happens when objetosDB lacks
                 // inst while this dictionary already holds it.
-                objetosBancoInst.Add(inst, listaTabela);
+                objetosBancoInst.Add(inst.Trim(), listaTabela);
             }
 
             return objetosDB;
