@@ -58,7 +58,7 @@ namespace IXTEREN.Dados
 
         /// <summary>
         /// For an "appsettings*.json" config, this returns the DiretorioUdls value itself, and only
-        /// when File.Exists is true for that path. Otherwise it returns the directory part of the
+        /// when Directory.Exists is true for that path. Otherwise it returns the directory part of the
         /// path that UtilWebConfig gives back, or empty.
         /// </summary>
         public static string DirConfig
@@ -67,10 +67,10 @@ namespace IXTEREN.Dados
             {
                 // configFile stays null if no path was ever set, and then StartsWith throws.
                 SetaArquivoConfig();
-                if (configFile.StartsWith("appsettings") && configFile.EndsWith(".json"))
+                if (Path.GetFileName(configFile).StartsWith("appsettings") && configFile.EndsWith(".json"))
                 {
                     string jsonConfigUDLPath = GetUDLPath(configFile);
-                    if (!string.IsNullOrEmpty(jsonConfigUDLPath) && File.Exists(jsonConfigUDLPath))
+                    if (!string.IsNullOrEmpty(jsonConfigUDLPath) && Directory.Exists(jsonConfigUDLPath))
                     {
                         return jsonConfigUDLPath;
                     }
