@@ -22,7 +22,7 @@ namespace IXTEREN.Dados
             {
                 if (string.IsNullOrEmpty(this[i].Dll) || this[i].Dll.Equals(pDll, StringComparison.InvariantCultureIgnoreCase))
                 {
-                    if (this[i].Prefixo.Equals(pPrefixo, StringComparison.InvariantCultureIgnoreCase))
+                    if (string.Equals(this[i].Prefixo, pPrefixo, StringComparison.InvariantCultureIgnoreCase))
                     {
                         return i;
                     }
