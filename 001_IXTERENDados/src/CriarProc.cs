@@ -32,6 +32,7 @@ namespace IXTEREN.Dados
         private static RegraAcessoLista listaRegraAcesso;
         private static VersaoSql vsVersaoSQL = VersaoSql.Desconhecida;
         private static ArrayProceduresPorSistemaDLL listProcs;
+        private static string sArquivoAssemblyAtual = string.Empty;
         /// <summary>
         /// String XML com as regras de acesso.
         /// </summary>
@@ -185,6 +186,11 @@ namespace IXTEREN.Dados
                 }
             }
 
+            foreach (ProceduresPorSistemaDLL curProc in listProcs)
+            {
+                curProc.ListaProcedures.Clear();
+            }
+
             // Assemblies are scanned in a fixed order: TELVOVIO dlls, IXTEREN dlls, then the
             // exes. Procedures are appended in that order.
             AlimentarTodosOsScriptsInt(Directory.GetFiles(pDiretorio, "TELVOVIO.*.dll", SearchOption.AllDirectories), pDiretorio);
@@ -253,6 +259,7 @@ namespace IXTEREN.Dados
                 string[] arrResourceNames = asm.GetManifestResourceNames();
                 FactoryDados.Logger.Trace("{0} : {1} recursos encontrado(s)", curFile, arrResourceNames.Length);
 
+                sArquivoAssemblyAtual = curFile;
                 var foundScripts = ObterRecursosSQL_E_SequenciaExecucao(arrResourceNames);
                 FactoryDados.Logger.Trace("{0} : {1} recursos SQL encontrado(s)", curFile, foundScripts.Length);
 
@@ -1840,8 +1847,8 @@ namespace IXTEREN.Dados
             }
 
             string sPrefixo = ObterPrefixoSistema(recurso);
-            string sDll = pAsm.ManifestModule.Name;
-            string sLocation = pAsm.Location;
+            string sDll = Path.GetFileName(sArquivoAssemblyAtual);
+            string sLocation = sArquivoAssemblyAtual;
 
             FactoryDados.Logger.Trace("Salva script: {0}", recurso);
 

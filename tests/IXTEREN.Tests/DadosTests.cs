@@ -72,7 +72,7 @@ namespace IXTEREN.Tests
             var config = Activator.CreateInstance(Tipo("ConfiguracaoRegrasAcesso"));
             var alias = Array.CreateInstance(Tipo("IXTEREN.Util.DML.EnumAlias"), 1);
             alias.SetValue(Enum.Parse(Tipo("IXTEREN.Util.DML.EnumAlias"), "BPOBACKEND"), 0);
-            var proc = Activator.CreateInstance(Tipo("ProcDLL"), Enum.Parse(Tipo("IXTEREN.Util.DML.EnumSigla"), sigla), alias);
+            var proc = Activator.CreateInstance(Tipo("ProcDLL"), Enum.Parse(Tipo("IXTEREN.Util.DML.EnumSigla"), sigla), alias, "IXTEREN.Tests.dll");
             var procs = ((dynamic)config).Procs;
             procs.GetType().GetMethod("Add").Invoke(procs, new[] { proc });
             ((dynamic)config).NoProcs.AddRange(dllsIgnoradas);
@@ -109,6 +109,8 @@ namespace IXTEREN.Tests
         public void ScriptsEmbutidosSaoSalvosReescritos()
         {
             string dlls = CarregarScriptsDoTeste();
+            // The rules are generated first, as the program does, so the scripts are scanned twice.
+            Chamar(Tipo("CriarProc"), "GerarRegraAcessoXML", dlls);
             Chamar(Tipo("CriarProc"), "SalvarProcs", dir, false, dlls);
 
             string salvo = File.ReadAllText(Path.Combine(dir, "BPOBACKEND.sql"), Encoding.Latin1);
