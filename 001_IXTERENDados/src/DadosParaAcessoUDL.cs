@@ -199,11 +199,10 @@ namespace IXTEREN.Dados
                 var configFile = Path.GetFileName(configFileInfo?.ToString())?.ToString();
 
                 // The JSON path is used only when the current config file is named
-                // appsettings*.json. Note that only its file name is kept, so it is read relative
-                // to the working directory.
+                // appsettings*.json. It is read from its full path.
                 if (configFile?.StartsWith("appsettings") == true && configFile?.EndsWith(".json") == true)
                 {
-                    vNomeCompleto = GetUdlPathFromJson(configFile);
+                    vNomeCompleto = GetUdlPathFromJson(configFileInfo.ToString());
                 }
             }
 
