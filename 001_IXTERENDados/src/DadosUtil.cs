@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 namespace IXTEREN.Dados
 {
@@ -66,7 +67,10 @@ namespace IXTEREN.Dados
             }
             else
             {
-                // Other types are written as their ToString() text without quotes. For example, an
+                if (pRegistro is Boolean)
+                    return (Boolean)pRegistro ? "1" : "0";
+
+                // Other types are written as their invariant-culture text without quotes. For example, an
                 // int 42 becomes 42.
                 if (pSeVazioDBNull)
                 {
@@ -75,7 +79,7 @@ namespace IXTEREN.Dados
                 }
             }
 
-            return pRegistro.ToString();
+            return Convert.ToString(pRegistro, CultureInfo.InvariantCulture);
 
         }
 
