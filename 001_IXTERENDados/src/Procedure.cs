@@ -131,7 +131,7 @@ namespace IXTEREN.Dados
             {
                 // When the captured group is empty the placeholder is replaced only where it
                 // appears between quotes.
-                if (gsOwner[i].Groups[1].Value == string.Empty)
+                if (gsOwner[i].Groups[2].Value == string.Empty)
                 {
                     strb.Replace("'" + gsOwner[i].Value + "'", "'" + NewOwner + "'");
                 }
@@ -145,7 +145,7 @@ namespace IXTEREN.Dados
             NewOwner = Owner + ".";
             for (int i = 0; i < gsOwnerAtacado.Count; i++)
             {
-                if (gsOwnerAtacado[i].Groups[1].Value == string.Empty)
+                if (gsOwnerAtacado[i].Groups[2].Value == string.Empty)
                 {
                     strb.Replace("'" + gsOwnerAtacado[i].Value + "'", "'" + NewOwner + "'");
                 }

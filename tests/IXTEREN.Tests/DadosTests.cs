@@ -115,7 +115,8 @@ namespace IXTEREN.Tests
 
             string salvo = File.ReadAllText(Path.Combine(dir, "BPOBACKEND.sql"), Encoding.Latin1);
             Assert.Contains("CREATE PROCEDURE P_TESTE_GRAVA\r\n    @ATIVO bit,\r\n    @CHAVE uniqueidentifier\r\nWith Encryption AS", salvo);
-            Assert.Contains("UPDATE dbo.PESSOA SET", salvo);
+            // A quoted bare owner placeholder takes the owner alone; a placeholder with an owner is replaced once.
+            Assert.Contains("SELECT 'dbo.'\r\nUPDATE dbo.PESSOA SET", salvo);
             Assert.Contains("CREATE PROCEDURE P_TESTE_SEL", salvo);
             Assert.Contains("FROM BASETESTE..PESSOA", salvo);
             Assert.Equal(2, salvo.Split('\n').Count(l => l.Trim() == "GO"));
