@@ -18,10 +18,9 @@ namespace IXTEREN.Dados
             if (x == null || y == null)
                 throw new ArgumentException(GlobalDados.ERRO_GERAL_OBJETO_NULO);
 
-            // An empty x.Dll ties with everything, which makes the order inconsistent when empty
-            // and non-empty Dll values are mixed.
+            // Empty Dll values tie with each other and sort after non-empty ones.
             if (string.IsNullOrEmpty(x.Dll))
-                return 0;
+                return string.IsNullOrEmpty(y.Dll) ? 0 : 1;
 
             if (string.IsNullOrEmpty(y.Dll))
                 return -1;
