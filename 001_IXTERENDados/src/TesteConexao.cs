@@ -33,15 +33,24 @@ namespace IXTEREN.Dados
             this.senha = pSenha;
         }
 
+        private String MontarConnectionString()
+        {
+            SqlConnectionStringBuilder builder = new SqlConnectionStringBuilder();
+            builder.DataSource = this.servidor ?? String.Empty;
+            builder.InitialCatalog = this.bancoDados ?? String.Empty;
+            builder.UserID = this.usuarioBD ?? String.Empty;
+            builder.Password = this.senha ?? String.Empty;
+            return builder.ConnectionString;
+        }
+
 
         public Boolean VerificarExistenciaOwnerDB(String pOwner)
         {
             Boolean existe = false;
 
             this.comando = "SELECT NAME FROM SYSUSERS WHERE NAME = @owner";
-            // Values are concatenated without escaping, so a value containing ";" changes the
-            // meaning of the connection string.
-            this.connectionString = "Server=" + this.servidor + ";Initial Catalog=" + this.bancoDados + ";User Id=" + this.usuarioBD + ";Password=" + this.senha;
+            // The builder quotes each value, so a ";" inside a value stays part of that value.
+            this.connectionString = MontarConnectionString();
 
             try
             {
@@ -93,7 +102,7 @@ namespace IXTEREN.Dados
             Boolean existe = false;
 
             this.comando = "EXEC SP_LINKEDSERVERS";
-            this.connectionString = "Server=" + this.servidor + ";Initial Catalog=" + this.bancoDados + ";User Id=" + this.usuarioBD + ";Password=" + this.senha;
+            this.connectionString = MontarConnectionString();
 
             try
             {
@@ -139,7 +148,7 @@ namespace IXTEREN.Dados
             SqlConnection connection = null;
             String comando = "SELECT 1";
 
-            this.connectionString = "Server=" + this.servidor + ";Initial Catalog=" + this.bancoDados + ";User Id=" + this.usuarioBD + ";Password=" + this.senha;
+            this.connectionString = MontarConnectionString();
 
             try
             {
