@@ -101,12 +101,12 @@ namespace IXTEREN.Dados
                 // to contain the name, so "CLI" would match a TF object named "CLIENTE".
                 var objeto = pListaAliasSistema.Find(x => x.Udl == alias).
                     ObterObjetosDB(string.IsNullOrEmpty(pCodInst) ? Ambiente.CodigoAmbienteBD() : pCodInst).
-                    Find(x => (x.Tabela == tabela && (x.TipoObjeto == tipoTabelaUsuario || x.TipoObjeto == tipoView)) || (x.Tabela.Contains(tabela) && x.TipoObjeto == tipoTabela));
+                    Find(x => (x.Tabela == dados[0] && (x.TipoObjeto == tipoTabelaUsuario || x.TipoObjeto == tipoView)) || (x.Tabela.Contains(dados[0]) && x.TipoObjeto == tipoTabela));
                 if (objeto != null && objeto.Prefixo != null)
                 {
                     // The column's first two characters are compared with the object's prefixes,
-                    // so pCampo must be at least two characters long or Substring throws.
-                    if (objeto.Prefixo.Exists(y => y == pCampo.Substring(0, 2)))
+                    // so a column shorter than two characters matches no prefix.
+                    if (pCampo.Length >= 2 && objeto.Prefixo.Exists(y => y == pCampo.Substring(0, 2)))
                     {
                         if (string.IsNullOrEmpty(tabelasDoCampo))
                             tabelasDoCampo = tabela;
@@ -273,6 +273,8 @@ namespace IXTEREN.Dados
                 writer.WriteLine(lines);
                 lines = reader.ReadLine();
             }
+            if (lines != null && lines.Contains("--"))
+                lines = lines.Remove(lines.IndexOf("--"));
             writer.WriteLine(lines);
             return RemoverOutrosComentarios(
                 writer.ToString().Replace("\n", " ").Replace("\r", " ").Replace("\t", " "));
@@ -379,7 +381,7 @@ namespace IXTEREN.Dados
             do
             {
                 strRemove = pSql.IndexOf("/*", strRemove) + 2;
-                if (strRemove - 2 <= 0)
+                if (strRemove - 2 < 0)
                     return pSql;
             }
             while (pSql[strRemove] == '[' && pSql[strRemove + 1] == 'W' && pSql[strRemove + 2] == 'F');
