@@ -201,7 +201,7 @@ namespace IXTEREN.Util
             var paddedForDv = clean.PadLeft(14, '0'); // keep a canonical 14-char representation for DV computation
 
             // If after cleaning the content is empty or longer than expected -> invalid
-            if (paddedForDv.Length != 14)
+            if (clean.Length == 0 || paddedForDv.Length != 14)
                 return false;
 
             // Convert to array of ints using ASCII distance (works for 0-9 and A-Z)
