@@ -46,9 +46,8 @@ namespace IXTEREN.Util
             // Null culture means the Convert calls in RetornaTipo fall back to the current
             // culture.
             CultureInfo info = null;
-            // format is split before the null check at 53, so a null format fails here rather than
-            // reaching that check.
-            string[] p1 = format.Split(':');
+            // A null format is split as an empty string, so it still reaches the null check below.
+            string[] p1 = (format ?? string.Empty).Split(':');
             if (p1.Length > 2)
                 info = new CultureInfo(p1[2]);
             // A fourth segment replaces the caller's provider for the output side only.
@@ -135,13 +134,12 @@ namespace IXTEREN.Util
             else if (format.Equals("only_left_n"))
             {
                 int p_ate = Convert.ToInt16(p1[0].ToString().Trim());
-                // Substring throws when the text is shorter than the requested length.
-                return arg.ToString().Substring(0, p_ate);
+                return arg.ToString().Substring(0, Math.Min(p_ate, arg.ToString().Length));
             }
             else if (format.Equals("only_right_n"))
             {
                 int p_ate = Convert.ToInt16(p1[0].ToString().Trim());
-                return arg.ToString().Substring((arg.ToString().Length - p_ate));
+                return arg.ToString().Substring(Math.Max(0, arg.ToString().Length - p_ate));
             }
             else if (format.Equals("RetiraZeroEsquerda"))
             {
