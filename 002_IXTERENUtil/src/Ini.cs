@@ -1,6 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 using System.IO;
+using System.Text;
 
 namespace IXTEREN.Util
 {
@@ -37,14 +38,14 @@ namespace IXTEREN.Util
         {
             // kernel32 exists only on Windows; elsewhere the stand-in in stubs/Kernel32 writes the file.
             if (!OperatingSystem.IsWindows()) { PrivateProfileStub.WritePrivateProfileString(Section, Key, Value, file); return; }
-            WritePrivateProfileString(Section, Key, Value, file);
+            WritePrivateProfileString(Section, Key, Value, Path.GetFullPath(file));
             // Flush after every write so a following LerChave, which reads the file directly, sees
             // the new value.
             Flush();
         }
         private void Flush()
         {
-            FlushPrivateProfileString(0, 0, 0, file);
+            FlushPrivateProfileString(0, 0, 0, Path.GetFullPath(file));
         }
 
         #region LerChave
@@ -58,7 +59,7 @@ namespace IXTEREN.Util
             string retorno = "";
 
             //Variavel que abrira o arquivo somente para leitura.
-            using (StreamReader leitura = new StreamReader(file))
+            using (StreamReader leitura = new StreamReader(file, Encoding.Latin1))
             {
                 string str = leitura.ReadLine();  //Pega a primeira linha, do streamReader.
 

@@ -1,6 +1,6 @@
 // Stand-in for the Win32 WritePrivateProfileString of kernel32.dll, which Ini.GravarChave calls and
 // which does not exist off Windows. Compiled into IXTEREN.Util; used only when not on Windows.
-// Writes Key=Value into [Section] of the file, adding the file, the section or the key when missing.
+// Writes Key=Value into [Section] of the file in Latin-1, as the ANSI entry point does, adding the file, the section or the key when missing.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -12,7 +12,7 @@ namespace IXTEREN.Util
     {
         internal static int WritePrivateProfileString(string section, string key, string value, string file)
         {
-            var linhas = File.Exists(file) ? File.ReadAllLines(file).ToList() : new List<string>();
+            var linhas = File.Exists(file) ? File.ReadAllLines(file, System.Text.Encoding.Latin1).ToList() : new List<string>();
             int inicio = linhas.FindIndex(l => l.Trim().Equals("[" + section + "]", StringComparison.OrdinalIgnoreCase));
             if (inicio < 0)
             {
@@ -33,7 +33,7 @@ namespace IXTEREN.Util
             else
                 linhas.Insert(fim, key + "=" + value);
 
-            File.WriteAllLines(file, linhas);
+            File.WriteAllLines(file, linhas, System.Text.Encoding.Latin1);
             return 1;
         }
     }
