@@ -130,9 +130,9 @@ namespace IXTEREN.Util
            int fim = pIni + Math.Min(pTamanho, pValor.Length);
            for (int j = pIni; j < fim; j++)
            {
-               // Place value counts from the end of the whole array, not from the slice: [1,2,3]
-               // from 0 with length 2 gives 120.
-               result = result + ((int)pValor[j] * Math.Pow(10, (pValor.Length - j - 1)));
+               // Place value counts from the end of the slice: [1,2,3]
+               // from 0 with length 2 gives 12.
+               result = result + ((int)pValor[j] * Math.Pow(10, (fim - j - 1)));
            }
            return Convert.ToInt32(result);
        }
