@@ -52,8 +52,8 @@ public class Ordenacao<T> : IComparer<T>
         var valor1 = (IComparable)propertyInfo.GetValue(x, null);
         var valor2 = (IComparable)propertyInfo.GetValue(y, null);
         if (Ordem == OrdemOrdenacao.Ascendente)
-            return (valor1.CompareTo(valor2));
+            return Comparer<IComparable>.Default.Compare(valor1, valor2);
         else
-            return (valor2.CompareTo(valor1));
+            return Comparer<IComparable>.Default.Compare(valor2, valor1);
     }
 }
