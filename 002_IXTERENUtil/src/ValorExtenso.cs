@@ -182,9 +182,9 @@ namespace IXTEREN.Util
 		public static string ConverterTaxa(double pValor)
 		{
 			string valor = string.Empty;
-			string tmpValor = pValor.ToString("###0.0000");
-			// The split is only done when the formatted text uses a comma, so under a dot-decimal
-			// culture nothing is extracted.
+			string tmpValor = pValor.ToString("###0.0000").Replace(".", ",");
+			// The split is only done when the formatted text uses a comma; a dot separator is
+			// turned into a comma first, so either culture is handled.
 			bool hasComma = tmpValor.Contains(",");
 			int pos = 0;
 
@@ -218,7 +218,7 @@ namespace IXTEREN.Util
 
 			if (hasComma && System.Convert.ToDouble(StrDecimal) > 0)
 			{
-				valor = valor + " Inteiros e " + RetornaExtensoDescricao(StrDecimal) + " Décimos de Milésimos";
+				valor = valor + " Inteiros e " + RetornaExtensoDescricao(StrDecimal.TrimStart('0')) + " Décimos de Milésimos";
 			}
 			return valor;
 		}
