@@ -101,7 +101,7 @@ namespace IXTEREN.Util
 		public static ValorMaxMin[] ObterFaixa(string pFaixa, bool pOrdenada)
 		{
 			ValorMaxMin[] FaixaQuebrada = ObterFaixa(pFaixa);
-			if (pOrdenada)
+			if (pOrdenada && FaixaQuebrada != null)
 			{
 				FaixaQuebrada = OrdenarFaixa(FaixaQuebrada);
 			}
@@ -150,7 +150,10 @@ namespace IXTEREN.Util
 							return null;
 						}
 					}
-					ValoresMaximosMin.mim = System.Convert.ToDouble(FaixaSeparadaPorHifen[0]);
+					if (!double.TryParse(FaixaSeparadaPorHifen[0], out ValoresMaximosMin.mim))
+					{
+						return null;
+					}
 
 					if (FaixaSeparadaPorHifen.Length == 2)
 					{
@@ -170,7 +173,10 @@ namespace IXTEREN.Util
 						{
 							return null;
 						}
-						ValoresMaximosMin.max = System.Convert.ToDouble(FaixaSeparadaPorHifen[1]);
+						if (!double.TryParse(FaixaSeparadaPorHifen[1], out ValoresMaximosMin.max))
+						{
+							return null;
+						}
 						if (ValoresMaximosMin.mim > ValoresMaximosMin.max)
 						{
 							return null;
@@ -269,7 +275,7 @@ namespace IXTEREN.Util
 		{
 			int IntegerAdicional = 0;
 			//Transforma Faixa String Em Faixa De Numeros.
-			ValorMaxMin[] FaixaEncontrada = ObterFaixa(pFaixa);
+			ValorMaxMin[] FaixaEncontrada = ObterFaixa(pFaixa) ?? new ValorMaxMin[0];
 			for (int i = 0; i < FaixaEncontrada.Length; i++)
 			{
 				// Convert.ToInt32 rounds half to even, so 2.5 becomes 2 and 3.5 becomes 4.
@@ -289,7 +295,7 @@ namespace IXTEREN.Util
 		{
 			// Starts at 0, so with only negative ranges or no ranges the result is 0.
 			int maior = 0;
-			foreach (ValorMaxMin faixa in ObterFaixa(pValor))
+			foreach (ValorMaxMin faixa in ObterFaixa(pValor) ?? new ValorMaxMin[0])
 			{
 				maior = System.Math.Max(maior, System.Convert.ToInt32(faixa.max));
 			}
