@@ -1,4 +1,5 @@
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Xml;
 using System.Xml.Serialization;
 using System.IO;
@@ -75,8 +76,8 @@ namespace IXTEREN.Util
 
         public static T Deserializar<T>(string xml)
         {
-            // Every & is escaped before parsing, so entities already escaped, such as &amp;,
-            // become double-escaped.
+            // Bare & characters are escaped before parsing; entities already escaped, such as &amp;,
+            // are kept as they are.
             xml = RemoveCaracterEspecial(xml);
             //Transforma o XML de entrada em um serializador
             StringReader tr = new StringReader(xml);
@@ -124,7 +125,7 @@ namespace IXTEREN.Util
         }
 
         private static string RemoveCaracterEspecial(string xml) {
-            string s = xml.Replace("&", "&amp;");
+            string s = Regex.Replace(xml, @"&(?!(?:amp|lt|gt|quot|apos|#[0-9]+|#x[0-9a-fA-F]+);)", "&amp;");
             return s;
         }
 
