@@ -69,8 +69,19 @@ public static class ExternalServiceAttributeExtensions
     {
         if (string.IsNullOrWhiteSpace(methodName)) return null;
 
-        // Throws AmbiguousMatchException when the type has overloads with this name.
-        var metodo = type.GetMethod(methodName, DefaultBindingFlags);
+        // When the type has overloads with this name, prefers one decorated with the attribute.
+        MethodInfo metodo;
+        try
+        {
+            metodo = type.GetMethod(methodName, DefaultBindingFlags);
+        }
+        catch (AmbiguousMatchException)
+        {
+            metodo = type.GetMethods(DefaultBindingFlags)
+                .Where(x => x.Name == methodName)
+                .OrderByDescending(x => x.IsDefined(typeof(ExternalServiceAttribute), true))
+                .FirstOrDefault();
+        }
         if (metodo == null) return null;
 
         var atributo = metodo
