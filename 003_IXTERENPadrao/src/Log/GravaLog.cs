@@ -143,8 +143,8 @@ namespace IXTEREN.Padrao.Log
         public void Erro(string pMensagem, params object[] args)
         {
             // With no arguments the message is written as is, so literal braces in it are not
-            // parsed as format items. Warn, Debug and Error always call string.Format, and an
-            // unmatched brace throws there.
+            // parsed as format items. Warn and Debug do the same; Error always calls string.Format,
+            // and an unmatched brace throws there.
             if (args == null || args.Length == 0)
             {
                 Gravar(pMensagem, LogLevel.Error);
@@ -155,12 +155,12 @@ namespace IXTEREN.Padrao.Log
 
         public void Warn(string pMensagem, params object[] args)
         {
-            Gravar(string.Format(pMensagem, args), LogLevel.Warn);
+            Gravar(args == null || args.Length == 0 ? pMensagem : string.Format(pMensagem, args), LogLevel.Warn);
         }
 
         public void Debug(string pMensagem, params object[] args)
         {
-            Gravar(string.Format(pMensagem, args), LogLevel.Debug);
+            Gravar(args == null || args.Length == 0 ? pMensagem : string.Format(pMensagem, args), LogLevel.Debug);
         }
 
         public void Error(Exception pException, string pMensagem, params object[] args)
@@ -176,9 +176,8 @@ namespace IXTEREN.Padrao.Log
         {
             try
             {
-                // A name cached in _loggerName, whether set by GetCallingMethodName or by
-                // GravarLogRequisicao, takes priority over walking the stack. LimparContextoLogApi
-                // clears it.
+                // A name cached in _loggerName by GravarLogRequisicao takes priority over walking
+                // the stack. LimparContextoLogApi clears it.
                 var fullMethodName = string.IsNullOrEmpty(_loggerName) ? GetCallingMethodName() : _loggerName;
                 _logger.Trace("fullMethodName: {FullMethodName}", fullMethodName);
                 // Example: "A.B.Servico.Metodo" gives className "A.B.Servico" and loggerName
@@ -215,6 +214,7 @@ namespace IXTEREN.Padrao.Log
                     // Ordinal 0 is written as an empty METHOD instead of the enum name.
                     le.Properties["METHOD"] = (int)pMetodo == 0 ? string.Empty : pMetodo.ToString();
                     le.Properties["LOGIN"] = _usuarioLogado;
+                    le.Properties["STATUSCODE"] = statuscode;
                     le.Properties["CALLER"] = loggerName;
                     _logger.Log(le);
                 }
@@ -256,9 +256,6 @@ namespace IXTEREN.Padrao.Log
                 }
                 var fullMethodName = $"{declaringType.FullName}.{method.Name}";
                 _logger.Trace("Método encontrado: {FullMethodName}", fullMethodName);
-                // The result is cached, so later calls on this instance reuse it until the context
-                // is cleared.
-                _loggerName = fullMethodName;
                 return fullMethodName;
             }
 
