@@ -53,15 +53,17 @@ namespace IXTEREN.Padrao.Servicos
                 return false;
             }
 
-            // DadosBaseProposta is overwritten before the null check, so after a failed load it is
-            // null while _numeroProposta still holds the earlier number.
-            DadosBaseProposta = _propostaService.ConsultarDadosBasicosProposta(numeroProposta);
+            // DadosBaseProposta is replaced only after the null check, so after a failed load it
+            // still matches the earlier number held in _numeroProposta.
+            var dadosBaseProposta = _propostaService.ConsultarDadosBasicosProposta(numeroProposta);
 
-            if (DadosBaseProposta == null)
+            if (dadosBaseProposta == null)
             {
                 _logger.LogWarning("Proposta não encontrada: {NumeroProposta}", numeroProposta);
                 return false;
             }
+
+            DadosBaseProposta = dadosBaseProposta;
 
             // The number is recorded only after a successful load, so a later call with the same
             // number queries again if this one failed.
