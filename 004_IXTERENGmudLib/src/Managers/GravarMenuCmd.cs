@@ -42,7 +42,16 @@ namespace IXTEREN.Gmud.Lib.Managers
 
                 foreach (var arquivo in arquivos)
                 {
-                    var assembly = Assembly.Load(File.ReadAllBytes(arquivo));
+                    Assembly assembly;
+
+                    try
+                    {
+                        assembly = Assembly.Load(File.ReadAllBytes(arquivo));
+                    }
+                    catch (BadImageFormatException)
+                    {
+                        continue;
+                    }
 
                     if (assembly != null)
                     {
@@ -802,7 +811,8 @@ namespace IXTEREN.Gmud.Lib.Managers
 
                     if (no.Attributes?["roles"] is not null)
                     {
-                        var rolesArray = no.Attributes["roles"]?.Value.Split('_');
+                        var rolesValor = no.Attributes["roles"]?.Value;
+                        var rolesArray = rolesValor?.Split(rolesValor.Contains("|") ? '|' : '_');
 
                         if (rolesArray is not null && rolesArray.Length == 2 && pRotinasDisponiveis.ContainsKey(rolesArray[1]))
                         {
@@ -943,12 +953,14 @@ namespace IXTEREN.Gmud.Lib.Managers
 
             if (isFuncionalidades)
             {
+                var indiceRaiz = 0;
+
                 foreach (XmlNode childNode in xmlDoc.DocumentElement.ChildNodes)
                 {
                     if (childNode.NodeType == XmlNodeType.Element)
                     {
                         var descricaoMenu = childNode.Attributes?["title"]?.InnerText ?? ObterDescricaoMenu(pNomeSistema);
-                        var nivel = GenerateNextCode(codigoPai: string.Empty, index: 0, isFuncionalidades);
+                        var nivel = GenerateNextCode(codigoPai: string.Empty, index: indiceRaiz++, isFuncionalidades);
 
                         IncluiRegistroRotinas(
                         pRotinas,
@@ -983,7 +995,10 @@ namespace IXTEREN.Gmud.Lib.Managers
             }
             );
 
-            MontarRotinasRecursivo(xmlDoc.ChildNodes[1].FirstChild, string.Empty, pNomeSistema, ref pRotinas, ref contador, isFuncionalidades);
+            var primeiroNo = xmlDoc.DocumentElement?.FirstChild;
+
+            if (primeiroNo is not null)
+                MontarRotinasRecursivo(primeiroNo, string.Empty, pNomeSistema, ref pRotinas, ref contador, isFuncionalidades);
 
             return pRotinas;
         }
