@@ -461,10 +461,11 @@ public class IisManager
             var existingTraceVerb = verbsCollection.FirstOrDefault(e =>
                 string.Equals(e.GetAttributeValue("verb")?.ToString(), "TRACE", StringComparison.OrdinalIgnoreCase));
 
-            // Any existing TRACE entry counts as blocked, even one with allowed=true, and in that
-            // case it is left unchanged.
+            // An existing TRACE entry is kept, and its allowed attribute is forced to false.
             if (existingTraceVerb != null)
             {
+                existingTraceVerb.SetAttributeValue("allowed", false);
+                mgr.CommitChanges();
                 _logger.LogInformation("Método TRACE já está bloqueado");
                 return;
             }
@@ -551,8 +552,7 @@ public class IisManager
         SetCustomHeader(configuration, "X-Frame-Options", "SAMEORIGIN");
         SetCustomHeader(configuration, "Content-Security-Policy", "frame-ancestors 'self'");
         // This is the static overload that takes a Configuration. Unlike the public
-        // DenyTraceMethod(string), it does not commit. It also forces allowed=false on an existing
-        // TRACE entry instead of leaving that entry as it is.
+        // DenyTraceMethod(string), it does not commit.
         DenyTraceMethod(configuration);
         DisableAspNetTrace(configuration);
         // ConfigureHsts throws NotSupportedException when the hsts element cannot be read. That
