@@ -106,22 +106,22 @@ public class MsDeployManager
                 or ProdutoIXTEREN.Valrarel
                 or ProdutoIXTEREN.MeldeDex)
         {
-            // Escaped and anchored so only this exact folder under the source matches, not names
-            // that merely contain it.
-            string comunicadosPath = Regex.Escape(Path.Combine(sourcePath, "Comunicados"));
-            string documentosPath = Regex.Escape(Path.Combine(sourcePath, "Documentos"));
+            // Escaped and anchored on the folder name so this exact folder matches on both source
+            // and destination, not names that merely contain it.
+            string comunicadosPath = Regex.Escape(Path.DirectorySeparatorChar + "Comunicados");
+            string documentosPath = Regex.Escape(Path.DirectorySeparatorChar + "Documentos");
             rules.AddRange(new[]
             {
-                $"-skip:objectName=dirPath,absolutePath='^{comunicadosPath}$'",
-                $"-skip:objectName=dirPath,absolutePath='^{documentosPath}$'"
+                $"-skip:objectName=dirPath,absolutePath='{comunicadosPath}$'",
+                $"-skip:objectName=dirPath,absolutePath='{documentosPath}$'"
             });
 
             // Configuracoes is copied only on install; updates leave the target's existing
             // settings alone.
             if (!install)
             {
-                string configuracoesPath = Regex.Escape(Path.Combine(sourcePath, "Configuracoes"));
-                rules.Add($"-skip:objectName=dirPath,absolutePath='^{configuracoesPath}$'");
+                string configuracoesPath = Regex.Escape(Path.DirectorySeparatorChar + "Configuracoes");
+                rules.Add($"-skip:objectName=dirPath,absolutePath='{configuracoesPath}$'");
             }
         }
         else
