@@ -392,7 +392,7 @@ public class ConfigService : IConfigService
                 return BuscarUrlDeProduto(ProdutoIXTEREN.FrontCartao);
             case "URL_FrontFGTS":
             case nameof(IConfigAmbiente.UrlFrontFgts):
-                return BuscarUrlDeProduto(ProdutoIXTEREN.FrontFGTS) ?? BuscarUrlDeProduto(ProdutoIXTEREN.FrontConsignado);
+                return NuloSeVazio(BuscarUrlDeProduto(ProdutoIXTEREN.FrontFGTS)) ?? BuscarUrlDeProduto(ProdutoIXTEREN.FrontConsignado);
             case nameof(IConfigAmbiente.UrlBackConsig):
             case "URL_BackOfficeConsig":
                 return BuscarUrlDeProduto(ProdutoIXTEREN.BackConsignado);
@@ -413,7 +413,7 @@ public class ConfigService : IConfigService
                     return string.Empty;
                 }
 
-                return BuscarUrlDeProduto(ProdutoIXTEREN.ApiComissoesConsignado) ?? BuscarUrlDeProduto(ProdutoIXTEREN.ApiComissoes);
+                return NuloSeVazio(BuscarUrlDeProduto(ProdutoIXTEREN.ApiComissoesConsignado)) ?? BuscarUrlDeProduto(ProdutoIXTEREN.ApiComissoes);
             }
             case nameof(IConfigAmbiente.UrlComissoesCartao):
             {
@@ -422,7 +422,7 @@ public class ConfigService : IConfigService
                     return string.Empty;
                 }
 
-                return BuscarUrlDeProduto(ProdutoIXTEREN.ApiComissoesCartao) ?? BuscarUrlDeProduto(ProdutoIXTEREN.ApiComissoes);
+                return NuloSeVazio(BuscarUrlDeProduto(ProdutoIXTEREN.ApiComissoesCartao)) ?? BuscarUrlDeProduto(ProdutoIXTEREN.ApiComissoes);
             }
             case nameof(IConfigAmbiente.UrlComissoesFgts):
             {
@@ -431,7 +431,7 @@ public class ConfigService : IConfigService
                     return string.Empty;
                 }
 
-                return BuscarUrlDeProduto(ProdutoIXTEREN.ApiComissoesFGTS) ?? BuscarUrlDeProduto(ProdutoIXTEREN.ApiComissoes);
+                return NuloSeVazio(BuscarUrlDeProduto(ProdutoIXTEREN.ApiComissoesFGTS)) ?? BuscarUrlDeProduto(ProdutoIXTEREN.ApiComissoes);
             }
             case nameof(IConfigAmbiente.UrlAppContabil):
                 return BuscarUrlDeProduto(ProdutoIXTEREN.AppContabil);
@@ -467,9 +467,9 @@ public class ConfigService : IConfigService
             case nameof(IConfigAmbiente.WebhookKeyFrontComissoes):
                 // The general commission key is tried first, then the cartão, consignado and FGTS
                 // keys, in that order.
-                return BuscarApiKeyDeProduto(ProdutoIXTEREN.ApiComissoes) ??
-                       BuscarApiKeyDeProduto(ProdutoIXTEREN.ApiComissoesCartao) ??
-                       BuscarApiKeyDeProduto(ProdutoIXTEREN.ApiComissoesConsignado) ??
+                return NuloSeVazio(BuscarApiKeyDeProduto(ProdutoIXTEREN.ApiComissoes)) ??
+                       NuloSeVazio(BuscarApiKeyDeProduto(ProdutoIXTEREN.ApiComissoesCartao)) ??
+                       NuloSeVazio(BuscarApiKeyDeProduto(ProdutoIXTEREN.ApiComissoesConsignado)) ??
                        BuscarApiKeyDeProduto(ProdutoIXTEREN.ApiComissoesFGTS);
             case nameof(IConfigAmbiente.ApiKeyGed):
                 return BuscarApiKeyDeProduto(ProdutoIXTEREN.ApiGED);
@@ -753,6 +753,11 @@ public class ConfigService : IConfigService
         }
 
         return p.ApiKey ?? string.Empty;
+    }
+
+    private static string? NuloSeVazio(string? valor)
+    {
+        return string.IsNullOrWhiteSpace(valor) ? null : valor;
     }
 
     private string? BuscarValorLegado(string propName)
