@@ -82,7 +82,7 @@ public class PathValidator
         {
             { "ClientName", clientName },
             { "SolutionName", solutionName },
-            { "Vesion", version },
+            { "Version", version },
             { "Branch", branch }
         };
 
