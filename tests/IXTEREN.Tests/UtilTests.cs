@@ -21,6 +21,7 @@ namespace IXTEREN.Tests
             Assert.True(CpfCNPJ.ValidaCpfCNPJ(CpfCNPJ.TipoCPFCNPJ.CNPJ, "11.222.333/0001-81"));
             Assert.True(CpfCNPJ.ValidaCpfCNPJ(CpfCNPJ.TipoCPFCNPJ.CNPJ, "12.ABC.345/01DE-35"));
             Assert.False(CpfCNPJ.ValidaCpfCNPJ(CpfCNPJ.TipoCPFCNPJ.CNPJ, "11.222.333/0001-82"));
+            Assert.False(CpfCNPJ.ValidaCpfCNPJ(CpfCNPJ.TipoCPFCNPJ.CNPJ, "../-"));
 
             Assert.Equal("529.982.247-25", CpfCNPJ.FormataCpfCNPJ(52998224725L, CpfCNPJ.TipoCPFCNPJ.CPF));
             Assert.Equal("011.222.333-44", CpfCNPJ.FormataCpfCNPJ("11222333-44", CpfCNPJ.TipoCPFCNPJ.CPF));
@@ -41,6 +42,8 @@ namespace IXTEREN.Tests
             Assert.Equal("Duzentos e Cinquenta Reais e Trinta e Cinco Centavos", ValorExtenso.Converter(250.35));
             Assert.Equal("Trinta e Cinco Centavos", ValorExtenso.Converter(0.35));
             Assert.Equal("Duas", ValorExtenso.Converter(2, true, true));
+            Assert.Equal("Um Inteiros e Dois Mil e Quinhentos Décimos de Milésimos", ValorExtenso.ConverterTaxa(1.25));
+            Assert.Equal("Dois Inteiros e Quinhentos e Vinte e Cinco Décimos de Milésimos", ValorExtenso.ConverterTaxa(2.0525));
         }
     }
 
@@ -56,6 +59,7 @@ namespace IXTEREN.Tests
             Assert.Equal("(11)3333-4444", string.Format(f, "{0:a:FONE}", "11 3333-4444"));
             Assert.Equal("1235", string.Format(f, "{0:f:mult_100_2casas:en-US}", "12.345"));
             Assert.Equal("00042", string.Format(f, "{0:5:strz}", "42"));
+            Assert.Equal("42", string.Format(f, "{0}", 42));
 
             Assert.Equal("1.234,50", 1234.5.ToString("N2", CulturaBR.FormatoNumerico));
             Assert.Equal("3.50 / 7", string.Format(new DecimalsNumberFormatter(2), "{0} / {1}", 3.5, 7));
@@ -180,6 +184,7 @@ namespace IXTEREN.Tests
             var lida = XmlUtil.Deserializar<Pessoa>("<Pessoa><Nome>Ana & Filhos</Nome><Telefones><string>1</string><string>2</string></Telefones></Pessoa>");
             Assert.Equal("Ana & Filhos", lida.Nome);
             Assert.Equal(new[] { "1", "2" }, lida.Telefones);
+            Assert.Equal("Ana & Filhos", XmlUtil.Deserializar<Pessoa>(xml).Nome);
 
             var agencia = new Agencia { Numero = "0001", Digito = "9" };
             agencia.Telefones.Add("6133334444");
@@ -216,6 +221,7 @@ namespace IXTEREN.Tests
                 System.Globalization.CultureInfo.CurrentCulture = cultura;
             }
             Assert.Equal(2, VerificadorDeFaixas.ValorEstaNaFaixa("1-5;8-", 3));
+            Assert.Equal(2, VerificadorDeFaixas.ValorEstaNaFaixa("1-5;a-b", 3));
             Assert.True(VerificadorDeFaixas.FaixarCruzada("1-5;5-8"));
             Assert.False(VerificadorDeFaixas.FaixarCruzada("1-4;5-8"));
 
