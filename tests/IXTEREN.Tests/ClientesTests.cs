@@ -6,7 +6,7 @@ using Cliente = IXTEREN.Clientes.Sigla.Clientes;
 
 namespace IXTEREN.Tests
 {
-    // C1 (o cliente ativo é estático: os testes que o mudam ficam na coleção "Sigla")
+    // O cliente ativo é estático: os testes que o mudam ficam na coleção "Sigla".
     [Collection("Sigla")]
     public class ClientesSiglaTests
     {
@@ -64,7 +64,6 @@ namespace IXTEREN.Tests
         }
     }
 
-    // C2
     public class ClientesProdutoTests
     {
         [Theory]

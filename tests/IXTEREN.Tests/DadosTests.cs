@@ -81,7 +81,6 @@ namespace IXTEREN.Tests
         }
     }
 
-    // D1
     public class DadosConexaoTests : DadosBase
     {
         [Fact]
@@ -102,7 +101,6 @@ namespace IXTEREN.Tests
         }
     }
 
-    // D3
     public class DadosScriptsTests : DadosBase
     {
         [Fact]
@@ -148,7 +146,6 @@ namespace IXTEREN.Tests
         }
     }
 
-    // D4, D2
     public class DadosRegrasTests : DadosBase
     {
         [Fact]

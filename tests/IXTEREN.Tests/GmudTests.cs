@@ -5,7 +5,7 @@ using Xunit;
 
 namespace IXTEREN.Tests
 {
-    // G7: capacidade V2 por cliente e release, plano de propagação e limpeza da licença
+    // Capacidade V2 por cliente e release, plano de propagação e limpeza da licença
     public class GmudLicencaV2Tests
     {
         private static readonly InstalledArtifact ReleaseNova = new("LanlalorRpo.exe", "2026.10.2.1", "2026.10.02.01");
@@ -104,7 +104,7 @@ namespace IXTEREN.Tests
         }
     }
 
-    // G8: inventário dos produtos instalados e nomes de entrega
+    // Inventário dos produtos instalados e nomes de entrega
     public class GmudInventarioTests
     {
         [Fact]
@@ -250,7 +250,7 @@ namespace IXTEREN.Tests
         }
     }
 
-    // G1: gmud — a licença recusa primeiro e o relatório vai ao webhook; atrás dela, pasta e .zip instalados
+    // Gmud: a licença recusa primeiro e o relatório vai ao webhook; atrás dela, pasta e .zip instalados
     [Collection(nameof(GmudCenario))]
     public class GmudInstalacaoTests
     {
@@ -314,7 +314,7 @@ namespace IXTEREN.Tests
         }
     }
 
-    // G2–G4: config — setup, variáveis de ambiente dos pools e hardening do site no IIS stand-in
+    // Config: setup, variáveis de ambiente dos pools e hardening do site no IIS stand-in
     [Collection(nameof(GmudCenario))]
     public class GmudConfigTests
     {
@@ -373,7 +373,7 @@ namespace IXTEREN.Tests
         }
     }
 
-    // G5–G6: doctor — configurações, varredura, licença, conversão, produtos e diagnóstico de migração
+    // Doctor: configurações, varredura, licença, conversão, produtos e diagnóstico de migração
     [Collection(nameof(GmudCenario))]
     public class GmudDoctorTests
     {

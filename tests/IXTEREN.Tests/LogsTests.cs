@@ -37,7 +37,7 @@ namespace IXTEREN.Tests
         }
     }
 
-    // L1: the library's caller hands in the service; its targets write to a SQLite file.
+    // The library's caller hands in the service; its targets write to a SQLite file.
     [Collection("LogsNLog")]
     public class LogsConfiguratorTests : LogsTempDir
     {
@@ -112,7 +112,6 @@ namespace IXTEREN.Tests
         }
     }
 
-    // L2
     public class LogsRuleStateProviderTests
     {
         private static readonly DateTimeOffset T0 = new(2026, 1, 1, 0, 0, 0, TimeSpan.Zero);
@@ -157,7 +156,6 @@ namespace IXTEREN.Tests
         }
     }
 
-    // L3
     [Collection("LogsNLog")]
     public class LogsNLogHelperTests : LogsTempDir
     {

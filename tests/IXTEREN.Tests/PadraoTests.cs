@@ -410,7 +410,7 @@ public class PadraoGedTests : IAsyncLifetime
             .BuildServiceProvider().CreateScope().ServiceProvider.GetRequiredService<IGedService>();
     }
 
-    [Fact] // P8
+    [Fact]
     public async Task Ged_SalvaBaixaListaDeletaEChecaSaude()
     {
         var ged = Ged(_stub.Urls.First());

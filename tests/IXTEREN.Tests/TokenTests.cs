@@ -15,7 +15,6 @@ namespace IXTEREN.Tests
         public static readonly string Legada = Jwt("{\"alg\":\"HS512\",\"typ\":\"JWT\"}", "{\"Nome\":\"calsalin\",\"DataExpiracao\":\"2099-01-01T00:00:00\",\"exp\":4100000000}");
     }
 
-    // T1
     public class TokenLicenceTests
     {
         [Theory]

@@ -10,7 +10,6 @@ using Xunit;
 
 namespace IXTEREN.Tests
 {
-    // U1
     public class UtilCpfCnpjTests
     {
         [Fact]
@@ -32,7 +31,6 @@ namespace IXTEREN.Tests
         }
     }
 
-    // U2
     public class UtilValorExtensoTests
     {
         [Fact]
@@ -47,7 +45,6 @@ namespace IXTEREN.Tests
         }
     }
 
-    // U3
     public class UtilFormatosTests
     {
         [Fact]
@@ -69,7 +66,6 @@ namespace IXTEREN.Tests
         }
     }
 
-    // U4
     public class UtilBoletoTests
     {
         [Fact]
@@ -83,7 +79,6 @@ namespace IXTEREN.Tests
         }
     }
 
-    // U5
     public class UtilMatematiTests
     {
         [Fact]
@@ -98,7 +93,6 @@ namespace IXTEREN.Tests
         }
     }
 
-    // U6
     public class UtilCriptografiaTests
     {
         [Fact]
@@ -125,7 +119,7 @@ namespace IXTEREN.Tests
         }
     }
 
-    // U7: APP_CONFIG_FILE is process-wide, so this runs alone and puts the old value back.
+    // APP_CONFIG_FILE is process-wide, so this runs alone and puts the old value back.
     [CollectionDefinition("UtilAppConfig", DisableParallelization = true)]
     public class UtilAppConfigColecao { }
 
@@ -166,7 +160,6 @@ namespace IXTEREN.Tests
         }
     }
 
-    // U8
     public class UtilSerializacaoTests
     {
         public class Pessoa
@@ -195,7 +188,6 @@ namespace IXTEREN.Tests
         }
     }
 
-    // U9
     public class UtilEnumFaixaBuscaTests
     {
         [Fact]
@@ -236,7 +228,6 @@ namespace IXTEREN.Tests
         }
     }
 
-    // U10
     public class UtilEstadosTests
     {
         [Fact]
@@ -255,7 +246,6 @@ namespace IXTEREN.Tests
         }
     }
 
-    // U11
     public class UtilJDErroTests
     {
         [Fact]
@@ -270,7 +260,6 @@ namespace IXTEREN.Tests
         }
     }
 
-    // U12
     public class UtilDataRowTests
     {
         public class Cliente : DataRowMapper
