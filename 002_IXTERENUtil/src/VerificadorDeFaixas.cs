@@ -14,16 +14,13 @@ namespace IXTEREN.Util
 			public double max;
 		}
 
-		class ComparaRarar : System.Collections.Generic.IComparer<ValorMaxMin>
+		class ComparaFaixa : System.Collections.Generic.IComparer<ValorMaxMin>
 		{
 			public int Compare(ValorMaxMin x, ValorMaxMin y)
 			{
-				ValorMaxMin a = (ValorMaxMin)x;
-				ValorMaxMin b = (ValorMaxMin)y;
-
 				// Sorting uses only the minimum; ties keep no particular order, since Array.Sort
 				// is unstable.
-				return a.mim.CompareTo(b.mim);
+				return x.mim.CompareTo(y.mim);
 			}
 		}
 
@@ -34,8 +31,7 @@ namespace IXTEREN.Util
 		/// <returns></returns>
 		public static ValorMaxMin[] OrdenarFaixa(ValorMaxMin[] pFaixa)
 		{
-			ComparaRarar ContaRarar = new ComparaRarar();
-			System.Array.Sort<ValorMaxMin>(pFaixa, ContaRarar);//Organizar a Faixa.
+			System.Array.Sort<ValorMaxMin>(pFaixa, new ComparaFaixa());//Organizar a Faixa.
 			return pFaixa;
 		}
 
