@@ -676,7 +676,7 @@ namespace IXTEREN.Dados
             // the TELVOVIO matches gathered above.
             if (fileEntries.Length > 1 && procAssembliesList.Count > 1) // Não pode haver mais de que um ConfigSQL.dll
             {
-                JDErro.GerarErro(106, GlobalDados.ERRO_CRIAPROC_DLL_DUPLICADA);
+                JDErro.GerarErro(JDErro.ERROGENERICO, GlobalDados.ERRO_CRIAPROC_DLL_DUPLICADA);
             }
 
             fileEntries = Directory.GetFiles(currDir, "*IXTEREN.ConfigSQL.dll", SearchOption.AllDirectories);
@@ -690,7 +690,7 @@ namespace IXTEREN.Dados
             }
             if (fileEntries.Length > 1  && procAssembliesList.Count > 1) // Não pode haver mais de que um ConfigSQL.dll
             {
-                JDErro.GerarErro(106, GlobalDados.ERRO_CRIAPROC_DLL_DUPLICADA);
+                JDErro.GerarErro(JDErro.ERROGENERICO, GlobalDados.ERRO_CRIAPROC_DLL_DUPLICADA);
             }
 
             // Only the first assembly that loads without an exception is used; the loop returns on
@@ -774,8 +774,8 @@ namespace IXTEREN.Dados
         /// </summary>
         public static bool ComparandoArray(String[] a1, String[] a2)
         {
-            var lista = ((String[])a1).Except(a2).ToList();
-            lista.AddRange(((String[])a2).Except(a1).ToList());
+            var lista = a1.Except(a2).ToList();
+            lista.AddRange(a2.Except(a1).ToList());
 
             return lista.Count == 0;
         }
@@ -830,7 +830,7 @@ namespace IXTEREN.Dados
                 string[] insts = curProc.Inst;
 
                 string cabecalho = string.Empty;
-                List<Alias> aliasComErros = new List<Alias>();
+                List<Alias> aliasProcessados = new List<Alias>();
 
                 // Runs every installation against every alias; an empty installation still runs
                 // once, with a header that has no installation part.
@@ -864,13 +864,13 @@ namespace IXTEREN.Dados
 
                         FactoryDados.Logger.Info("Base: {0}", ObterNomeBase(iDal.StringConexao()));
 
-                        // aliasComErros ends up holding every alias processed, not only failing
-                        // ones; it is passed to build the error message for column errors.
-                        if (aliasComErros != null)
+                        // Every alias processed is kept; the list is passed to build the error
+                        // message for column errors.
+                        if (aliasProcessados != null)
                         {
-                            if (!aliasComErros.Exists(x => x.Udl == udls[i]))
+                            if (!aliasProcessados.Exists(x => x.Udl == udls[i]))
                             {
-                                aliasComErros.Add(new Alias(udls[i]));
+                                aliasProcessados.Add(new Alias(udls[i]));
                             }
                         }
 
@@ -932,11 +932,11 @@ namespace IXTEREN.Dados
                                 {
                                     // Event id 207 is the SQL Server error for an invalid column
                                     // name; only for it is the message built with table data.
-                                    if (Ex.Data["HelpLink.EvtID"].ToString() == "207")
+                                    if (Ex.Data["HelpLink.EvtID"].ToString() == ValidaProcedure.codColunaInvalida)
                                     {
                                         List<string> lstColunasMalNomeadas = new List<string>();
 
-                                        msg = string.Format(IXTEREN.Dados.App_GlobalResources.GlobalDados.ERRO_CRIAPROC_CRIACAO_PROC2, ValidaProcedure.ObterMensagemErroComDadosTabela(lstColunasMalNomeadas, Ex.Message, curProcImpl.ScriptOriginal.ToString(), insts[k], aliasComErros, udls[i]));
+                                        msg = string.Format(IXTEREN.Dados.App_GlobalResources.GlobalDados.ERRO_CRIAPROC_CRIACAO_PROC2, ValidaProcedure.ObterMensagemErroComDadosTabela(lstColunasMalNomeadas, Ex.Message, curProcImpl.ScriptOriginal.ToString(), insts[k], aliasProcessados, udls[i]));
                                     }
                                     else
                                     {
@@ -1047,7 +1047,7 @@ namespace IXTEREN.Dados
 
                 string cabecalho = string.Empty;
                 string cabecalhoAnt = string.Empty;
-                List<Alias> aliasComErros = new List<Alias>();
+                List<Alias> aliasProcessados = new List<Alias>();
 
                 for (int k = 0; k < insts.Length; k++)
                 {
@@ -1069,9 +1069,9 @@ namespace IXTEREN.Dados
 
                         string nomebase = ObterNomeBase(iDal.StringConexao());
                         Console.WriteLine(string.Format("Base: {0}", nomebase));
-                        if (!aliasComErros.Exists(x => x.Udl == udls[i]))
+                        if (!aliasProcessados.Exists(x => x.Udl == udls[i]))
                         {
-                            aliasComErros.Add(new Alias(udls[i]));
+                            aliasProcessados.Add(new Alias(udls[i]));
                         }
 
                         // Cria drop trigger
@@ -1127,11 +1127,11 @@ namespace IXTEREN.Dados
                                 string msg = null;
                                 if (Ex.Data.Contains("HelpLink.EvtID"))
                                 {
-                                    if (Ex.Data["HelpLink.EvtID"].ToString() == "207")
+                                    if (Ex.Data["HelpLink.EvtID"].ToString() == ValidaProcedure.codColunaInvalida)
                                     {
                                         List<string> lstColunasMalNomeadas = new List<string>();
 
-                                        msg = string.Format(IXTEREN.Dados.App_GlobalResources.GlobalDados.ERRO_CRIAPROC_CRIACAO_PROC2, ValidaProcedure.ObterMensagemErroComDadosTabela(lstColunasMalNomeadas, Ex.Message, curProcImpl.ScriptOriginal.ToString(), insts[k], aliasComErros, udls[i]));
+                                        msg = string.Format(IXTEREN.Dados.App_GlobalResources.GlobalDados.ERRO_CRIAPROC_CRIACAO_PROC2, ValidaProcedure.ObterMensagemErroComDadosTabela(lstColunasMalNomeadas, Ex.Message, curProcImpl.ScriptOriginal.ToString(), insts[k], aliasProcessados, udls[i]));
                                     }
                                     else
                                     {
@@ -1568,12 +1568,12 @@ namespace IXTEREN.Dados
             }
 
             FactoryDados.Logger.Trace("RetornarDiretorioAppSettingsWebConfig {0}", arquivoAppOriginal);
-            String retIndex = UtilWebConfig.RetornarDiretorioAppSettingsWebConfig(arquivoAppOriginal);
-            FactoryDados.Logger.Trace("RetornarDiretorioAppSettingsWebConfig {0}", retIndex);
+            String caminhoAppSettings = UtilWebConfig.RetornarDiretorioAppSettingsWebConfig(arquivoAppOriginal);
+            FactoryDados.Logger.Trace("RetornarDiretorioAppSettingsWebConfig {0}", caminhoAppSettings);
 
             // When appSettings give no location, the SQL config is looked for beside the app, or
             // in its bin folder when the app file is not an .exe config.
-            if (String.IsNullOrEmpty(retIndex))
+            if (String.IsNullOrEmpty(caminhoAppSettings))
             {
                 // Tentar encontrar na raíz
                 if (Path.GetExtension(Path.GetFileNameWithoutExtension(arquivoAppOriginal)).Equals(".EXE", StringComparison.InvariantCultureIgnoreCase))
@@ -1587,7 +1587,7 @@ namespace IXTEREN.Dados
             }
             else
             {
-                string configSqlUtil = Path.Combine(Path.GetDirectoryName(retIndex), "TELVOVIO.SQL.exe.config");
+                string configSqlUtil = Path.Combine(Path.GetDirectoryName(caminhoAppSettings), "TELVOVIO.SQL.exe.config");
                 if (!File.Exists(configSqlUtil))
                 {
                     configSqlUtil = Path.Combine(Path.Combine(curConfigFileDirectory, "Bin"), "TELVOVIO.SQL.exe.config");

@@ -117,10 +117,10 @@ namespace IXTEREN.Dados
                 i = ListaConfig.BuscarIndex(pCmd);
 
             // Counts must match exactly. Two declared parameters with three values supplied throws
-            // error 100.
+            // PARAMETROINVALIDO.
             if (ListaConfig[i].Parametros.Count != pValor.Length)
             {
-                throw new Exception(JDErro.DesErro(100, string.Format(App_GlobalResources.GlobalDados.ERRO_REGRAACESSO_PARAMETROS_INVALIDOS, pCmd, ListaConfig[i].Parametros.Count.ToString(), pValor.Length.ToString())));
+                throw new Exception(JDErro.DesErro(JDErro.PARAMETROINVALIDO, string.Format(App_GlobalResources.GlobalDados.ERRO_REGRAACESSO_PARAMETROS_INVALIDOS, pCmd, ListaConfig[i].Parametros.Count.ToString(), pValor.Length.ToString())));
             }
             return ListaConfig[i];
         }

@@ -57,18 +57,15 @@ namespace IXTEREN.Dados
             string[] vArrayTags;
             if (Ambiente.tpcliac == tpCliDB.Estadual)
             {
-                var tagsEstadual = new string[] { "User ID", "Password", "Persist Security Info" };
-                vArrayTags = tagsEstadual;
+                vArrayTags = new string[] { "User ID", "Password", "Persist Security Info" };
             }
             else if (pRetiraProvider)
             {
-                var tagsNaoEstadual = new string[] { "User ID", "Password", "Provider", "Persist Security Info" };
-                vArrayTags = tagsNaoEstadual;
+                vArrayTags = new string[] { "User ID", "Password", "Provider", "Persist Security Info" };
             }
             else
             {
-                var tagsNaoEstadual = new string[] { "User ID", "Password", "Persist Security Info" };
-                vArrayTags = tagsNaoEstadual;
+                vArrayTags = new string[] { "User ID", "Password", "Persist Security Info" };
             }
 
             string retorno = string.Empty;
@@ -196,7 +193,7 @@ namespace IXTEREN.Dados
 
                 FactoryDados.Logger?.Trace("Diretorio do APP_CONFIG_FILE: {0}", Path.GetFileName(configFileInfo?.ToString()));
 
-                var configFile = Path.GetFileName(configFileInfo?.ToString())?.ToString();
+                var configFile = Path.GetFileName(configFileInfo?.ToString());
 
                 // The JSON path is used only when the current config file is named
                 // appsettings*.json. It is read from its full path.

@@ -83,9 +83,7 @@ namespace IXTEREN.Dados
                 // argument.
                 if (this.Nome.Length > 60)
                 {
-                    String s = GlobalDados.ERRO_PROCEDURE_COMPRIMENTO_NOME;
-                    Object[] o = { this.Nome, "55" };
-                    throw new Exception(String.Format(s, o));
+                    throw new Exception(String.Format(GlobalDados.ERRO_PROCEDURE_COMPRIMENTO_NOME, this.Nome, "55"));
                 }
             }
         }
@@ -269,7 +267,7 @@ namespace IXTEREN.Dados
         {
             //loop que desativa o nolock
             string UDL_ALIAS, NomeBaseLinkedServer, Owner;
-            int ServidoresIguais;
+            int comparacaoServidores;
 
             for (int y = 0; y < Bases.Count; y++)
             {
@@ -278,7 +276,7 @@ namespace IXTEREN.Dados
 
                 NomeBaseLinkedServer = string.Empty;
                 Owner = string.Empty;
-                ServidoresIguais = 0;
+                comparacaoServidores = 0;
 
                 if (Instalacoes.ExisteInstalacaoAmbienteConfigurado(pInstalacao) && !string.IsNullOrEmpty(pUdlScript))
                 {
@@ -314,7 +312,7 @@ namespace IXTEREN.Dados
 
                 NomeBaseLinkedServer = string.Empty;
                 Owner = string.Empty;
-                ServidoresIguais = 0;
+                comparacaoServidores = 0;
 
                 if (Instalacoes.ExisteInstalacaoAmbienteConfigurado(pInstalacao) && !string.IsNullOrEmpty(pUdlScript))
                 {
@@ -327,7 +325,7 @@ namespace IXTEREN.Dados
                         Owner = b.Owner;
                         // Nonzero means the servers differ, which is when the linked server prefix
                         // is used.
-                        ServidoresIguais = String.Compare(b.Servidor, a.Servidor, true);
+                        comparacaoServidores = String.Compare(b.Servidor, a.Servidor, true);
                     }
                 }
 
@@ -338,13 +336,13 @@ namespace IXTEREN.Dados
                     if (String.IsNullOrEmpty(Owner) && Bases[y].Groups["OWNER"].Success)
                         Owner = Bases[y].Groups["OWNER"].Value;
 
-                    strb.Replace(Bases[y].Groups["TAGSUB"].Value, MontarNomeBaseParaScript(NomeBaseLinkedServer, Owner, NomeBase, false, (ServidoresIguais != 0)));
+                    strb.Replace(Bases[y].Groups["TAGSUB"].Value, MontarNomeBaseParaScript(NomeBaseLinkedServer, Owner, NomeBase, false, (comparacaoServidores != 0)));
                 }
                 else
                 {
                     // A bare placeholder becomes the database name alone, or is prefixed with the
                     // linked server when one is set.
-                    strb.Replace("/*[" + Bases[y].Groups["UDL"].Value + "]*/", string.IsNullOrEmpty(NomeBaseLinkedServer) ? NomeBase : MontarNomeBaseParaScript(NomeBaseLinkedServer, Owner, NomeBase, true, (ServidoresIguais != 0)));
+                    strb.Replace("/*[" + Bases[y].Groups["UDL"].Value + "]*/", string.IsNullOrEmpty(NomeBaseLinkedServer) ? NomeBase : MontarNomeBaseParaScript(NomeBaseLinkedServer, Owner, NomeBase, true, (comparacaoServidores != 0)));
                 }
             }
         }
@@ -393,10 +391,7 @@ namespace IXTEREN.Dados
             if (x == null || y == null)
                 throw new ArgumentException(GlobalDados.ERRO_GERAL_OBJETO_NULO);
 
-            string st1 = x.RecursoSQL;
-            string st2 = y.RecursoSQL;
-
-            return st1.CompareTo(st2);
+            return x.RecursoSQL.CompareTo(y.RecursoSQL);
         }
     }
 }

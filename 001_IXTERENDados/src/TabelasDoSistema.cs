@@ -95,13 +95,11 @@ namespace IXTEREN.Dados
         {
             // A new list is built on every call, so callers may modify it freely. The entries are
             // uppercase, so comparisons against it depend on the case of the input.
-            List<String> _ComandosSQL = new List<String> { "SELECT", "INSERT", "FROM", "JOIN", "INTO", "UPDATE", "WITH",
+            return new List<String> { "SELECT", "INSERT", "FROM", "JOIN", "INTO", "UPDATE", "WITH",
                  "WITH(NOLOCK)", "GROUP", "ORDER", "WHERE", "VARCHAR", "STATISTICS", "SET", "AS", "ON", "NEXT",
                  "CASE", "IF", "ELSE", "BEGIN", "END", "WHEN", "THEN", "AND", "OR", "ISNULL", "GETDATE", "CONVERT", "REPLACE",
                  "COUNT", "SUM", "AVG", "MIN", "MAX", "NOT", "IN", "LIKE", "EXISTS", "UNIQUE", "BETWEEN", "EQUAL"
             };
-
-            return _ComandosSQL;
         }
 
         /// <summary>

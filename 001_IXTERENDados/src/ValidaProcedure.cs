@@ -163,8 +163,8 @@ namespace IXTEREN.Dados
             var listaTipoTabela = strTabNome.Split('.').ToList();
             // The last dot-separated part is the object name. Any earlier non-empty parts are
             // joined again as the "type" (schema/database), so "DB..TAB" gives type "DB".
-            var strBD = listaTipoTabela[listaTipoTabela.Count - 1];
-            listaTipoTabela.Remove(strBD);
+            var strNomeObjeto = listaTipoTabela[listaTipoTabela.Count - 1];
+            listaTipoTabela.Remove(strNomeObjeto);
             var strTipoDaTabela = string.Empty;
             foreach (var tipo in listaTipoTabela)
             {
@@ -177,7 +177,7 @@ namespace IXTEREN.Dados
                 }
             }
             var regexNomeTab = new System.Text.RegularExpressions.Regex(@"\w+");
-            var strnomeTabela = regexNomeTab.Match(strBD).Value;
+            var strnomeTabela = regexNomeTab.Match(strNomeObjeto).Value;
             // A bare SELECT token points to a subquery rather than a table, so it is discarded.
             if (string.IsNullOrEmpty(strnomeTabela) || strnomeTabela == stringConsultaSql)
                 return string.Empty;
@@ -377,27 +377,27 @@ namespace IXTEREN.Dados
             {
                 return pSql;
             }
-            int strRemove = 0;
+            int posComentario = 0;
             do
             {
-                strRemove = pSql.IndexOf("/*", strRemove) + 2;
-                if (strRemove - 2 < 0)
+                posComentario = pSql.IndexOf("/*", posComentario) + 2;
+                if (posComentario - 2 < 0)
                     return pSql;
             }
-            while (pSql[strRemove] == '[' && pSql[strRemove + 1] == 'W' && pSql[strRemove + 2] == 'F');
+            while (pSql[posComentario] == '[' && pSql[posComentario + 1] == 'W' && pSql[posComentario + 2] == 'F');
             if (pSql.Contains("*/"))
             {
-                int indice = pSql.IndexOf("*/", strRemove) + 2;
-                if (strRemove > indice)
-                    indice = strRemove;
+                int indice = pSql.IndexOf("*/", posComentario) + 2;
+                if (posComentario > indice)
+                    indice = posComentario;
 
-                if (pSql.Substring(strRemove, indice - strRemove).Contains("/*"))
-                    pSql = pSql.Remove(strRemove, indice - strRemove);
+                if (pSql.Substring(posComentario, indice - posComentario).Contains("/*"))
+                    pSql = pSql.Remove(posComentario, indice - posComentario);
                 else
-                    pSql = pSql.Remove(strRemove - 2, indice - (strRemove - 2));
+                    pSql = pSql.Remove(posComentario - 2, indice - (posComentario - 2));
             }
             else
-                pSql = pSql.Remove(strRemove - 2);
+                pSql = pSql.Remove(posComentario - 2);
             return RemoverOutrosComentarios(pSql);
         }
         /// <summary>
@@ -426,10 +426,10 @@ namespace IXTEREN.Dados
         {
 
             var procedures = LerArquivoRemovendoComentarios(pProcedure).Replace("\n", " ").Replace("\r", " ").Replace("\t", " ");
-            var documentoTemTabela = Procedure.regObtemTabelasProcedure.Matches(procedures);
+            var referenciasTabelas = Procedure.regObtemTabelasProcedure.Matches(procedures);
             List<string> tabelasComOperSQL = new List<string>();
             List<string> tabelaComDados = new List<string>();
-            foreach (System.Text.RegularExpressions.Match tab in documentoTemTabela)
+            foreach (System.Text.RegularExpressions.Match tab in referenciasTabelas)
             {
                 var nome = string.Empty;
                 var tabelaFiltrada = FiltrarNomeTabela(tab.Value, out nome);

@@ -350,7 +350,7 @@ namespace IXTEREN.Util
 
             // The check-digit string is compared numerically, so "05" and 5 match. A non-numeric
             // result makes Convert.ToInt16 throw.
-            return Convert.ToInt16(Caracter.dv(arrayCalculaDv, 2, peso, modulo, '0', '0')) == pValCalculo;
+            return Convert.ToInt16(Caracter.dv(arrayCalculaDv, qtdDigitosVerificacao, peso, modulo, '0', '0')) == pValCalculo;
         }
     }
 }

@@ -24,7 +24,7 @@ namespace IXTEREN.Util
         {
             if (!string.IsNullOrWhiteSpace(pValue))
             {
-                var fQRCodeHash = Convert.FromBase64String(pValue);
+                var fDadosCriptografados = Convert.FromBase64String(pValue);
                 var fTdesProvider = new TripleDESCryptoServiceProvider
                 {
                     Key = keycript,
@@ -35,7 +35,7 @@ namespace IXTEREN.Util
 
                 var fDescriptorTransform = fTdesProvider.CreateDecryptor();
 
-                var fResultArray = fDescriptorTransform.TransformFinalBlock(fQRCodeHash, 0, fQRCodeHash.Length);
+                var fResultArray = fDescriptorTransform.TransformFinalBlock(fDadosCriptografados, 0, fDadosCriptografados.Length);
                 fTdesProvider.Clear();
 
                 return Encoding.UTF8.GetString(fResultArray);

@@ -80,32 +80,30 @@ namespace IXTEREN.Util
         {
             switch (pCodErro)
             {
-                // The case values repeat the public constants above and must be kept in step with
-                // them.
-                case 100:
+                case PARAMETROINVALIDO:
                     return string.Format(App_GlobalResources.GlobalUtil.JDErro_PARAMETROINVALIDO, pMesAux);
-                case 101:
+                case ERROGRAVARDADOS:
                     return string.Format(App_GlobalResources.GlobalUtil.JDErro_ERROGRAVARDADOS, pMesAux);
-                case 102:
+                case CAMPOOBRIGATORIO:
                     return string.Format(App_GlobalResources.GlobalUtil.JDErro_CAMPOOBRIGATORIO, pMesAux);
-                case 103:
+                case OPCZMANORQUEZERO:
                     // These messages take no argument, so pMesAux is ignored.
                     return App_GlobalResources.GlobalUtil.JDErro_OPCZMANORQUEZERO;
-                case 104:
+                case LIBMANORQUEZERO:
                     return App_GlobalResources.GlobalUtil.JDErro_LIBMANORQUEZERO;
-                case 105:
+                case CALCULOLOOPING:
                     return App_GlobalResources.GlobalUtil.JDErro_CALCULOLOOPING1 + Environment.NewLine + App_GlobalResources.GlobalUtil.JDErro_CALCULOLOOPING2 + Environment.NewLine + App_GlobalResources.GlobalUtil.JDErro_CALCULOLOOPING3 + Environment.NewLine + App_GlobalResources.GlobalUtil.JDErro_CALCULOLOOPING4 + Environment.NewLine + App_GlobalResources.GlobalUtil.JDErro_CALCULOLOOPING5;
-                case 106:
+                case ERROGENERICO:
                     return string.Format(App_GlobalResources.GlobalUtil.JDErro_ERROGENERICO, pMesAux);
-                case 107:
+                case GRUPONAOCADASTRADO:
                     return App_GlobalResources.GlobalUtil.JDErro_GRUPONAOCADASTRADO;
-                case 108:
+                case ERROINSERIRGRUPOSTUSU:
                     return App_GlobalResources.GlobalUtil.JDErro_ERROINSERIRGRUPOSTUSU;
-                case 109:
+                case ERROCODBACKNAOENCONTRADO:
                     return string.Format(App_GlobalResources.GlobalUtil.JDErro_ERROCODBACKNAOENCONTRADO, pMesAux);
-                case 110:
+                case ERROCODAMBIENTENAOENCONTRADO:
                     return string.Format(App_GlobalResources.GlobalUtil.JDErro_ERROCODAMBIENTENAOENCONTRADO, pMesAux);
-                case 111:
+                case ERROALIASNAOENCONTRADO:
                     return string.Format(App_GlobalResources.GlobalUtil.JDErro_ERROALIASNAOENCONTRADO, pMesAux);
                 default:
                     // Unknown codes format the code number itself into the message.

@@ -102,7 +102,7 @@ namespace IXTEREN.Util
             // The lock covers only the lazy XML load; InicializarJsonConfig itself runs unlocked.
             lock (Objectlock)
             {
-                //caso a configuração seja appsetings.json retorna null pois utiliza IConfiguration
+                //caso a configuração seja appsettings.json retorna null pois utiliza IConfiguration
                 if (AppSettingsJsonConfig != null)
                     return null;
                 if (AppSettingsConfig == null)

@@ -132,7 +132,7 @@ namespace IXTEREN.Util
            {
                // Place value counts from the end of the slice: [1,2,3]
                // from 0 with length 2 gives 12.
-               result = result + ((int)pValor[j] * Math.Pow(10, (fim - j - 1)));
+               result = result + (pValor[j] * Math.Pow(10, (fim - j - 1)));
            }
            return Convert.ToInt32(result);
        }

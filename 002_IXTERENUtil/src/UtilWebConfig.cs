@@ -38,7 +38,7 @@ namespace IXTEREN.Util
 			};
 
 			// Se não encontrar em caminhos comuns, buscar recursivamente
-			return BuscarArquivoSiteMapRecursivo(caminhosComuns, pNomeArquivo);
+			return BuscarArquivoRecursivo(caminhosComuns, pNomeArquivo);
 		}
 
 		public static bool ExisteWebSiteMap(string pDiretorioBase = "")
@@ -135,7 +135,7 @@ namespace IXTEREN.Util
 		/// <param name="caminhos">Lista de caminhos onde a busca será realizada</param>
 		/// <param name="padraoArquivo">Padrão do arquivo a ser buscado (ex: "*.sitemap")</param>
 		/// <returns>Caminho completo do arquivo encontrado ou string vazia se não encontrado</returns>
-		private static string BuscarArquivoSiteMapRecursivo(IEnumerable<string> caminhos, string padraoArquivo)
+		private static string BuscarArquivoRecursivo(IEnumerable<string> caminhos, string padraoArquivo)
 		{
 			// Each path is checked directly and then through all its subfolders before moving on,
 			// so an earlier path always wins.

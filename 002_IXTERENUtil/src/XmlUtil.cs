@@ -125,8 +125,7 @@ namespace IXTEREN.Util
         }
 
         private static string RemoveCaracterEspecial(string xml) {
-            string s = Regex.Replace(xml, @"&(?!(?:amp|lt|gt|quot|apos|#[0-9]+|#x[0-9a-fA-F]+);)", "&amp;");
-            return s;
+            return Regex.Replace(xml, @"&(?!(?:amp|lt|gt|quot|apos|#[0-9]+|#x[0-9a-fA-F]+);)", "&amp;");
         }
 
     }

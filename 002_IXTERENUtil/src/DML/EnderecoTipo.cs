@@ -38,7 +38,7 @@ namespace IXTEREN.Util.DML
         {
             // Shallow copy; all fields are strings, enums or bools, so the clone shares no mutable
             // state.
-            return (EnderecoTipo)this.MemberwiseClone();
+            return this.MemberwiseClone();
         }
     }
 }
