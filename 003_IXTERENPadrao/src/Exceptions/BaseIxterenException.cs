@@ -214,7 +214,7 @@ namespace IXTEREN.Padrao.Exceptions
 		/// </summary>
 		public static OutputErrorApi ToOutputErrorApi(this BaseIxterenException ixterenException)
 		{
-			var outputErroApi = new OutputErrorApi()
+			return new OutputErrorApi()
 			{
 				AcaoNecessaria = ixterenException.AcaoNecessaria,
 				ApiParceiro = ixterenException.ApiParceiro,
@@ -228,8 +228,6 @@ namespace IXTEREN.Padrao.Exceptions
 				MensagemParceiroApi = ixterenException.MensagemParceiroApi,
 				Detalhes = ixterenException.Detalhes?.ToList() ?? new List<string>()
 			};
-
-			return outputErroApi;
 		}
 	}
 }

@@ -21,8 +21,7 @@ namespace IXTEREN.Padrao.Exceptions
 
 		public static void ThrowWithMessage<T>(string mensagem, params object[] args) where T : BaseIxterenException, new()
 		{
-			var exception = ExceptionFactory.Create<T>(mensagem, args);
-			throw exception;
+			throw ExceptionFactory.Create<T>(mensagem, args);
 		}
 
 		/// <summary>

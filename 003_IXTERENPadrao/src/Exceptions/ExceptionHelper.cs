@@ -104,8 +104,7 @@ namespace IXTEREN.Padrao.Exceptions
                 var apiException = exceptionDictionary.Values.OfType<ApiException>().FirstOrDefault();
                 if (apiException != null)
                 {
-                    var apiExceptionMessage = apiException.ToIxterenException("Parceiro", "comunicação").Message;
-                    return apiExceptionMessage;
+                    return apiException.ToIxterenException("Parceiro", "comunicação").Message;
                 }
             }
 

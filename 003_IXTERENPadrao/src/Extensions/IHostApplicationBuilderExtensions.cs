@@ -152,8 +152,7 @@ namespace IXTEREN.Padrao.Extensions
 
 		public static string ReturnEnvironmentPrefix(string nomeCliente)
 		{
-			var outPut = nomeCliente == "LANLALOR" ? "LANLALOR__" : $"LANLALOR_{nomeCliente}__";
-			return outPut;
+			return nomeCliente == "LANLALOR" ? "LANLALOR__" : $"LANLALOR_{nomeCliente}__";
 		}
 
 		/// <summary>

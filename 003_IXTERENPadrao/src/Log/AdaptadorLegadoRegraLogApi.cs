@@ -11,7 +11,7 @@ namespace IXTEREN.Padrao.Log
     internal static class AdaptadorLegadoRegraLogApi
     {
         private static readonly Logger Logger = LogManager.GetCurrentClassLogger();
-        private const int NivelPadrao = 6;
+        private const int NivelPadrao = LogApiConfigurationSnapshot.OffLevel;
 
         /// <summary>
         /// Converts discovered rules into log rules at the fixed default level, keeping only those

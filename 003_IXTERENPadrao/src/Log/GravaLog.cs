@@ -165,11 +165,7 @@ namespace IXTEREN.Padrao.Log
 
         public void Error(Exception pException, string pMensagem, params object[] args)
         {
-            string message = string.Format(pMensagem, args);
-            LogLevel logLevel = LogLevel.Error;
-            MetodosAPI pMetodoApi = MetodosAPI.NaoDefinido;
-            Exception exception = pException;
-            Gravar(message, logLevel, 0, pMetodoApi, null, null, null, exception);
+            Gravar(string.Format(pMensagem, args), LogLevel.Error, 0, MetodosAPI.NaoDefinido, null, null, null, pException);
         }
 
         public int? Gravar(string mensagem, LogLevel logLevel, int pNrProposta = 0, MetodosAPI pMetodo = MetodosAPI.NaoDefinido, string endpoint = null, int? statuscode = null, int? idReq = null, Exception pException = null)

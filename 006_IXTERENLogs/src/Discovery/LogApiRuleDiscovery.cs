@@ -14,7 +14,7 @@ namespace IXTEREN.Logs.Discovery;
 /// </summary>
 public static class LogApiRuleDiscovery
 {
-    private const BindingFlags Metodos = BindingFlags.Instance | BindingFlags.Static
+    private const BindingFlags BuscaMetodos = BindingFlags.Instance | BindingFlags.Static
         | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
     public static IReadOnlyList<LogApiRuleMetadata> Discover(Assembly assembly)
@@ -41,7 +41,7 @@ public static class LogApiRuleDiscovery
         var chaves = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
         foreach (var type in types.Where(type => type != null && type.IsClass))
         {
-            foreach (var method in type.GetMethods(Metodos))
+            foreach (var method in type.GetMethods(BuscaMetodos))
             {
                 var regra = CriarRegra(type, method);
                 if (regra != null && chaves.Add(regra.Key))

@@ -602,13 +602,11 @@ namespace IXTEREN.Logs.Helpers
         {
             // GroupBy keeps the first entry per path in input order, comparing paths ignoring
             // case; the result is newest first.
-            var dedup = list
+            return list
                 .GroupBy(f => f.FullPath, StringComparer.OrdinalIgnoreCase)
                 .Select(g => g.First())
                 .OrderByDescending(f => f.LastModified)
                 .ToList();
-
-            return dedup;
         }
     }
 }

@@ -156,7 +156,7 @@ namespace IXTEREN.Padrao.Servicos.Esteira
         public static bool VersaoSuportada(int versao)
         {
             // Accepts 1 through VERSAO_ATUAL; with VERSAO_ATUAL = 1 only version 1 passes.
-            return versao >= 1 && versao <= VERSAO_ATUAL;
+            return versao >= EsteiraModeloArquivo.VERSAO_INICIAL && versao <= VERSAO_ATUAL;
         }
 
         /// <summary>

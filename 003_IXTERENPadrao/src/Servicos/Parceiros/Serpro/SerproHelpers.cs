@@ -114,15 +114,13 @@ namespace IXTEREN.Padrao.Servicos.Parceiros.Serpro
                 throw new MsgWarningException($"Nenhum produto com a rubrica ({consultaMargemSerproResponse.CodigoRubricaEmpregador}) encontrado.");
             }
 
-            var resumoInfo = produtoTrabalhada;
-
             var resumoInfoServidor = new ResumoInfoServidor
             {
-                CodigoConvenio = resumoInfo.CodigoConvenio,
-                CodigoRubrica = resumoInfo.CodigoRubrica,
-                DescricaoRubrica = resumoInfo.DescricaoRubrica,
+                CodigoConvenio = produtoTrabalhada.CodigoConvenio,
+                CodigoRubrica = produtoTrabalhada.CodigoRubrica,
+                DescricaoRubrica = produtoTrabalhada.DescricaoRubrica,
                 NomeServidor = consultaMargemSerproResponse.NomeServidor,
-                ValorMargemDisponivel = resumoInfo.ValorMargemDisponivel,
+                ValorMargemDisponivel = produtoTrabalhada.ValorMargemDisponivel,
                 CodigoOrgao = vinculoFuncionalResponse.CodigoOrgao,
                 CNPJOrgao = vinculoFuncionalResponse.CNPJOrgao,
                 Matricula = vinculoFuncionalResponse.CodigoMatricula,
