@@ -113,7 +113,7 @@ public static class Program
             resultado = false;
         }
 
-        var logs = string.Join(Environment.NewLine, _memoria?.Logs ?? (System.Collections.Generic.IList<string>)Array.Empty<string>());
+        var logs = string.Join(Environment.NewLine, _memoria?.Logs ?? Array.Empty<string>());
         await sp.GetRequiredService<IWebhookService>().SendLogsToWebhookAsync(logs, resultado, options);
         return resultado ? 0 : 1;
     }

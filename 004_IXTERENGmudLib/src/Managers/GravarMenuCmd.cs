@@ -949,7 +949,7 @@ namespace IXTEREN.Gmud.Lib.Managers
         private static Rotinas ConverterXMLParaRotinas(XmlDocument xmlDoc, string pNomeSistema, bool isFuncionalidades)
         {
             var contador = 0;
-            var pRotinas = new Rotinas();
+            var rotinas = new Rotinas();
 
             if (isFuncionalidades)
             {
@@ -963,7 +963,7 @@ namespace IXTEREN.Gmud.Lib.Managers
                         var nivel = GenerateNextCode(codigoPai: string.Empty, index: indiceRaiz++, isFuncionalidades);
 
                         IncluiRegistroRotinas(
-                        pRotinas,
+                        rotinas,
                         new object[]
                         {
                             pNomeSistema,
@@ -974,17 +974,17 @@ namespace IXTEREN.Gmud.Lib.Managers
                         }
                         );
 
-                        MontarRotinasRecursivo(childNode, nivel, pNomeSistema, ref pRotinas, ref contador, isFuncionalidades);
+                        MontarRotinasRecursivo(childNode, nivel, pNomeSistema, ref rotinas, ref contador, isFuncionalidades);
                     }
                 }
 
-                return pRotinas;
+                return rotinas;
             }
 
             var menu = ObterDescricaoMenu(pNomeSistema);
 
             IncluiRegistroRotinas(
-            pRotinas,
+            rotinas,
             new object[]
             {
                 pNomeSistema,
@@ -998,9 +998,9 @@ namespace IXTEREN.Gmud.Lib.Managers
             var primeiroNo = xmlDoc.DocumentElement?.FirstChild;
 
             if (primeiroNo is not null)
-                MontarRotinasRecursivo(primeiroNo, string.Empty, pNomeSistema, ref pRotinas, ref contador, isFuncionalidades);
+                MontarRotinasRecursivo(primeiroNo, string.Empty, pNomeSistema, ref rotinas, ref contador, isFuncionalidades);
 
-            return pRotinas;
+            return rotinas;
         }
 
         /// <summary>
@@ -1009,10 +1009,10 @@ namespace IXTEREN.Gmud.Lib.Managers
         /// <param name="no"></param>
         /// <param name="codigoPai"></param>
         /// <param name="pNomeSistema"></param>
-        /// <param name="_rotinas"></param>
+        /// <param name="rotinas"></param>
         /// <param name="pContador"></param>
         /// <param name="isFuncionalidades"></param>
-        private static void MontarRotinasRecursivo(XmlNode no, string codigoPai, string pNomeSistema, ref Rotinas _rotinas, ref int pContador, bool isFuncionalidades)
+        private static void MontarRotinasRecursivo(XmlNode no, string codigoPai, string pNomeSistema, ref Rotinas rotinas, ref int pContador, bool isFuncionalidades)
         {
             var index = 0;
 
@@ -1029,29 +1029,29 @@ namespace IXTEREN.Gmud.Lib.Managers
 
                             if (no.ChildNodes[ni].Attributes["roles"] is not null)
                             {
-                                string[] senhas;
+                                string[] partesRoles;
 
                                 var roles = no.ChildNodes[ni].Attributes["roles"].InnerText;
 
                                 if (roles.Contains("|"))
                                 {
-                                    senhas = roles.Split('|');
+                                    partesRoles = roles.Split('|');
                                 }
                                 else
                                 {
-                                    senhas = roles.Split('_');
+                                    partesRoles = roles.Split('_');
                                 }
 
-                                if (senhas.Length == 2)
+                                if (partesRoles.Length == 2)
                                 {
                                     var descricao = no.ChildNodes[ni].Attributes["description"]?.InnerText ?? no.ChildNodes[ni].Attributes["title"].InnerText;
 
                                     IncluiRegistroRotinas(
-                                    _rotinas,
+                                    rotinas,
                                     new object[]
                                     {
                                         pNomeSistema,
-                                        senhas[1],
+                                        partesRoles[1],
                                         no.ChildNodes[ni].Attributes["title"].InnerText,
                                         descricao,
                                         nivel
@@ -1065,7 +1065,7 @@ namespace IXTEREN.Gmud.Lib.Managers
                                 var descricao = no.ChildNodes[ni].Attributes["description"]?.InnerText ?? no.ChildNodes[ni].Attributes["title"].InnerText;
 
                                 IncluiRegistroRotinas(
-                                _rotinas,
+                                rotinas,
                                 new object[]
                                 {
                                     pNomeSistema,
@@ -1077,7 +1077,7 @@ namespace IXTEREN.Gmud.Lib.Managers
                                 );
                             }
 
-                            MontarRotinasRecursivo(no.ChildNodes[ni], nivel, pNomeSistema, ref _rotinas, ref pContador, isFuncionalidades);
+                            MontarRotinasRecursivo(no.ChildNodes[ni], nivel, pNomeSistema, ref rotinas, ref pContador, isFuncionalidades);
                         }
                     }
                 }

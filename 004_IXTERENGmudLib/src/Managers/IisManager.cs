@@ -180,11 +180,11 @@ public class IisManager
 
     public void Install()
     {
-        // IsInstalled returns false when it hits an error, so hasOperation can never be true in
+        // IsInstalled returns false when it hits an error, so hadErrors can never be true in
         // this branch. A failed check goes on to install.
-        if (IsInstalled(out bool hasOperation))
+        if (IsInstalled(out bool hadErrors))
         {
-            if (hasOperation)
+            if (hadErrors)
             {
                 _logger.LogInformation("Impossível verificar se IIS já está instalado.");
             }
@@ -227,9 +227,9 @@ public class IisManager
 
             // The first result's Installed property decides the answer. No result, or a value that
             // is not a bool, counts as not installed.
-            if (psResults.Count > 0 && psResults[0].Properties["Installed"].Value is bool @bool)
+            if (psResults.Count > 0 && psResults[0].Properties["Installed"].Value is bool installedValue)
             {
-                installed = @bool;
+                installed = installedValue;
             }
             else
             {

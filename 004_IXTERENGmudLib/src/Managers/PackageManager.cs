@@ -526,8 +526,7 @@ namespace IXTEREN.Gmud.Lib.Managers
 			_logger.LogInformation("Realizando backup do diretório atual {ProductPath}", productPath);
 			_logger.LogInformation("Versão atual {CurrentVersion}", productInfo?.FileVersion);
 
-			var backupDir = _appSettings.AmbienteAtual.DiretorioGMUD_Backup;
-			var destinationBackupFile = Path.Combine(backupDir, $"{produto.ToDefaultValue()}-{productInfo?.FileVersion}_{DateTime.Now:yyyyMMdd_HHmmss}.zip");
+			var destinationBackupFile = Path.Combine(_appSettings.AmbienteAtual.DiretorioGMUD_Backup, $"{produto.ToDefaultValue()}-{productInfo?.FileVersion}_{DateTime.Now:yyyyMMdd_HHmmss}.zip");
 
 			if (!Directory.Exists(_appSettings.AmbienteAtual.DiretorioGMUD_Backup))
 			{
@@ -729,8 +728,7 @@ namespace IXTEREN.Gmud.Lib.Managers
 				return null;
 			}
 
-			FileVersionInfo info = FileVersionInfo.GetVersionInfo(dllPath);
-			return info;
+			return FileVersionInfo.GetVersionInfo(dllPath);
 		}
 
 		private string ResolvePackageProductFilePath(ProdutoIXTEREN produto, string packagePath)

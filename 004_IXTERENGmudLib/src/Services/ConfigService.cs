@@ -1120,22 +1120,22 @@ public class ConfigService : IConfigService
             return;
         }
 
-        var CONTENT = new StringBuilder();
+        var content = new StringBuilder();
 
-        CONTENT.AppendLine("[oledb]");
-        CONTENT.AppendLine("; Everything after this line is an OLE DB initstring");
-        CONTENT.AppendLine(
+        content.AppendLine("[oledb]");
+        content.AppendLine("; Everything after this line is an OLE DB initstring");
+        content.AppendLine(
             $"Provider=SQLOLEDB.1;Persist Security Info=False;User ID={_ambiente.UsuarioDB};Initial Catalog={db};Data Source={_ambiente.DBSource}");
 
         using (var outputFile = new StreamWriter(path, false, Encoding.UTF8))
-            outputFile.Write(CONTENT.ToString());
+            outputFile.Write(content.ToString());
     }
 
     /// <summary>
-    /// When r is true this is a retry after mismatched passwords, so the recommendation message is
+    /// When isRetry is true this is a retry after mismatched passwords, so the recommendation message is
     /// not repeated. Nothing is created for a user that already exists.
     /// </summary>
-    private void CriarUsuario(bool r = false)
+    private void CriarUsuario(bool isRetry = false)
     {
         if (_configOptions?.Produtos?.Any() == true)
         {
@@ -1143,7 +1143,7 @@ public class ConfigService : IConfigService
             return;
         }
         
-        if (!r)
+        if (!isRetry)
         {
             _logger.LogInformation("É recomendável a criação de um usuário comum para executar os aplicativos LANLALOR.");
         }
@@ -1261,9 +1261,9 @@ public class ConfigService : IConfigService
     /// </summary>
     private void GerarIni(string diretorioUDLs)
     {
-        var aFile = Path.Combine(diretorioUDLs, "ACESSO.ini");
+        var acessoIniPath = Path.Combine(diretorioUDLs, "ACESSO.ini");
 
-        if (File.Exists(aFile))
+        if (File.Exists(acessoIniPath))
         {
             _logger.LogDebug("Já possui arquivo ACESSO.ini, pulando etapa ...");
             return;
@@ -1291,7 +1291,7 @@ public class ConfigService : IConfigService
 
         try
         {
-            var iniFile = new StreamWriter(aFile);
+            var iniFile = new StreamWriter(acessoIniPath);
             var cripto = FactoryUtil.CreateCriptografia("3DES");
 
             iniFile.WriteLine("[ACESSO]");
@@ -1651,16 +1651,16 @@ public class ConfigService : IConfigService
             // Base64 these are 44, 24, 88 and 32 characters.
             return (
                 string.IsNullOrWhiteSpace(partialIxterenTokens.Value.TokenKey)
-                    ? GenerateRandomBytes(32)
+                    ? GenerateRandomBase64(32)
                     : partialIxterenTokens.Value.TokenKey!,
                 string.IsNullOrWhiteSpace(partialIxterenTokens.Value.TokenIV)
-                    ? GenerateRandomBytes(16)
+                    ? GenerateRandomBase64(16)
                     : partialIxterenTokens.Value.TokenIV!,
                 !IsValidJwtSigningKey(partialIxterenTokens.Value.TokenJwtKey)
                     ? GenerateJwtSigningKey()
                     : partialIxterenTokens.Value.TokenJwtKey!,
                 string.IsNullOrWhiteSpace(partialIxterenTokens.Value.TokenCodigo)
-                    ? GenerateRandomBytes(24)
+                    ? GenerateRandomBase64(24)
                     : partialIxterenTokens.Value.TokenCodigo!);
         }
 
@@ -1675,16 +1675,16 @@ public class ConfigService : IConfigService
         GerarChavesIxterenToken()
     {
         return (
-            ixterenTokenKey: GenerateRandomBytes(32),
-            ixterenTokenIV: GenerateRandomBytes(16),
+            ixterenTokenKey: GenerateRandomBase64(32),
+            ixterenTokenIV: GenerateRandomBase64(16),
             ixterenTokenJwtKey: GenerateJwtSigningKey(),
-            ixterenTokenCodigo: GenerateRandomBytes(24)
+            ixterenTokenCodigo: GenerateRandomBase64(24)
         );
     }
 
     internal static string GenerateJwtSigningKey()
     {
-        return GenerateRandomBytes(JwtSigningKeySizeBytes);
+        return GenerateRandomBase64(JwtSigningKeySizeBytes);
     }
 
     /// <summary>
@@ -1732,7 +1732,7 @@ public class ConfigService : IConfigService
     /// The length is in bytes and the result is Base64, whose length is 4 × ceil(n/3). For example,
     /// 32 bytes gives 44 characters.
     /// </summary>
-    private static string GenerateRandomBytes(int length)
+    private static string GenerateRandomBase64(int length)
     {
         var randomBytes = new byte[length];
 

@@ -109,13 +109,13 @@ public sealed class MigrationDoctor(
             var key = Environment.GetEnvironmentVariable(keyEnv);
             var productRoute = keyProduct?.ProdutoIXTEREN.GetPath()
                 ?? (feature == AcessoFeature ? ProdutoIXTEREN.Acesso.GetPath() : ProdutoIXTEREN.LogAPI.GetPath());
-            var convention = $"http://127.0.0.1:{port}{productRoute}configuracoes-ambiente/status-snapshot";
+            var statusSnapshotUrl = $"http://127.0.0.1:{port}{productRoute}configuracoes-ambiente/status-snapshot";
             bool endpointAccepted;
             // The status endpoint is only called with --online and a non-blank key; otherwise the
             // result is pending, not failed.
             if (online && !string.IsNullOrWhiteSpace(key))
             {
-                var lookupStatus = await ProbeConfigurationAsync(probeClient, new Uri(convention + "?scope=" + Uri.EscapeDataString(scope)), key, scope);
+                var lookupStatus = await ProbeConfigurationAsync(probeClient, new Uri(statusSnapshotUrl + "?scope=" + Uri.EscapeDataString(scope)), key, scope);
                 if (string.IsNullOrWhiteSpace(lookupStatus))
                 {
                     endpointAccepted = true;

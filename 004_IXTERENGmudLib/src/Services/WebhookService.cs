@@ -22,9 +22,9 @@ public class WebhookService : IWebhookService
         bool result,
         IGmudOptions gmudOptions)
     {
-        const string url = "https://discord.com/api/webhooks/<webhook-id>/<webhook-token>";
+        const string defaultWebhookUrl = "https://discord.com/api/webhooks/<webhook-id>/<webhook-token>";
         // The address comes from the settings (WebhookUrl); the constant is the default.
-        var webhookUrl = string.IsNullOrWhiteSpace(_appSettings.WebhookUrl) ? url : _appSettings.WebhookUrl;
+        var webhookUrl = string.IsNullOrWhiteSpace(_appSettings.WebhookUrl) ? defaultWebhookUrl : _appSettings.WebhookUrl;
 
         // The whole request is echoed into the message, indented for reading in the code block.
         var json = JsonSerializer.Serialize(gmudOptions, new JsonSerializerOptions { WriteIndented = true });
