@@ -32,7 +32,6 @@ namespace IXTEREN.Dados
         private static RegraAcessoLista listaRegraAcesso;
         private static VersaoSql vsVersaoSQL = VersaoSql.Desconhecida;
         private static ArrayProceduresPorSistemaDLL listProcs;
-        private static string sArquivoAssemblyAtual = string.Empty;
         /// <summary>
         /// String XML com as regras de acesso.
         /// </summary>
@@ -42,7 +41,7 @@ namespace IXTEREN.Dados
         /// </summary>
         public static RegraAcessoLista ListaRegraAcesso { get => listaRegraAcesso; internal set => listaRegraAcesso = value; }
 
-        private static void AlimentarScripts(string[] pResourceNames, Assembly asm)
+        private static void AlimentarScripts(string[] pResourceNames, Assembly asm, string pArquivo)
         {
             RecursosSQL arrResourceSQL = new RecursosSQL();
 
@@ -146,7 +145,7 @@ namespace IXTEREN.Dados
             // at most once, as its final chosen resource.
             foreach (RecursoSQL scriptResource in arrResourceSQL)
             {
-                SalvaScript(scriptResource.Recurso, asm);
+                SalvaScript(scriptResource.Recurso, asm, pArquivo);
             }
         }
 
@@ -259,11 +258,10 @@ namespace IXTEREN.Dados
                 string[] arrResourceNames = asm.GetManifestResourceNames();
                 FactoryDados.Logger.Trace("{0} : {1} recursos encontrado(s)", curFile, arrResourceNames.Length);
 
-                sArquivoAssemblyAtual = curFile;
                 var foundScripts = ObterRecursosSQL_E_SequenciaExecucao(arrResourceNames);
                 FactoryDados.Logger.Trace("{0} : {1} recursos SQL encontrado(s)", curFile, foundScripts.Length);
 
-                AlimentarScripts(foundScripts, asm);
+                AlimentarScripts(foundScripts, asm, curFile);
             }
         }
 
@@ -1832,7 +1830,7 @@ namespace IXTEREN.Dados
             }
         }
 
-        private static void SalvaScript(string recurso, Assembly pAsm)
+        private static void SalvaScript(string recurso, Assembly pAsm, string pArquivo)
         {
             // Resources are read as ISO-8859-1; scripts saved in another encoding lose their
             // accented characters.
@@ -1847,8 +1845,8 @@ namespace IXTEREN.Dados
             }
 
             string sPrefixo = ObterPrefixoSistema(recurso);
-            string sDll = Path.GetFileName(sArquivoAssemblyAtual);
-            string sLocation = sArquivoAssemblyAtual;
+            string sDll = Path.GetFileName(pArquivo);
+            string sLocation = pArquivo;
 
             FactoryDados.Logger.Trace("Salva script: {0}", recurso);
 

@@ -44,7 +44,7 @@ public class MsDeployManager
     {
         _logger?.LogInformation("Usando MSDeploy para sincronizar arquivos.");
 
-        string skipRules = GetMsDeploySkipRules(produto, install, sourcePath);
+        string skipRules = GetMsDeploySkipRules(produto, install);
 
         // Paths are quoted for spaces, but a path containing a double quote would break the
         // argument string.
@@ -90,7 +90,7 @@ public class MsDeployManager
         _logger?.LogInformation("MSDeploy terminou com sucesso.");
     }
 
-    internal static string GetMsDeploySkipRules(ProdutoIXTEREN produto, bool install, string sourcePath)
+    internal static string GetMsDeploySkipRules(ProdutoIXTEREN produto, bool install)
     {
         var rules = new List<string>
         {
