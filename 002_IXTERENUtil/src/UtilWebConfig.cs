@@ -110,7 +110,7 @@ namespace IXTEREN.Util
 						string fileAppSettings = appSetting.Attributes["file"].Value;
 						if (!string.IsNullOrEmpty(pFileNameWebConfig))
 						{
-							dirAppSetings = GetFullPath(Path.GetDirectoryName(pFileNameWebConfig), fileAppSettings);
+							dirAppSetings = GetFullPath(Path.GetDirectoryName(Path.GetFullPath(pFileNameWebConfig)), fileAppSettings);
 						}
 					}
 					else if (appSetting.Attributes != null && appSetting.Attributes["configSource"] != null)
@@ -118,7 +118,7 @@ namespace IXTEREN.Util
 						string fileAppSettings = appSetting.Attributes["configSource"].Value;
 						if (!string.IsNullOrEmpty(pFileNameWebConfig))
 						{
-							dirAppSetings = GetFullPath(Path.GetDirectoryName(pFileNameWebConfig), fileAppSettings);
+							dirAppSetings = GetFullPath(Path.GetDirectoryName(Path.GetFullPath(pFileNameWebConfig)), fileAppSettings);
 						}
 					}
 				}

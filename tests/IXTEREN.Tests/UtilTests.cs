@@ -128,10 +128,12 @@ namespace IXTEREN.Tests
     {
         private readonly string dir = Directory.CreateTempSubdirectory("utilcfg").FullName;
         private readonly object configAnterior = AppDomain.CurrentDomain.GetData("APP_CONFIG_FILE");
+        private readonly string pastaAnterior = Directory.GetCurrentDirectory();
 
         public void Dispose()
         {
             AppDomain.CurrentDomain.SetData("APP_CONFIG_FILE", configAnterior);
+            Directory.SetCurrentDirectory(pastaAnterior);
             Directory.Delete(dir, true);
         }
 
@@ -142,6 +144,9 @@ namespace IXTEREN.Tests
             File.WriteAllText(Path.Combine(dir, "appSettings.config"),
                 "<appSettings><add key=\"TipoAcessoBase\" value=\"UDL\" /><!-- x --><add key=\"DiretorioUdls\" value=\"/udl\" /></appSettings>");
             AppDomain.CurrentDomain.SetData("APP_CONFIG_FILE", Path.Combine(dir, "web.config"));
+            // A bare file name is read from the current folder.
+            Directory.SetCurrentDirectory(dir);
+            Assert.Equal(Path.Combine(dir, "appSettings.config"), UtilWebConfig.RetornarDiretorioAppSettingsWebConfig("web.config"));
 
             Assert.Equal("UDL", ManagerAppSettings.GetValue("tipoacessobase"));
             Assert.Equal("/udl", ManagerAppSettings.GetValue("DiretorioUdls"));
@@ -214,6 +219,7 @@ namespace IXTEREN.Tests
             }
             Assert.Equal(2, VerificadorDeFaixas.ValorEstaNaFaixa("1-5;8-", 3));
             Assert.Equal(2, VerificadorDeFaixas.ValorEstaNaFaixa("1-5;a-b", 3));
+            Assert.Equal(0, VerificadorDeFaixas.NumeroTotalDeNumerosInteiros("5-3"));
             Assert.True(VerificadorDeFaixas.FaixarCruzada("1-5;5-8"));
             Assert.False(VerificadorDeFaixas.FaixarCruzada("1-4;5-8"));
 
