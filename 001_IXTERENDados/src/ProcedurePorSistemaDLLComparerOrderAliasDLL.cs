@@ -17,9 +17,9 @@ namespace IXTEREN.Dados
             if (x == null || y == null)
                 throw new ArgumentException(GlobalDados.ERRO_GERAL_OBJETO_NULO);
 
-            // As in the plain comparer, an empty x.Dll returns a tie.
+            // As in the plain comparer, empty Dll values tie with each other and sort after non-empty ones.
             if (string.IsNullOrEmpty(x.Dll))
-                return 0;
+                return string.IsNullOrEmpty(y.Dll) ? 0 : 1;
 
             if (string.IsNullOrEmpty(y.Dll))
                 return -1;

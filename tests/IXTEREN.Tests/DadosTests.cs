@@ -131,6 +131,20 @@ namespace IXTEREN.Tests
         }
 
         [Fact]
+        public void OrdemPorAliasEDllDeixaAsEntradasSemDllNoFim()
+        {
+            // More than 16 entries, so the sort partitions instead of inserting one by one.
+            dynamic lista = Activator.CreateInstance(Tipo("ArrayProceduresPorSistemaDLL"));
+            for (int i = 0; i < 30; i++)
+                lista.Add((dynamic)Activator.CreateInstance(Tipo("ProceduresPorSistemaDLL"), new[] { "ALIAS" + i % 3 }, i % 4 == 0 ? "" : $"D{i % 5}.dll"));
+            lista.Sort((dynamic)Activator.CreateInstance(Tipo("ProcedurePorSistemaDLLComparerOrderAliasDLL")));
+
+            var ordem = ((IEnumerable<dynamic>)lista).Select(p => (string)(p.Udls[0] + p.Dll)).ToList();
+            Assert.All(ordem.Skip(22), o => Assert.DoesNotContain(".dll", o));
+            Assert.Equal(ordem.Take(22).OrderBy(o => o, StringComparer.CurrentCulture), ordem.Take(22));
+        }
+
+        [Fact]
         public void CriarProcsSemServidorRegistraCadaFalhaComOAliasERetorna1()
         {
             var log = new NLog.Targets.MemoryTarget { Layout = "${message}" };
