@@ -312,6 +312,30 @@ namespace IXTEREN.Tests
             Assert.Contains("name=\"WebApp_HML\" state=\"Started\"", cenario.IisXml);
             Assert.Equal(new[] { "-N", "-A", "-I", "-R" }.Select(o => $"{o} {bin}"), File.ReadAllLines(Path.Combine(jdsql, "args.txt")));
         }
+
+        [Fact]
+        public void BackupOuCopiaQueFalhaReiniciaOPoolERestauraAVersao()
+        {
+            using var cenario = new GmudCenario(pools: "<add name=\"WebApp_HML\" />");
+            using var sp = cenario.Servicos();
+            var pacote = Path.Combine(cenario.P("pacote"), "WebApp-BRARENIX-v1.2.3.4-HML");
+            GmudCenario.Artefato(Path.Combine(pacote, "bin", "WebApp.dll"), "WebApp", "1.2.3.4");
+            Directory.CreateDirectory(Path.Combine(pacote, "Views"));
+            var dll = Path.Combine(cenario.P("WebApp"), "bin", "WebApp.dll");
+            GmudCenario.Artefato(dll, "WebApp", "1.0.0.0");
+            File.WriteAllText(Path.Combine(cenario.P("WebApp"), "Views"), ""); // a file where the package has a folder: the copy fails
+            File.WriteAllText(cenario.P("backup"), ""); // a file where the backup folder goes: the backup fails
+            var pm = sp.GetRequiredService<PackageManager>();
+            pm.SetInstallOptions(GmudCenario.Opcoes<GmudOptions>("gmud", "-p", pacote));
+            sp.GetRequiredService<AppSettings>().Ambientes.SetAmbienteAtual("HML");
+
+            Assert.Throws<IOException>(() => pm.Install(pacote, IXTEREN.Clientes.ProdutoIXTEREN.WebApp));
+            Assert.Contains("name=\"WebApp_HML\" state=\"Started\"", cenario.IisXml);
+            File.Delete(cenario.P("backup"));
+            Assert.False(pm.OldInstall(pacote, IXTEREN.Clientes.ProdutoIXTEREN.WebApp));
+            Assert.Equal("1.0.0.0", System.Diagnostics.FileVersionInfo.GetVersionInfo(dll).FileVersion);
+            Assert.Contains("name=\"WebApp_HML\" state=\"Started\"", cenario.IisXml);
+        }
     }
 
     // Config: setup, variáveis de ambiente dos pools e hardening do site no IIS stand-in

@@ -339,15 +339,20 @@ namespace IXTEREN.Gmud.Lib.Managers
 					{
 						_logger.LogInformation("Tentando voltar arquivo de backup");
 						_logger.LogInformation("Extraindo backup {BackupFile}", destinationBackupFile);
-						ZipFile.ExtractToDirectory(destinationBackupFile, path);
+						// Into a fresh folder, so the restore copies the backup alone and not the package's files.
+						var tempPath = Directory.CreateTempSubdirectory().FullName;
+						ZipFile.ExtractToDirectory(destinationBackupFile, tempPath);
 						_logger.LogInformation("Inicio cópia versão {Version}", productInfo?.FileVersion);
-						RobocopyHelper.Run(path, productPath, RobocopyHelper.GetRobocopyOptions(produto, isNewInstall, path, true), _logger);
+						RobocopyHelper.Run(tempPath, productPath, RobocopyHelper.GetRobocopyOptions(produto, isNewInstall, tempPath, true), _logger);
+						Directory.Delete(tempPath, true);
 					}
 					catch (Exception restoreEx)
 					{
 						_logger.LogError(restoreEx, "Não foi possível voltar a versão antiga. Necessária intervenção manual!");
 						throw;
 					}
+					_logger.LogWarning("Backup restaurado, necessária deploy manual!");
+					return false;
 				}
 				catch (Exception ex)
 				{
@@ -427,9 +432,18 @@ namespace IXTEREN.Gmud.Lib.Managers
 			ManageServicesBeforeInstall(shouldRestartPool, shouldRestartService, productPool);
 
 			// Perform backup if needed
-			if (shouldBackup)
+			try
 			{
-				destinationBackupFile = PerformBackup(produto, productPath, productInfo);
+				if (shouldBackup)
+				{
+					destinationBackupFile = PerformBackup(produto, productPath, productInfo);
+				}
+			}
+			catch
+			{
+				// A failed backup starts the pool and the service again before it is thrown
+				ManageServicesAfterInstall(shouldRestartPool, shouldRestartService, productPool);
+				throw;
 			}
 
 			// Perform deployment/copy operation
