@@ -348,6 +348,9 @@ namespace IXTEREN.Tests
             using var cenario = new GmudCenario();
             using var sp = cenario.Servicos();
 
+            // The Windows features can't be installed here: setup stops before the pools.
+            Assert.Throws<InvalidOperationException>(() => IXTEREN.Gmud.Program.Config(sp, GmudCenario.Opcoes<ConfigVerbOptions>("config", "--setup", "--criar-pool", "--instalar-pre-requisitos")));
+            Assert.DoesNotContain("Acesso_HML", cenario.IisXml);
             Assert.Equal(0, IXTEREN.Gmud.Program.Config(sp, GmudCenario.Opcoes<ConfigVerbOptions>("config", "--setup", "--criar-pool")));
 
             Assert.True(Directory.Exists(cenario.P("Acesso")) && Directory.Exists(cenario.P("entregas")));

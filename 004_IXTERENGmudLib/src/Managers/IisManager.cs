@@ -197,7 +197,7 @@ public class IisManager
         }
 
         // The features are installed in this order. The first failure stops the remaining ones,
-        // and it is only logged, not rethrown.
+        // and it is logged and rethrown.
         try
         {
             _powershellManager.InstallWindowsFeature("Web-Server", "-IncludeManagementTools");
@@ -212,6 +212,7 @@ public class IisManager
         catch (Exception ex)
         {
             _logger.LogError(ex, "Erro ao tentar instalar o IIS: {Message}", ex.Message);
+            throw;
         }
     }
 
